@@ -1,0 +1,70 @@
+// Create a CSV file from a datatable
+using System;
+using System.Data;
+using System.IO;
+using Outlook_Reporter.Common;
+namespace PrinoVex.Gadgets
+{
+    /// <summary>
+    /// Writes a DataTable as comma-separated text: one header line of column names, then one line
+    /// per row.
+    /// </summary>
+    class CSVReport
+    {
+        #region "Properties"
+        #endregion
+
+        // Create a csv file from a datatable by row by row
+        internal void CreateCSVfile(DataTable dtable, string strFilePath, bool append)
+        {
+            try
+            {
+                string tmp = null;
+                // With append true, the header line is written again on every call, so each call
+                // adds a header followed by its rows.
+                StreamWriter sw = new StreamWriter(strFilePath,append);
+
+                int iColCount = dtable.Columns.Count;
+                for (int i = 0; i < iColCount; i++)
+                {
+                    sw.Write(dtable.Columns[i]);
+                    if (i < iColCount - 1)
+                    {
+                        sw.Write(",");
+                    }
+                }
+
+                sw.Write(sw.NewLine);
+                foreach (DataRow dr in dtable.Rows)
+                {
+                    for (int i = 0; i < iColCount; i++)
+                    {
+                        // A DBNull cell writes nothing, leaving an empty field between the commas.
+                        if (!Convert.IsDBNull(dr[i]))
+                        {
+                            tmp = dr[i].ToString();
+                            // Turns escaped sequences back into characters. "%2F" is replaced
+                            // before "%25", so "a%252Fb" becomes "a%2Fb", not "a/b".
+                            tmp = tmp.Replace("%2F","/");
+                            tmp = tmp.Replace("%25", "%");
+                            tmp = tmp.Replace("%5C", "\\");
+                            sw.Write(tmp);
+                        }
+                        if (i < iColCount - 1)
+                        {
+                            sw.Write(",");
+                        }
+                    }
+                    sw.Write(sw.NewLine);
+                }
+                sw.Close();                
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and not rethrown. The caller gets no signal, and the file may
+                // be left partly written.
+                ExceptionLogger.LogError("CSVReport::", "CreateCSV", ex);
+            }
+        }
+    }
+}
