@@ -1,7 +1,6 @@
 using System;
 using PrinoVex.Recovery;
 using PrinoVex.Recovery.Email;
-using PrinoVex.Recovery.Domino;
 using Outlook_Reporter.Common;
 
 namespace Outlook_Reporter.BAL
