@@ -208,7 +208,11 @@ namespace PrinoVex.Recovery.Email
                     // These are the final 2 progress units of this phase, which bring its total to
                     // 10.
                     m_iThreadProgressBar += 2;
-                    br(m_iThreadProgressBar, 0);
+                    // Checked as in the loop: with no ItemFound subscriber the delegate is null.
+                    if (br != null)
+                    {
+                        br(m_iThreadProgressBar, 0);
+                    }
                 }
                 l_FolderLeafIDDict.Clear();
                 l_MsgLeafIDDict.Clear();
@@ -392,7 +396,11 @@ namespace PrinoVex.Recovery.Email
                 lock (this)
                 {
                     m_iThreadProgressBar += 2;
-                    br(m_iThreadProgressBar, 0);
+                    // Checked as in the loop: with no ItemFound subscriber the delegate is null.
+                    if (br != null)
+                    {
+                        br(m_iThreadProgressBar, 0);
+                    }
                 }
                 l_FolderLeafIDDict.Clear();
                 l_MsgLeafIDDict.Clear();

@@ -281,122 +281,6 @@ namespace PrinoVex.Recovery.Email
         }
 
         /// <summary>
-        /// Reads up to 20 descriptor entries from the current stream position into the dictionary,
-        /// keyed by id. Each entry is 32 bytes: id, DescID and ListID as 64-bit values, then two
-        /// 32-bit values. The stream position must already be at the first entry. The node's
-        /// ItemCount must be between 0 and 20. It returns false on bad arguments or a read failure.
-        /// Entries read before a failure stay in the dictionary.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        bool readDescLeafNode(LeafNodeDictionary<long, BTreeDescLeafNode> p_DictionaryList, BtreeDescNode p_DNode, System.IO.BinaryReader p_binReader, System.IO.FileStream p_fileStrm)
-        {
-            BTreeDescLeafNode newNode = new BTreeDescLeafNode();
-            if (p_DictionaryList == null || p_binReader == null || p_fileStrm == null || p_DNode.ItemCount < 0 || p_DNode.ItemCount > 20)
-            {
-                m_objLogFile.Fatal("readDescLeafNode : Some objects are uninitialized");
-                return false;
-            }
-
-            /// max 20 items possible in a page
-            try
-            {
-                for (int loop = 0; loop < 20 && loop < p_DNode.ItemCount; loop++)
-                {
-                    // DescID ListID ParentID Zeros32 
-                    BTreeDescLeafNode newNodeTemp = new BTreeDescLeafNode();
-                    newNodeTemp.FileOffset = p_fileStrm.Position;
-                    newNodeTemp.Id = p_binReader.ReadInt64();// NID or BID
-                    newNodeTemp.DescID = (long)p_binReader.ReadInt64();// DescID
-                    newNodeTemp.ListID = (long)p_binReader.ReadInt64();// RefId
-                    newNodeTemp.ParentID = p_binReader.ReadInt32();// ParentID
-                    newNodeTemp.Unknown2 = p_binReader.ReadInt32();
-                    newNodeTemp.ChildNodes = null;
-
-                    // Clears the top and lowest bits of both ids. For example, a raw value ending
-                    // in 0x05 becomes one ending in 0x04.
-                    newNodeTemp.DescID = newNodeTemp.DescID & 0x7FFFFFFFFFFFFFFE;
-                    newNodeTemp.ListID = newNodeTemp.ListID & 0x7FFFFFFFFFFFFFFE;
-
-                    /// Do LEA Comparasion -- DC/LC, LC/DC, DC/DC, LC/LC
-                    if (newNodeTemp.Id >= 33 && newNodeTemp.DescID >= 4 && newNodeTemp.ListID >= 0 && newNodeTemp.ParentID >= 0)
-                    {
-                        BTreeDescLeafNode lstNode;
-                        if (p_DictionaryList.TryGetValue(newNodeTemp.Id, out lstNode))
-                        {
-                            bool bDul = false;
-                            bool bChild = false;
-                            // A match on DescID, ListID and ParentID counts as the same entry and
-                            // is not stored again.
-                            if (lstNode.DescID == newNodeTemp.DescID && lstNode.ListID == newNodeTemp.ListID && lstNode.ParentID == newNodeTemp.ParentID)
-                            {/// Duplicate Node exactly Same
-                                bDul = true;
-                            }
-                            /// not so exact same but may have same id or same offset
-                            /// we can modify main and add this to child
-                            /// or convert this into main and put that into child
-                            if (lstNode.DescID < newNodeTemp.DescID)
-                            {
-                                newNode = new BTreeDescLeafNode();
-                                newNode.DescID = newNodeTemp.DescID;
-                                newNode.ListID = newNodeTemp.ListID;
-                                newNode.ParentID = newNodeTemp.ParentID;
-                                newNode.FileOffset = newNodeTemp.FileOffset;
-                                newNode.Unknown2 = newNodeTemp.Unknown2;
-
-                                bChild = true;
-                            }
-                            /// check in its child nodes
-                            if (!bDul && lstNode.ChildNodes != null)
-                            {
-                                foreach (BTreeDescLeafNode item in lstNode.ChildNodes)
-                                {
-                                    if (item.DescID == newNodeTemp.DescID && item.ListID == newNodeTemp.ListID && item.ParentID == newNodeTemp.ParentID)
-                                    {/// Duplicate Node exactly Same
-                                        bDul = true;
-                                        break;
-                                    }
-                                }
-                            }
-                            if (!bDul)
-                            {
-                                // Swaps values field by field instead of replacing the dictionary
-                                // entry. This keeps the same main object and its existing
-                                // ChildNodes list.
-                                if (bChild && newNode != null)
-                                {
-                                    newNodeTemp.DescID = lstNode.DescID;
-                                    newNodeTemp.ListID = lstNode.ListID;
-                                    newNodeTemp.ParentID = lstNode.ParentID;
-                                    newNodeTemp.FileOffset = lstNode.FileOffset;
-                                    newNodeTemp.Unknown2 = lstNode.Unknown2;
-
-                                    lstNode.DescID = newNode.DescID;
-                                    lstNode.ListID = newNode.ListID;
-                                    lstNode.ParentID = newNode.ParentID;
-                                    lstNode.FileOffset = newNode.FileOffset;
-                                    lstNode.Unknown2 = newNode.Unknown2;
-                                }
-
-                                if (lstNode.ChildNodes == null)
-                                    lstNode.ChildNodes = new ArrayList();
-                                lstNode.ChildNodes.Add(newNodeTemp);
-                            }
-                        }
-                        else
-                            p_DictionaryList.Add(newNodeTemp.Id, newNodeTemp);
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                m_objLogFile.Fatal(e.Message);
-                m_objLogFile.Fatal(e.StackTrace);
-                return false;
-            }
-            return true;
-        }
-
-        /// <summary>
         /// Thread entry point for descriptor validation, running on its own stream passed in
         /// threadParam. doneEvent is set on every exit path, including stop and failure, so a
         /// waiting caller is never left blocked. The checks match validateDescNode, but this
@@ -592,7 +476,9 @@ namespace PrinoVex.Recovery.Email
                     // Adds 2 units once the id lists are built, bringing this phase to 10 units in
                     // total.
                     m_iThreadProgressBar += 2;
-                    bt(m_iThreadProgressBar, 0);
+                    // Checked as in the loop: with no ItemFound subscriber the delegate is null.
+                    if (bt != null)
+                        bt(m_iThreadProgressBar, 0);
                 }
 
                 fList.Clear();
