@@ -21,8 +21,8 @@ namespace Outlook_Reporter.BAL
         }
         #region Iterate all top folder(Mail+Calendar+Contact+Task+Sticky..)
         /// <summary>
-        /// Records the folder and each item it can read, then recurses. A folder with no
-        /// recoverable items is skipped along with everything below it.
+        /// Records the folder and each item it can read, then recurses into every sub folder. A
+        /// folder with no recoverable items gets no row, but the folders below it are walked.
         /// </summary>
         public void IterateFolder(Folder p_folder,int p_intMasterID)
         {
@@ -64,14 +64,15 @@ namespace Outlook_Reporter.BAL
                     // Called once per folder, after all of its items, with null data and the flag
                     // set to true.
                     objOperation.creatreDatabaseEmailTable(null,true);
+                }
 
                     if (currentFolder.HasSubFolder)
                     {
                         Folder nextFolder = null;
 
-                        // GetNextSubFolder is called once here, and the recursion starts from the
-                        // folder it returns.
-                        if (currentFolder.GetNextSubFolder(out nextFolder))
+                        // GetNextSubFolder gives the sub folders one after another; each one is
+                        // walked in turn.
+                        while (currentFolder.GetNextSubFolder(out nextFolder))
                         {
                             if (nextFolder != null)
                             {
@@ -80,7 +81,6 @@ namespace Outlook_Reporter.BAL
                             }
                         }
                     }
-                }
                 #endregion
 
             }

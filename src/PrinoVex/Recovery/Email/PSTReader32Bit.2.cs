@@ -497,7 +497,7 @@ namespace PrinoVex.Recovery.Email
 
 		//return refValue itemString
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void getItemValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref object p_Value) 
+		protected override void getItemValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref object p_Value) 
 		{
 			string szValue = string.Empty;
 			p_Value = null;

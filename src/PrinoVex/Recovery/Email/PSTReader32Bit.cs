@@ -299,7 +299,7 @@ namespace PrinoVex.Recovery.Email
 		/// only resolved inside this same block.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        private bool readTableContext(int p_iEncryption, SubnodeLeafEntry childNode, out DataTable p_dataTable)
+        protected override bool readTableContext(int p_iEncryption, SubnodeLeafEntry childNode, out DataTable p_dataTable)
 		{
 			int l_iHNOffset = 0;
 			int l_iSignature = 0;

@@ -502,7 +502,7 @@ namespace PrinoVex.Recovery.Email
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void getItemValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref object p_Value)
+        protected override void getItemValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref object p_Value)
         {
             string strTmpValue = string.Empty;
             // p_Value starts as null, so a reference type that no branch handles is returned as
