@@ -1,4 +1,7 @@
+using System;
 using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace PrinoVex.Gadgets
@@ -20,7 +23,35 @@ namespace PrinoVex.Gadgets
         public static bool checkPrevInstance()
         {
             Process current = Process.GetCurrentProcess();
-            return Process.GetProcessesByName(current.ProcessName).Length > 1;
+            string strProgram = Path.GetFileName(Assembly.GetEntryAssembly().Location);
+            // Processes are looked up by the name of the running image: the program itself on
+            // Windows, the runtime under Mono, which names only its own process after the program.
+            // There another instance is the one whose argument list holds the program's file.
+            foreach (Process process in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(current.MainModule.FileName)))
+            {
+                if (process.Id != current.Id && (process.ProcessName == current.ProcessName || RunsProgram(process.Id, strProgram)))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static bool RunsProgram(int p_intProcessId, string p_strProgram)
+        {
+            string strArgumentsFile = "/proc/" + p_intProcessId + "/cmdline";
+            if (!File.Exists(strArgumentsFile))
+            {
+                return false;
+            }
+            foreach (string strArgument in File.ReadAllText(strArgumentsFile).Split('\0'))
+            {
+                if (Path.GetFileName(strArgument) == p_strProgram)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public static DialogResult ShowAlert(string p_strTitle, string p_strText)
