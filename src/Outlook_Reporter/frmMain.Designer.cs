@@ -108,22 +108,22 @@ namespace Outlook_Reporter
             this.panelSummary.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelSummary.Location = new System.Drawing.Point(0, 78);
             this.panelSummary.Name = "panelSummary";
-            this.panelSummary.Size = new System.Drawing.Size(900, 200);
+            this.panelSummary.Size = new System.Drawing.Size(900, 290);
             this.panelSummary.TabIndex = 2;
             // 
             // panelReports
             // 
             this.panelReports.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panelReports.Location = new System.Drawing.Point(0, 278);
+            this.panelReports.Location = new System.Drawing.Point(0, 368);
             this.panelReports.Name = "panelReports";
-            this.panelReports.Size = new System.Drawing.Size(900, 322);
+            this.panelReports.Size = new System.Drawing.Size(900, 332);
             this.panelReports.TabIndex = 3;
             // 
             // frmMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(900, 600);
+            this.ClientSize = new System.Drawing.Size(900, 700);
             this.Controls.Add(this.panelReports);
             this.Controls.Add(this.panelSummary);
             this.Controls.Add(this.progressBarScan);

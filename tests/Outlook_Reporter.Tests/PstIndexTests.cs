@@ -28,7 +28,7 @@ namespace Outlook_Reporter.Tests
         static readonly long[] Folders = new[] { 0x122L }.Concat(Enumerable.Range(0x401, 11).Select(i => ((long)i << 5) | 2)).ToArray();
         static readonly long[] Messages = Enumerable.Range(0x10001, 19).Select(i => ((long)i << 5) | 4).ToArray();
 
-        static string DataFile(string name, [CallerFilePath] string source = "")
+        internal static string DataFile(string name, [CallerFilePath] string source = "")
         {
             return Path.Combine(Path.GetDirectoryName(source), "Data", name);
         }

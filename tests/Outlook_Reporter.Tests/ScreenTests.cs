@@ -28,7 +28,7 @@ namespace Outlook_Reporter.Tests
         /// with p_answer from a timer (MessageBox.Show is modal) and returns the box's text, or
         /// null when no box came up. Under Mono the box is a form of type MessageBoxForm.
         /// </summary>
-        private static string AnswerAlert(Action p_action, DialogResult p_answer)
+        internal static string AnswerAlert(Action p_action, DialogResult p_answer)
         {
             string strText = null;
             Timer objTimer = new Timer();

@@ -1,0 +1,118 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using MetroUI;
+using Outlook_Reporter;
+using Outlook_Reporter.Common;
+using Outlook_Reporter.DAL;
+using PrinoVex.Archiving.Engine;
+using Xunit;
+
+namespace Outlook_Reporter.Tests
+{
+    /// <summary>
+    /// The main window as a user drives it: scan a file, read the summary and reports, export
+    /// them, close. Needs a display (xvfb-run -a).
+    /// </summary>
+    [Collection("Screens")]
+    public class MainWindowTests
+    {
+        private static T Field<T>(object p_objOwner, string p_strName)
+        {
+            return (T)p_objOwner.GetType().GetField(p_strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(p_objOwner);
+        }
+
+        private static object Cell(DataTable p_objTable, string p_strKey, int p_intColumn)
+        {
+            return p_objTable.Rows.Cast<DataRow>().Single(r => r[0].ToString() == p_strKey)[p_intColumn];
+        }
+
+        [Fact]
+        public void MainWindow_ScansAFileOnceAndShowsItsSummaryAndReports()
+        {
+            DatabaseTests.UseReportDatabase();
+            string strPST = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pst");
+            File.Copy(PstIndexTests.DataFile("sample-ansi-permute.pst"), strPST);
+            using (frmMain objForm = new frmMain())
+            {
+                objForm.Show();
+                Button btnExport = Field<Button>(objForm, "btnExport");
+                objForm.OpenPST(strPST);
+                for (DateTime end = DateTime.Now.AddSeconds(60); !btnExport.Enabled && DateTime.Now < end; Thread.Sleep(10))
+                {
+                    Application.DoEvents();
+                }
+                Assert.True(btnExport.Enabled);
+                Assert.Equal(100, Field<ProgressBar>(objForm, "progressBarScan").Value);
+                Assert.True(CommonField.m_PstTypeAsci && !CommonField.m_PstTypeUnicode);
+                Assert.Equal(new FileInfo(strPST).Length, CommonField.m_PSTFileSize);
+                Assert.Equal(2500 + 20000 + 1648 + 5000 + 9000 + 1648, CommonField.TotalAttachSize);
+
+                SummaryView objSummary = (SummaryView)Field<Panel>(objForm, "panelSummary").Controls[0];
+                Assert.StartsWith("11", Field<SysMetroTile>(objSummary, "sysMetroTileMails").TileValue);
+                Assert.StartsWith("2", Field<SysMetroTile>(objSummary, "sysMetroTileCalendar").TileValue);
+                Assert.StartsWith("3", Field<SysMetroTile>(objSummary, "sysMetroTileContact").TileValue);
+
+                Assert.Equal("alice@example.com", TabControl.f_objSenderDtTble.Rows[0][0]);
+                Assert.Equal(3L, Convert.ToInt64(TabControl.f_objSenderDtTble.Rows[0][1]));
+                Assert.Equal(5L, Convert.ToInt64(Cell(TabControl.f_dbTableYear, " 2020", 1)));
+                Assert.Equal(7L, Convert.ToInt64(Cell(TabControl.f_dbTableFolderWise, "Inbox", 2)));
+                Assert.Equal(3L, Convert.ToInt64(Cell(TabControl.f_objDataTbleAttachType, ".pdf", 1)));
+                Assert.Equal(2L, Convert.ToInt64(Cell(TabControl.f_objRecipentDtTble, "pat owner; alice archer", 1)));
+
+                // Picking the same file again shows its stored reports without a second scan.
+                TabControl.f_objSenderDtTble = null;
+                objForm.OpenPST(strPST);
+                Assert.Equal("alice@example.com", TabControl.f_objSenderDtTble.Rows[0][0]);
+                DataAccessLayer objDAL = new DataAccessLayer(DataAccess.m_ConnectionString, DataAccessLayer.StoreType.MSAccess);
+                DataSet objRows = objDAL.ExecuteRead(new StringBuilder("SELECT M_ID FROM MASTER_TABLE WHERE PST_NAME = '" + strPST + "'"));
+                Assert.Equal(1, objRows.Tables[0].Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void ExportWithAll_WritesOneCsvFilePerReport()
+        {
+            DataTable objTable = new DataTable();
+            objTable.Columns.Add("Sender");
+            objTable.Columns.Add("Count");
+            objTable.Rows.Add("alice@example.com", "3");
+            TabControl.f_objSenderDtTble = TabControl.f_objRecipentDtTble = TabControl.f_objDataTbleAttachType = objTable;
+            TabControl.f_dbTableYear = TabControl.f_dbTableFolderWise = objTable;
+            string strFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strFolder);
+            using (ExportForm objForm = new ExportForm())
+            {
+                objForm.Show();
+                typeof(ExportForm).GetField("m_strDestPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(objForm, strFolder);
+                Field<CheckBox>(objForm, "ChkBoxAll").Checked = true;
+                string strText = ScreenTests.AnswerAlert(() => Field<Button>(objForm, "btnExport").PerformClick(), DialogResult.OK);
+                Assert.StartsWith("Export to CSV is done successfully.", strText);
+            }
+            string[] arrNames = Directory.GetFiles(strFolder, "*.csv").Select(f => Path.GetFileName(f).Substring(0, 8)).OrderBy(n => n).ToArray();
+            Assert.Equal(new[] { "Attachme", "FolderWi", "TopRecip", "TopSende", "YearWise" }, arrNames);
+            string strSenders = Directory.GetFiles(strFolder, "TopSender*.csv").Single();
+            Assert.Equal(new[] { "Sender,Count", "alice@example.com,3" }, File.ReadAllLines(strSenders));
+        }
+
+        [Fact]
+        public void ClosingTheMainWindow_AsksFirstAndNoKeepsTheProgramOpen()
+        {
+            using (SplashForm objSplash = new SplashForm())
+            using (frmMain objForm = new frmMain())
+            {
+                objSplash.Show();
+                objSplash.Hide();
+                objForm.Show();
+                string strText = ScreenTests.AnswerAlert(() => objForm.Close(), DialogResult.No);
+                Assert.Equal(MessageClass.Camcel_Previous, strText);
+                Assert.True(objForm.Visible && !objForm.IsDisposed && !objSplash.IsDisposed);
+            }
+        }
+    }
+}
