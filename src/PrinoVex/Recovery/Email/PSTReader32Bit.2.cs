@@ -322,7 +322,7 @@ namespace PrinoVex.Recovery.Email
 
 		// Method to read mapping record
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private bool readMappingRecord(ref int p_iMailItemType, ref MessageItem p_contItemObj) 
+		protected override bool readMappingRecord(ref int p_iMailItemType, ref MessageItem p_contItemObj) 
 		{
 			int iOffset;
 			int iStart;

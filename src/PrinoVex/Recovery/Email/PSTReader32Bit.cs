@@ -26,7 +26,7 @@ namespace PrinoVex.Recovery.Email
 		/// not match the IDs it could resolve; an exception is logged and still returns true.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        private bool readLTPDirectData(int p_iEncryption, ref MessageItem p_contTblObj, SubnodeLeafEntry childNode)
+        protected override bool readLTPDirectData(int p_iEncryption, ref MessageItem p_contTblObj, SubnodeLeafEntry childNode)
 		{
 			BTreeIndexLeafNode l_LIDNodeObj, l_DIDNodeObj;
 			ArrayList l_daIndexNodes = null;
@@ -653,7 +653,7 @@ namespace PrinoVex.Recovery.Email
 		/// <param name="p_LIDNode"></param>
 		/// <param name="p_contTblObj"></param>	
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        private void readSubnodeLeafBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
+        protected override void readSubnodeLeafBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
 		{
 			// Reads a subnode leaf block: after the 16-bit count, each 12-byte entry holds the
 			// subnode Id, DescID and ListID, starting 4 bytes into the block.
@@ -712,7 +712,7 @@ namespace PrinoVex.Recovery.Email
 		/// <param name="p_LIDNode"></param>
 		/// <param name="p_contTblObj"></param>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        private void readSubnodeIntermediateBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
+        protected override void readSubnodeIntermediateBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
 		{
 			// Reads a subnode intermediate block of 8-byte entries (Id, DescID); every entry whose
 			// DescID resolves is recorded and its leaf block is read straight away, so all leaf
@@ -763,7 +763,7 @@ namespace PrinoVex.Recovery.Email
 		/// and parsed.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        private bool readXXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
+        protected override bool readXXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
 		{
 			BTreeIndexLeafNode oIndexNode;
 			BTreeIndexLeafNode l_DIDNodeObj;
@@ -927,7 +927,7 @@ namespace PrinoVex.Recovery.Email
 		/// block.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        private bool readXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
+        protected override bool readXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
 		{
 			BTreeIndexLeafNode l_DIDNodeObj, oIndexNode;
             ArrayList l_daListNodes = null;

@@ -344,7 +344,7 @@ namespace PrinoVex.Recovery.Email
 
         #region Exchange 2003
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool readMappingRecord(ref int p_iMailItemType, ref MessageItem p_contItemObj)
+        protected override bool readMappingRecord(ref int p_iMailItemType, ref MessageItem p_contItemObj)
         {
             int iMaxBytePageInMap = 0;
 

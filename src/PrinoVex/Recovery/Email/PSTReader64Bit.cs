@@ -13,7 +13,7 @@ namespace PrinoVex.Recovery.Email
         #region methods
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool readLTPDirectData(int p_iEncryption, ref MessageItem p_contTblObj, SubnodeLeafEntry childNode)
+        protected override bool readLTPDirectData(int p_iEncryption, ref MessageItem p_contTblObj, SubnodeLeafEntry childNode)
         {
             BTreeIndexLeafNode iNode;
             ArrayList cNodesList = null;
@@ -600,7 +600,7 @@ namespace PrinoVex.Recovery.Email
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void readSubnodeLeafBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
+        protected override void readSubnodeLeafBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
         {
             m_fileStream.Seek(p_LIDNode.Offset, SeekOrigin.Begin);
             m_BinaryReader.ReadInt16(); //ignore it.
@@ -652,7 +652,7 @@ namespace PrinoVex.Recovery.Email
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void readSubnodeIntermediateBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
+        protected override void readSubnodeIntermediateBlock(ref BTreeIndexLeafNode p_LIDNode, ref MessageItem p_contTblObj)
         {
             m_fileStream.Seek(p_LIDNode.Offset, SeekOrigin.Begin);
             m_BinaryReader.ReadInt16(); //ignore it.
@@ -694,7 +694,7 @@ namespace PrinoVex.Recovery.Email
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool readXXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
+        protected override bool readXXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
         {
             BTreeIndexLeafNode iNode;
             BTreeIndexLeafNode iNode1;
@@ -838,7 +838,7 @@ namespace PrinoVex.Recovery.Email
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool readXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
+        protected override bool readXBlock(ref int p_iMailItemType, ref BTreeIndexLeafNode p_IndexNodeObj, ref MessageItem p_contItemObj)
         {
             BTreeIndexLeafNode iNode;
             ArrayList cNodesList = null;
