@@ -162,6 +162,8 @@ namespace Outlook_Reporter.Tests
 
             Assert.Equal(Sorted(new[] { "Mixed|12", "Empty\\Deep|1", "Full|1", "Full\\A|1", "Full\\B|1" }),
                 Rows("SELECT FOLDER_PATH, (SELECT COUNT(*) FROM EMAIL_TABLE WHERE EMAIL_TABLE.FOLDER_ID = FOLDER_TABLE.FOLDER_ID) FROM FOLDER_TABLE WHERE M_ID = " + mid));
+            // A task's attachment is recorded like any other item's.
+            Assert.Contains(".txt|9", Rows("SELECT ATTACMENT_TYPE, ATTACMENT_SIZE FROM ATTACHMENT_TABLE WHERE M_ID = " + mid));
         }
 
         [Fact]

@@ -422,8 +422,6 @@ namespace Outlook_Reporter.BAL
 
                         objAttachmentsList = objNoteItem.Attachments;
                         break;
-                    // Tasks never set objAttachmentsList, so a task's attachments are never
-                    // recorded.
                     case (int)PrinoVex.Recovery.Email.ItemTypes.Task:
                         objTaskItem = (TaskItem)p_genericObject;
                         FieldArray[j++] = Convert.ToString(p_FolderID);
@@ -487,6 +485,8 @@ namespace Outlook_Reporter.BAL
                         FieldArray[j++] = Convert.ToString(p_intMasterID);
 
                         objOperation.creatreDatabaseEmailTable(FieldArray, false);
+
+                        objAttachmentsList = objTaskItem.Attachments;
                         break;
                     case (int)PrinoVex.Recovery.Email.ItemTypes.Journal:
                         objJournalItem = (JournalItem)p_genericObject;
