@@ -64,6 +64,8 @@ namespace Outlook_Reporter
             }
             btnOpen.Enabled = false;
             btnExport.Enabled = false;
+            panelSummary.Controls.Clear();
+            panelReports.Controls.Clear();
             progressBarScan.Value = 0;
             Thread objScanThread = new Thread(ScanPST);
             objScanThread.SetApartmentState(ApartmentState.STA);
