@@ -32,6 +32,7 @@ namespace Outlook_Reporter
             this.lblPSTSelect = new System.Windows.Forms.Label();
             this.txtPSTPath = new System.Windows.Forms.TextBox();
             this.btnOpen = new System.Windows.Forms.Button();
+            this.btnStop = new System.Windows.Forms.Button();
             this.btnExport = new System.Windows.Forms.Button();
             this.progressBarScan = new System.Windows.Forms.ProgressBar();
             this.panelSummary = new System.Windows.Forms.Panel();
@@ -45,6 +46,7 @@ namespace Outlook_Reporter
             this.panelTop.Controls.Add(this.lblPSTSelect);
             this.panelTop.Controls.Add(this.txtPSTPath);
             this.panelTop.Controls.Add(this.btnOpen);
+            this.panelTop.Controls.Add(this.btnStop);
             this.panelTop.Controls.Add(this.btnExport);
             this.panelTop.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelTop.Location = new System.Drawing.Point(0, 0);
@@ -69,19 +71,31 @@ namespace Outlook_Reporter
             this.txtPSTPath.Location = new System.Drawing.Point(15, 30);
             this.txtPSTPath.Name = "txtPSTPath";
             this.txtPSTPath.ReadOnly = true;
-            this.txtPSTPath.Size = new System.Drawing.Size(600, 20);
+            this.txtPSTPath.Size = new System.Drawing.Size(470, 20);
             this.txtPSTPath.TabIndex = 1;
             // 
             // btnOpen
             // 
             this.btnOpen.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.btnOpen.Location = new System.Drawing.Point(630, 28);
+            this.btnOpen.Location = new System.Drawing.Point(500, 28);
             this.btnOpen.Name = "btnOpen";
             this.btnOpen.Size = new System.Drawing.Size(120, 23);
             this.btnOpen.TabIndex = 2;
             this.btnOpen.Text = "Scan PST...";
             this.btnOpen.UseVisualStyleBackColor = true;
             this.btnOpen.Click += new System.EventHandler(this.btnOpen_Click);
+            // 
+            // btnStop
+            // 
+            this.btnStop.Enabled = false;
+            this.btnStop.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnStop.Location = new System.Drawing.Point(630, 28);
+            this.btnStop.Name = "btnStop";
+            this.btnStop.Size = new System.Drawing.Size(120, 23);
+            this.btnStop.TabIndex = 3;
+            this.btnStop.Text = "Stop";
+            this.btnStop.UseVisualStyleBackColor = true;
+            this.btnStop.Click += new System.EventHandler(this.btnStop_Click);
             // 
             // btnExport
             // 
@@ -90,7 +104,7 @@ namespace Outlook_Reporter
             this.btnExport.Location = new System.Drawing.Point(760, 28);
             this.btnExport.Name = "btnExport";
             this.btnExport.Size = new System.Drawing.Size(120, 23);
-            this.btnExport.TabIndex = 3;
+            this.btnExport.TabIndex = 4;
             this.btnExport.Text = "Export";
             this.btnExport.UseVisualStyleBackColor = true;
             this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
@@ -143,6 +157,7 @@ namespace Outlook_Reporter
         private System.Windows.Forms.Label lblPSTSelect;
         private System.Windows.Forms.TextBox txtPSTPath;
         private System.Windows.Forms.Button btnOpen;
+        private System.Windows.Forms.Button btnStop;
         private System.Windows.Forms.Button btnExport;
         private System.Windows.Forms.ProgressBar progressBarScan;
         private System.Windows.Forms.Panel panelSummary;

@@ -109,6 +109,12 @@ namespace Outlook_Reporter
         private void ScanDone(int p_intMasterID)
         {
             btnOpen.Enabled = true;
+            btnStop.Enabled = false;
+            // A Stop pressed after Open returned did nothing; it is not left set.
+            if (Scan.pstReaderGenericObj != null)
+            {
+                Scan.pstReaderGenericObj.Stop = false;
+            }
             if (p_intMasterID > 0)
             {
                 progressBarScan.Value = 100;
@@ -116,14 +122,31 @@ namespace Outlook_Reporter
             }
         }
 
+        /// <summary>
+        /// The reader waits until the window has shown its progress, so a Stop pressed by then is
+        /// seen at the reader's next check.
+        /// </summary>
         private void objScan_UpdateProgEvent(int Persent)
         {
-            this.BeginInvoke(new Action<int>(SetProgress), Persent);
+            this.Invoke(new Action<int>(SetProgress), Persent);
         }
 
+        /// <summary>
+        /// Stop is enabled from the first progress of Open, once the reader of this scan exists.
+        /// </summary>
         private void SetProgress(int p_intPersent)
         {
             progressBarScan.Value = Math.Min(p_intPersent, progressBarScan.Maximum);
+            btnStop.Enabled = true;
+        }
+
+        /// <summary>
+        /// Ends the running scan: the reader stops at its next check, Open returns false and
+        /// Scan.scanPST takes its Stop branch.
+        /// </summary>
+        private void btnStop_Click(object sender, EventArgs e)
+        {
+            Scan.pstReaderGenericObj.Stop = true;
         }
 
         /// <summary>

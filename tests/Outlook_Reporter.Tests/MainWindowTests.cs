@@ -76,6 +76,45 @@ namespace Outlook_Reporter.Tests
         }
 
         [Fact]
+        public void StopDuringAScan_EndsItWithoutRowsAndTheFileIsScannedAnewLater()
+        {
+            DatabaseTests.UseReportDatabase();
+            string strPST = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pst");
+            File.Copy(PstIndexTests.DataFile("sample-unicode-none.pst"), strPST);
+            DataAccessLayer objDAL = new DataAccessLayer(DataAccess.m_ConnectionString, DataAccessLayer.StoreType.MSAccess);
+            StringBuilder strRows = new StringBuilder("SELECT Scan_Status, (SELECT COUNT(*) FROM FOLDER_TABLE F WHERE F.M_ID = M.M_ID) FROM MASTER_TABLE M WHERE PST_NAME = '" + strPST + "' ORDER BY M_ID");
+            using (frmMain objForm = new frmMain())
+            {
+                objForm.Show();
+                Button btnOpen = Field<Button>(objForm, "btnOpen");
+                Button btnStop = Field<Button>(objForm, "btnStop");
+                Button btnExport = Field<Button>(objForm, "btnExport");
+                Action objScan = () =>
+                {
+                    objForm.OpenPST(strPST);
+                    for (DateTime end = DateTime.Now.AddSeconds(60); !btnOpen.Enabled && DateTime.Now < end; Thread.Sleep(10))
+                    {
+                        Application.DoEvents();
+                    }
+                };
+
+                // The first progress of Open enables Stop while the reader waits for the window.
+                EventHandler objPressStop = delegate { if (btnStop.Enabled) btnStop.PerformClick(); };
+                btnStop.EnabledChanged += objPressStop;
+                Assert.Equal("Unable to scan this PST File. Scan aborted by User.", ScreenTests.AnswerAlert(objScan, DialogResult.OK));
+                Assert.True(btnOpen.Enabled && !btnStop.Enabled && !btnExport.Enabled);
+                DataRow objRow = objDAL.ExecuteRead(strRows).Tables[0].Rows.Cast<DataRow>().Single();
+                Assert.Equal("NO", objRow[0]);
+                Assert.Equal(0L, Convert.ToInt64(objRow[1]));
+
+                btnStop.EnabledChanged -= objPressStop;
+                objScan();
+                Assert.True(btnExport.Enabled);
+                Assert.Equal("YES", objDAL.ExecuteRead(strRows).Tables[0].Rows[1][0]);
+            }
+        }
+
+        [Fact]
         public void ExportWithAll_WritesOneCsvFilePerReport()
         {
             DataTable objTable = new DataTable();
