@@ -19,6 +19,8 @@ namespace Outlook_Reporter.Tests
     /// spread its heap over several pages, with a 20000-byte attachment (subnode 0x8025, its data
     /// in a subnode of its own) and a small one (0x8045); "Many" holds 60 messages, so that its
     /// contents table keeps the row matrix in a subnode; Contacts holds one contact (0x2007C4).
+    /// Data/tables-FORMAT-CRYPT.pst are made the same way from Data/tables.json: a message
+    /// (0x200024) with 150 attachments and a task (0x200044).
     /// </summary>
     [Collection("PST engine")]
     public class PstNodeTests
@@ -153,6 +155,47 @@ namespace Outlook_Reporter.Tests
 
             DataTable folders = Table(reader, IpmHierarchy);
             Assert.Equal(new[] { "Deleted Items", "Inbox", "Many", "Contacts" }, folders.Rows.Cast<DataRow>().Select(r => r["3001"]));
+        }
+
+        [Theory]
+        [InlineData("tables-ansi-none.pst")]
+        [InlineData("tables-unicode-permute.pst")]
+        public void ReadsAttachmentTableWhoseRowsAreInSubnode(string file)
+        {
+            // Data/tables.json: the first message has 150 attachments, too many rows for the
+            // table's heap, so mkpst keeps the attachment table's row matrix in a subnode.
+            PSTReaderManager reader = Open(file);
+            object[] args = { 0x200024L, null, 0 };
+            Assert.True((bool)Call(reader, "readItem", args));
+            Assert.Equal(Enumerable.Range(1, 150).Select(i => "attachment" + i + ".bin"),
+                ((MailItemBase)args[1]).Attachments.Cast<Attachment>().Select(a => a.FileName));
+        }
+
+        [Theory]
+        [InlineData("tables-ansi-none.pst")]
+        [InlineData("tables-unicode-none.pst")]
+        public void ReadsApplicationTime(string file)
+        {
+            // mkpst writes no PT_APPTIME property, so in a copy the task's PT_DOUBLE percent
+            // complete (named property 0x8011, 44260.5) gets that type: 44260.5 days after
+            // 30 December 1899.
+            byte[] data = File.ReadAllBytes(DataFile(file));
+            data[Enumerable.Range(0, data.Length - 3).Single(i => data[i] == 0x11 && data[i + 1] == 0x80 && data[i + 2] == 5 && data[i + 3] == 0) + 2] = 7;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pst");
+            File.WriteAllBytes(path, data);
+            PSTReaderManager reader = Open(path);
+            try
+            {
+                BTreeDescLeafNode task = Node(reader, 0x200044);
+                int mailType;
+                MessageItem item = ReadNode(reader, task.DescID, 0, out mailType);
+                Assert.Equal(new DateTime(2021, 3, 5, 12, 0, 0).ToString(), Value(reader, item, 0x8011));
+            }
+            finally
+            {
+                ((BinaryReader)Field("m_BinaryReader").GetValue(reader)).Close();
+                File.Delete(path);
+            }
         }
 
         [Fact]

@@ -768,20 +768,20 @@ namespace PrinoVex.Recovery.Email
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getTimeAppValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref string p_strValue) 
 		{
-			long szValue = (long)0;
+			double szValue = (double)0;
 			readRefValuefull(ref p_contItemObj, ref p_data);
 			if (p_data.Data == null) 
 			{
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					szValue = ((long)BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset));
+					szValue = ((double)BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset));
 				}
 			}
-			// DateTime.FromFileTime counts 100 ns ticks from 1601 UTC and converts to local time;
-			// 0 gives the 1601 start and a negative value throws, which reaches the caller's catch
-			// because this method has none.
-			DateTime dt = DateTime.FromFileTime(szValue);
+			// PT_APPTIME is a floating-point count of days since 30 December 1899 (an OLE
+			// Automation date); 0 gives that day and a value out of range throws, which reaches
+			// the caller's catch because this method has none.
+			DateTime dt = DateTime.FromOADate(szValue);
 			p_strValue = dt.ToString();
 		}
 
@@ -869,8 +869,8 @@ namespace PrinoVex.Recovery.Email
 				}
 			}
 
-			// Same conversion as the application time: 100 ns ticks since 1601, shown as local
-			// time in the current culture's format.
+			// DateTime.FromFileTime counts 100 ns ticks since 1601 UTC, shown as local time in the
+			// current culture's format.
 			DateTime dt = DateTime.FromFileTime(szValue);
 			p_strValue = dt.ToString();
 		}

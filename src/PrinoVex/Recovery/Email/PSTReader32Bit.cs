@@ -295,8 +295,9 @@ namespace PrinoVex.Recovery.Email
 		/// <summary>
 		/// Parses one table context from a single decrypted block: a heap header with signature
 		/// 0x7CEC, a page map of allocation offsets, the table header, its column descriptors and
-		/// the row matrix, giving one column per property tag. Values behind heap references are
-		/// only resolved inside this same block.
+		/// the row matrix (in this block, or in a subnode of the table when it is too large for
+		/// the heap), giving one column per property tag. Values behind heap references are only
+		/// resolved inside this same block.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool readTableContext(int p_iEncryption, SubnodeLeafEntry childNode, out DataTable p_dataTable)
@@ -416,7 +417,7 @@ namespace PrinoVex.Recovery.Email
                     l_iRecordSize = 0;
 					// The row matrix allocation is found through the header's row reference; its
 					// size is the gap to the next map entry.
-					if (l_iIndex2index >= 0 && l_iIndex2index + 1 < l_arrlstRowIndexes.Count)
+					if ((_7c_Header.Index2Offset_Or_HnidRows & 0x1F) == 0 && l_iIndex2index >= 0 && l_iIndex2index + 1 < l_arrlstRowIndexes.Count)
 					{
 						l_iCurrOffset = (Int16)l_arrlstRowIndexes[l_iIndex2index];
 						l_iNextOffset = (Int16)l_arrlstRowIndexes[l_iIndex2index + 1];
@@ -432,6 +433,20 @@ namespace PrinoVex.Recovery.Email
 						&& l_iRecordSize > 0)
 					{
 						return false;
+					}
+					// A row matrix too large for the heap is kept in a subnode of the table: then
+					// the row reference is that subnode's id (low five bits not 0), not a heap id.
+					MessageItem l_oRowsNode = new MessageItem();
+					MessageItem.ListDNodeItem l_oRowsData;
+					BTreeIndexLeafNode l_oListNode;
+					l_oRowsNode.EnryptionType = p_iEncryption;
+					if ((_7c_Header.Index2Offset_Or_HnidRows & 0x1F) != 0 && childNode.ListID > 0
+						&& m_uniqueIndexDictList.TryGetValue(childNode.ListID, out l_oListNode)
+						&& readListBlock(ref p_iEncryption, ref l_oListNode, ref l_oRowsNode)
+						&& l_oRowsNode.ListDNodesItemsData.TryGetValue(_7c_Header.Index2Offset_Or_HnidRows, out l_oRowsData))
+					{
+						l_arrbyteRowData = l_oRowsData.RawData;
+						l_iRecordSize = l_arrbyteRowData.Length;
 					}
 
 					Stream l_oStream = null;

@@ -782,17 +782,17 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                Int64 strValue = 0;
+                double strValue = 0;
                 readRefValuefull(ref p_contItemObj, ref p_data);
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
                 }
-                // FileTime is counted in 100 ns ticks from 1601 UTC and converted to local time.
-                // An unreadable value of 0 becomes 1 January 1601 local time, and a negative value
-                // throws and is logged.
-                DateTime TmpDt = DateTime.FromFileTime(strValue);
+                // PtypFloatingTime is a floating-point count of days since 30 December 1899 (an
+                // OLE Automation date). An unreadable value of 0 becomes that day, and a value out
+                // of range throws and is logged.
+                DateTime TmpDt = DateTime.FromOADate(strValue);
                 p_strValue = TmpDt.ToString();
 
             }

@@ -327,7 +327,7 @@ namespace PrinoVex.Recovery.Email
                     // Each allocation runs from rgibTable[k] to rgibTable[k+1], so k+1 is read as
                     // well. The trailing map entry is what makes the next offset available for the
                     // last allocation.
-                    if (refType1 == 0x0 && refVal1 >= 0 && refVal1 < rgibTable.Count)
+                    if (refType1 == 0x0 && refVal1 >= 0 && refVal1 + 1 < rgibTable.Count)
                     {
                         tag7C_startPos = (int)rgibTable[refVal1];
                         tag7C_endPos = (int)rgibTable[refVal1 + 1];
@@ -370,7 +370,7 @@ namespace PrinoVex.Recovery.Email
                     tag7C_Size = 0;
                     // The row matrix is found through the heap id in HnidRows. If it does not
                     // resolve into the map, the size stays 0 and the table comes out empty.
-                    if (refVal2 >= 0 && refVal2 < rgibTable.Count)
+                    if ((header.Index2Offset_Or_HnidRows & 0x1F) == 0 && refVal2 >= 0 && refVal2 + 1 < rgibTable.Count)
                     {
                         tag7C_startPos = (int)rgibTable[refVal2];
                         tag7C_endPos = (int)rgibTable[refVal2 + 1];
@@ -381,6 +381,20 @@ namespace PrinoVex.Recovery.Email
                     _7CRows = iBinaryReader.ReadBytes(tag7C_Size);
                     if (_7CRows.Length != tag7C_Size && tag7C_Size > 0)
                         return false;
+                    // A row matrix too large for the heap is kept in a subnode of the table: then
+                    // HnidRows is that subnode's id (low five bits not 0) and not a heap id.
+                    MessageItem rowsNode = new MessageItem();
+                    MessageItem.ListDNodeItem rowsData;
+                    BTreeIndexLeafNode listNode;
+                    rowsNode.EnryptionType = p_iEncryption;
+                    if ((header.Index2Offset_Or_HnidRows & 0x1F) != 0 && childNode.ListID > 0
+                        && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(childNode.ListID, out listNode)
+                        && readListBlock(ref p_iEncryption, ref listNode, ref rowsNode)
+                        && rowsNode.ListDNodesItemsData.TryGetValue(header.Index2Offset_Or_HnidRows, out rowsData))
+                    {
+                        _7CRows = rowsData.RawData;
+                        tag7C_Size = _7CRows.Length;
+                    }
                     Stream iStreamData = null;
                     BinaryReader iBinaryReaderData = null;
                     iStreamData = new MemoryStream(_7CRows);
@@ -429,7 +443,7 @@ namespace PrinoVex.Recovery.Email
                                     readRefValue(refI, ref refType3, ref refVal3);
                                     // refVal3 must be greater than zero, not just zero or more.
                                     // Index 0 is never followed, unlike the header lookup above.
-                                    if (refType3 == 0x0 && refVal3 > 0 && refVal3 < rgibTable.Count)
+                                    if (refType3 == 0x0 && refVal3 > 0 && refVal3 + 1 < rgibTable.Count)
                                     {
                                         tag7C_startPos = (int)rgibTable[refVal3];
                                         tag7C_endPos = (int)rgibTable[refVal3 + 1];
@@ -455,7 +469,7 @@ namespace PrinoVex.Recovery.Email
                                         refI = BitConverter.ToInt32(dataElment.Data, 0);
 
                                         readRefValue(refI, ref refType3, ref refVal3);
-                                        if (refType3 == 0x0 && refVal3 > 0 && refVal3 < rgibTable.Count)
+                                        if (refType3 == 0x0 && refVal3 > 0 && refVal3 + 1 < rgibTable.Count)
                                         {
                                             tag7C_startPos = (int)rgibTable[refVal3];
                                             tag7C_endPos = (int)rgibTable[refVal3 + 1];
