@@ -194,7 +194,7 @@ namespace PrinoVex.Recovery.Email
 					}
 				}
 
-				if (arrByteData != null && arrByteData.Length <= 0) 
+				if (arrByteData == null || arrByteData.Length <= 0) 
 				{
 					return false;
 				}
@@ -255,7 +255,7 @@ namespace PrinoVex.Recovery.Email
 								{
 									fsMem = new System.IO.MemoryStream((byte[])p_contItemObj.ByteArrPages[index3]);
 									brMem = new System.IO.BinaryReader(fsMem);
-									if (index4 >= 0 && index4 < ((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray.Count) 
+									if (index4 >= 0 && index4 + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray.Count) 
 									{
 										iOffset = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4];
 										iByteOffset1 = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4 + 1];
@@ -293,7 +293,7 @@ namespace PrinoVex.Recovery.Email
 									{
 										fsMem = new System.IO.MemoryStream((byte[])p_contItemObj.ByteArrPages[index3]);
 										brMem = new System.IO.BinaryReader(fsMem);
-										if (index4 >= 0 && index4 < ((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray.Count) 
+										if (index4 >= 0 && index4 + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray.Count) 
 										{
 											iOffset = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4];
 											iByteOffset1 = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4 + 1];
@@ -334,7 +334,7 @@ namespace PrinoVex.Recovery.Email
 			System.IO.Stream fs = null;
 			System.IO.BinaryReader br = null;
 
-			System.IO.StreamWriter sw;
+			System.IO.StreamWriter sw = null;
 			System.IO.FileInfo fi;
 			string dumpFilePath;
 
@@ -442,6 +442,10 @@ namespace PrinoVex.Recovery.Email
 			}
 			catch (System.Exception ex) 
 			{
+				if (sw != null) 
+				{
+					sw.Close();
+				}
 				log4net.ILog logger = PSTReaderManager.m_objLogFile;
 				logger.Fatal("readMappingRecord : Exception reading Map record(MapPageNo,MapRecordNo)=(" + p_contItemObj.MapPageNo.ToString() + "," + p_contItemObj.MapRecordNo.ToString() + "); Exception : " + ex.Message);
 				return false;
@@ -556,10 +560,10 @@ namespace PrinoVex.Recovery.Email
 					}
 					p_Value = szValue;
 				}
-				// PT_I8
+				// PT_I8 (signed)
 				else if (p_data.RefType == 0x14) 
 				{
-					getUInt64Value(ref p_contItemObj, ref p_data, ref szValue);
+					getInt64Value(ref p_contItemObj, ref p_data, ref szValue);
 					p_Value = szValue;
 				}
 				// PT_STRING8

@@ -82,11 +82,11 @@ namespace PrinoVex.Recovery.Email
                 {
                     iOffSet = objBinaryReader.ReadInt32();
 
-                    // An offset is kept only if it lies inside the buffer and is greater than the
-                    // last kept one.
-                    if (iOffSet > 0 && iOffSet < arrBytes.Length)
+                    // An offset is kept only if it lies inside the buffer (or at its end, for an
+                    // empty last item) and is not below the last kept one.
+                    if (iOffSet > 0 && iOffSet <= arrBytes.Length)
                     {
-                        if (iOffSet > iPreviousOffset || i == 0)
+                        if (iOffSet >= iPreviousOffset || i == 0)
                         {
                             arrOffsets.Add(iOffSet);
                             iPreviousOffset = iOffSet;

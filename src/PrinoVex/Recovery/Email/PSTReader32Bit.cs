@@ -344,9 +344,9 @@ namespace PrinoVex.Recovery.Email
 				l_iRowIndex = (Int32)l_bReader_HN.ReadInt32();
 
 				int iReadBytesCount = 0;
-				// The page map must lie inside the block and below 8192, and its count plus two
-				// 16-bit entries must fit as well. For example, 3 allocations at offset 500 take
-				// 500 + (3+2)*2 = 510 bytes.
+				// The page map must lie inside the block and below 8192: its count word and the
+				// count + 2 16-bit entries after it. For example, 3 allocations at offset 500 take
+				// 500 + 2 + (3+2)*2 = 512 bytes.
 				if (l_iHNOffset > 0
 					&& l_iHNOffset < 8192
 					&& l_iHNOffset + 2 <= byte_HN_RawData.Length
@@ -354,8 +354,8 @@ namespace PrinoVex.Recovery.Email
 				{
 					l_oStream_HN.Seek(l_iHNOffset, SeekOrigin.Begin);
 					Int16 l_iNoOfRowIndexes = l_bReader_HN.ReadInt16();
-					if (l_iHNOffset + (((l_iNoOfRowIndexes + 2) * 2)) > 8192
-						|| l_iHNOffset + (((l_iNoOfRowIndexes + 2) * 2)) > byte_HN_RawData.Length)
+					if (l_iHNOffset + 2 + (((l_iNoOfRowIndexes + 2) * 2)) > 8192
+						|| l_iHNOffset + 2 + (((l_iNoOfRowIndexes + 2) * 2)) > byte_HN_RawData.Length)
 						return false;
 
 					Int16 l_iRowIndexOffset = 0;
@@ -590,9 +590,10 @@ namespace PrinoVex.Recovery.Email
 								}
 								else if (l_oData.RefType == 0x07)
 								{
-									// Types 0x07 and 0x40 are read as FILETIME ticks and shown in
-									// local time using the current culture's format.
-									DateTime l_oDateVal = DateTime.FromFileTime(BitConverter.ToInt64(l_oData.Data, 0));
+									// Type 0x07 is a floating-point count of days since 30 December
+									// 1899 (an OLE Automation date), shown in the current
+									// culture's format; type 0x40 below is FILETIME ticks.
+									DateTime l_oDateVal = DateTime.FromOADate(BitConverter.ToDouble(l_oData.Data, 0));
 									l_oRow[columnName] = l_oDateVal.ToString();
 								}
                                 else if (l_oData.RefType == 0x0A)
@@ -609,7 +610,7 @@ namespace PrinoVex.Recovery.Email
                                 }
 								else if (l_oData.RefType == 0x14)
 								{
-                                    UInt64 l_iValue = BitConverter.ToUInt64(l_oData.Data, 0);
+                                    Int64 l_iValue = BitConverter.ToInt64(l_oData.Data, 0);
 									l_oRow[columnName] = l_iValue.ToString();
 								}
 								else if (l_oData.RefType == 0x40)

@@ -41,8 +41,8 @@ namespace PrinoVex.Recovery.Email
             {
 
                 // Only items of type 0x7CEC fill the header, columns and row data. Any other type
-                // leaves tcolData null, so the method falls through to the row decoding with
-                // nothing to read and ends in the catch.
+                // leaves tcolData null, so the method returns false at the check after this
+                // block.
                 if (p_contItemObj.Type == 0x7CEC)
                 {
                     iHeaderPageNo = 0;
@@ -203,9 +203,8 @@ namespace PrinoVex.Recovery.Email
                         }
                     }
                 }
-                // Only an empty array is rejected here. A null tcolData reaches the MemoryStream
-                // constructor, which throws, and the outer catch turns that into a false result.
-                if (tcolData != null && tcolData.Length <= 0)
+                // A null or empty tcolData means there are no row bytes to read.
+                if (tcolData == null || tcolData.Length <= 0)
                 {
                     return false;
                 }
@@ -269,13 +268,11 @@ namespace PrinoVex.Recovery.Email
 
                                     subFileStream = new MemoryStream((byte[])p_contItemObj.ByteArrPages[iMapGetPageNo]);
                                     subBinF = new BinaryReader(subFileStream);
-                                    if (iMapGetBTOffset >= 0 && iMapGetBTOffset < ((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray.Count)
+                                    if (iMapGetBTOffset >= 0 && iMapGetBTOffset + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray.Count)
                                     {
                                         iRecordStart = (Int32)((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray[iMapGetBTOffset];
-                                        // Unlike the map record read above, this reads
-                                        // IndexArray[iMapGetBTOffset + 1] without checking the
-                                        // count. For the last entry that throws, and the catch
-                                        // aborts the whole table.
+                                        // The record ends where the next entry begins, so
+                                        // that entry has to exist as well.
                                         iRecordEnd = (Int32)((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray[iMapGetBTOffset + 1];
                                         multVal = iRecordEnd - iRecordStart;
                                         subFileStream.Seek(iRecordStart, SeekOrigin.Begin);
@@ -313,7 +310,7 @@ namespace PrinoVex.Recovery.Email
 
                                         subFileStream = new MemoryStream((byte[])p_contItemObj.ByteArrPages[iMapGetPageNo]);
                                         subBinF = new BinaryReader(subFileStream);
-                                        if (iMapGetBTOffset >= 0 && iMapGetBTOffset < ((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray.Count)
+                                        if (iMapGetBTOffset >= 0 && iMapGetBTOffset + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray.Count)
                                         {
                                             iRecordStart = (Int32)((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray[iMapGetBTOffset];
                                             iRecordEnd = (Int32)((MessageItem.PageData)p_contItemObj.PDataPages[iMapGetPageNo]).IndexArray[iMapGetBTOffset + 1];
@@ -356,6 +353,7 @@ namespace PrinoVex.Recovery.Email
             byte[] PagDat = null;
             Stream fileReader = null;
             BinaryReader fileBinReader = null;
+            StreamWriter IndxMapped = null;
 
             try
             {
@@ -384,7 +382,7 @@ namespace PrinoVex.Recovery.Email
 
                         p_contItemObj.DataItems = new ArrayList();
 
-                        StreamWriter IndxMapped = null;
+                        IndxMapped = null;
                         // A CSV dump of the map is written only when this fixed directory exists.
                         // Failing to create the file is ignored, and parsing goes on without the
                         // dump.
@@ -432,8 +430,6 @@ namespace PrinoVex.Recovery.Email
                         }
                         if (IndxMapped != null)
                         {
-                            // The dump file is only closed on the normal path. An exception inside
-                            // the loop leaves it open.
                             IndxMapped.Close();
                         }
                     }
@@ -445,6 +441,8 @@ namespace PrinoVex.Recovery.Email
             }
             catch (Exception E)
             {
+                if (IndxMapped != null)
+                    IndxMapped.Close();
                 PSTReaderManager.m_objLogFile.Fatal(E.Message);
                 PSTReaderManager.m_objLogFile.Fatal(E.StackTrace);
                 return false;
@@ -574,7 +572,7 @@ namespace PrinoVex.Recovery.Email
                 //PtypInteger64 0x0014 64-bit signed (long) integer;  Reference contains the byte sequence for the 8-byte signed integer.
                 if (p_data.RefType == 0x0014)
                 {
-                    getUInt64Value(ref p_contItemObj, ref p_data, ref strTmpValue);
+                    getInt64Value(ref p_contItemObj, ref p_data, ref strTmpValue);
                     p_Value = strTmpValue;
                 }
 

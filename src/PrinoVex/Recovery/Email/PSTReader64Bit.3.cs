@@ -78,17 +78,18 @@ namespace PrinoVex.Recovery.Email
                     for (int i = 0; i < length; i++)
                     {
                         nOffSet = reBinaryReader.ReadInt32();
-                        if (nOffSet > 0 && nOffSet < arrBuffer.Length)
+                        if (nOffSet > 0 && nOffSet <= arrBuffer.Length)
                         {
-                            if (nOffSet > nMultiOffSet || i == 0)
+                            if (nOffSet >= nMultiOffSet || i == 0)
                             {
                                 arrMultiOffsets.Add(nOffSet);
                                 nMultiOffSet = nOffSet;
                             }
                         }
                     }
-                    // Offsets that are out of range, zero or not increasing are dropped, so any
-                    // mismatch with the count means the table is unusable and nothing is returned.
+                    // Offsets that are out of range, zero or decreasing are dropped (an empty
+                    // entry repeats the next offset, or the buffer end), so any mismatch with the
+                    // count means the table is unusable and nothing is returned.
                     if (length != arrMultiOffsets.Count)
                         return;
                     for (int i = 0; i < arrMultiOffsets.Count; i++)

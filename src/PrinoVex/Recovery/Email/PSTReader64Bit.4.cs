@@ -84,8 +84,8 @@ namespace PrinoVex.Recovery.Email
 
                         m_fileStream.Position = (long)m_arrBCTabNormalMarkLst[i] - 2;
                         // Reads a full 8192-byte window unless the file ends first. In that case
-                        // it reads only up to the end of the file, measured from the marker.
-                        iSize = ((long)m_arrBCTabNormalMarkLst[i] + 8192) < m_fileStream.Length ? 8192 : (int)(m_fileStream.Length - (long)m_arrBCTabNormalMarkLst[i]);
+                        // it reads only up to the end of the file, measured from the window start.
+                        iSize = ((long)m_arrBCTabNormalMarkLst[i] - 2 + 8192) <= m_fileStream.Length ? 8192 : (int)(m_fileStream.Length - ((long)m_arrBCTabNormalMarkLst[i] - 2));
                         arrBcBuffer = m_BinaryReader.ReadBytes(iSize);
                         // A short read means the window ran past the end of the stream, so the
                         // candidate is dropped.

@@ -538,9 +538,9 @@ namespace PrinoVex.Recovery.Email
                                     }
                                     else if (dataElment.RefType == 0x7)
                                     {
-                                        // Type 0x7 is read here as a Windows FILETIME. Its
-                                        // conversion is the same as for type 0x40.
-                                        DateTime dateTime = DateTime.FromFileTime(BitConverter.ToInt64(dataElment.Data, 0));
+                                        // Type 0x7 is a floating-point count of days since 30
+                                        // December 1899 (an OLE Automation date).
+                                        DateTime dateTime = DateTime.FromOADate(BitConverter.ToDouble(dataElment.Data, 0));
                                         dataRow[dataElmentColumnName] = dateTime.ToString();
                                     }
                                     else if (dataElment.RefType == 0xa)
@@ -557,7 +557,7 @@ namespace PrinoVex.Recovery.Email
                                     }
                                     else if (dataElment.RefType == 0x14)
                                     {
-                                        dataRow[dataElmentColumnName] = BitConverter.ToUInt64(dataElment.Data, 0).ToString();
+                                        dataRow[dataElmentColumnName] = BitConverter.ToInt64(dataElment.Data, 0).ToString();
                                     }
                                     else if (dataElment.RefType == 0x40)
                                     {

@@ -582,12 +582,13 @@ namespace PrinoVex.Recovery.Email
                 case 0x06:
                     return BitConverter.ToInt64(l_arrData, 0).ToString();
                 case 0x07:
+                    return DateTime.FromOADate(BitConverter.ToDouble(l_arrData, 0)).ToString();
                 case 0x40:
                     return DateTime.FromFileTime(BitConverter.ToInt64(l_arrData, 0)).ToString();
                 case 0x0B:
                     return BitConverter.ToBoolean(l_arrData, 0) ? "1" : "0";
                 case 0x14:
-                    return BitConverter.ToUInt64(l_arrData, 0).ToString();
+                    return BitConverter.ToInt64(l_arrData, 0).ToString();
                 case 0x1E:
                     return Encoding.GetEncoding("iso-8859-1").GetString(l_arrData);
                 case 0x1F:
