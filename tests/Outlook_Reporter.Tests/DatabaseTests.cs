@@ -187,5 +187,70 @@ namespace Outlook_Reporter.Tests
                 File.Delete(strFile);
             }
         }
+
+        [Fact]
+        public void ReportDatabaseKeepsValuesAsWrittenAndTakesAttachmentBatchesWhole()
+        {
+            Operation objOperation = new Operation();
+            DataAccessLayer objDAL = new DataAccessLayer(DataAccess.m_ConnectionString, DataAccessLayer.StoreType.MSAccess);
+            int intMID = objOperation.creatreDatabaseMasterTable(new string[] { NewPSTName(), "NO", "" });
+            int intFolder = objOperation.creatreDatabaseFolderTable(new string[] { intMID.ToString(), "Projects\\007", "0", "007" });
+            Assert.Equal("007", objDAL.ReadRecord(TableName.StrFolderTable, new string[] { "FOLDER_NAME" }, "FOLDER_ID = " + intFolder).Tables[0].Rows[0][0]);
+
+            DataTable objAttachments = new DataTable("Attachments");
+            foreach (string strColumn in new string[] { "ITEM_ID", "ATTACMENT_TYPE", "ATTACMENT_SIZE", "M_ID" })
+                objAttachments.Columns.Add(strColumn);
+            objAttachments.Rows.Add("123456789", ".pdf", "104857600", intMID.ToString());
+            Assert.True(objDAL.ExecuteQueryBatch(objAttachments, DataAccess.m_ConnectionString));
+            DataRow objRow = objDAL.ReadRecord(TableName.StrAttachTable, null, "M_ID = " + intMID).Tables[0].Rows[0];
+            Assert.Equal("123456789|104857600", objRow["ITEM_ID"] + "|" + objRow["ATTACMENT_SIZE"]);
+        }
+
+        private static void WithSQLiteStore(Action<DataAccessLayer> p_actTest)
+        {
+            string strFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            try
+            {
+                DataAccessLayer objDAL = new DataAccessLayer("Data Source=" + strFile + ";Version=3;New=True;", DataAccessLayer.StoreType.SQLite);
+                objDAL.ExecuteQuery(new StringBuilder("CREATE TABLE Email (EmailID INTEGER PRIMARY KEY, Subject TEXT, Code TEXT, ReceivedTime DATETIME)"));
+                p_actTest(objDAL);
+            }
+            finally
+            {
+                File.Delete(strFile);
+            }
+        }
+
+        [Fact]
+        public void SQLiteStoreGivesTheNewIdAndUpdatesWithNullsAndCodes()
+        {
+            WithSQLiteStore(objDAL =>
+            {
+                int intID;
+                Assert.True(objDAL.CreateRecord("Email", new string[] { "Subject", "Code" }, new string[] { "Hello", "1" }, out intID));
+                Assert.Equal(1, intID);
+
+                Assert.True(objDAL.UpdateRecord("Email", new string[] { "Subject", "Code" }, new string[] { null, "0042" }, "EmailID", intID.ToString()));
+                DataRow objRow = objDAL.ReadRecord("Email", null, "EmailID = 1").Tables[0].Rows[0];
+                Assert.Equal("|0042", objRow["Subject"] + "|" + objRow["Code"]);
+                Assert.True(objDAL.UpdateRecord("Email", new string[] { "Code" }, new string[] { "08" }, "EmailID = 1"));
+                Assert.Equal("08", objDAL.ReadRecord("Email", null, "EmailID = 1").Tables[0].Rows[0]["Code"]);
+            });
+        }
+
+        [Fact]
+        public void SQLiteStoreFiltersOnTheValuesThatConvertAndBuildsTheEmailIndex()
+        {
+            WithSQLiteStore(objDAL =>
+            {
+                Assert.True(objDAL.CreateRecord("Email", new string[] { "Subject", "Code" }, new string[] { "Hello", "A1" }));
+                string strFilter = objDAL.prepareFilter(new Filter[] { new Filter { FieldName = "Code", Value = "A1" },
+                    new Filter { FieldName = "ReceivedTime", Value = "next week" } }, objDAL.getDataTypes("Email"));
+                Assert.Equal("Code = 'A1'", strFilter);
+
+                objDAL.IndexQuery();
+                Assert.True(objDAL.RecordExist("SELECT 1 FROM sqlite_master WHERE type = 'index' AND name = 'EmailIndex'"));
+            });
+        }
     }
 }

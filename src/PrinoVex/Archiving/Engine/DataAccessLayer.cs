@@ -231,8 +231,14 @@ namespace PrinoVex.Archiving.Engine
 
             myDataAdapter.InsertCommand.Connection = myConnection;
             myDataAdapter.InsertCommand.Connection.Open();
-            myDataAdapter.Update(p_objRecords);
-            myDataAdapter.InsertCommand.Connection.Close();
+            try
+            {
+                myDataAdapter.Update(p_objRecords);
+            }
+            finally
+            {
+                myDataAdapter.InsertCommand.Connection.Close();
+            }
             return true;
         }
 
@@ -241,9 +247,9 @@ namespace PrinoVex.Archiving.Engine
             switch (p_strType.ToUpper())
             {
                 case "SYSTEM.STRING": return OleDbType.LongVarChar;
-                case "DATETIME": return OleDbType.DBDate;
-                case "INTEGER": return OleDbType.Integer;
-                case "BOOLEAN": return OleDbType.Boolean;
+                case "SYSTEM.DATETIME": return OleDbType.DBDate;
+                case "SYSTEM.INT32": return OleDbType.Integer;
+                case "SYSTEM.BOOLEAN": return OleDbType.Boolean;
 
             }
 
@@ -264,7 +270,7 @@ namespace PrinoVex.Archiving.Engine
                 for (int i = 0; i < fields.Length; i++)
                 {
                     qfields = qfields + "[" + fields[i] + "],";
-                    if (int.TryParse(data[i], out numScan))
+                    if (int.TryParse(data[i], out numScan) && numScan.ToString() == data[i])
                     {
                         query = query + data[i] + ",";
                     }
@@ -393,10 +399,10 @@ namespace PrinoVex.Archiving.Engine
                 int numScan = 0;
                 for (int i = 0; i < fields.Length; i++)
                 {
-                    if (int.TryParse(data[i], out numScan))
+                    if (int.TryParse(data[i], out numScan) && numScan.ToString() == data[i])
                         strQuery.Append(fields[i] + " =  " + data[i] + "  ,");
                     else
-                        strQuery.Append(fields[i] + " = '" + data[i].Replace("'", "''").Replace("\0", "\\0") + "' ,");
+                        strQuery.Append(fields[i] + " = '" + (data[i] ?? "").Replace("'", "''").Replace("\0", "\\0") + "' ,");
                 }
                 string temp = strQuery.ToString();
                 strQuery = new StringBuilder("");
@@ -584,10 +590,14 @@ namespace PrinoVex.Archiving.Engine
             {
 
                 string query = null;
-                if (m_DatabaseType == StoreType.MSAccess)
+                if (m_DatabaseType == StoreType.MSAccess || m_DatabaseType == StoreType.SqlServer)
                 {
 
                     query = "SELECT TOP 1 * FROM " + tableName;
+                }
+                else if (m_DatabaseType == StoreType.Oracle)
+                {
+                    query = "SELECT * FROM " + tableName + " WHERE ROWNUM <= 1";
                 }
                 else
                 {
@@ -635,8 +645,6 @@ namespace PrinoVex.Archiving.Engine
 
             foreach (Filter objFilter in filters)
             {
-                if (!String.IsNullOrEmpty(Query))
-                    Query += " AND ";
                 try
                 {
 
@@ -724,6 +732,8 @@ namespace PrinoVex.Archiving.Engine
                         }
                     }
 
+                    if (!String.IsNullOrEmpty(Query))
+                        Query += " AND ";
                     if (strQuery.EndsWith(" = ") && Value == "null")
                         Query += (strQuery.Replace(" = ", " Is ") + Value);
                     else
@@ -775,16 +785,22 @@ namespace PrinoVex.Archiving.Engine
 
             myDataAdapter.InsertCommand = new OleDbCommand(cmdText);
 
-            myDataAdapter.InsertCommand.Parameters.Add("@ITEM_ID", OleDbType.LongVarChar, 8, "ITEM_ID");
-            myDataAdapter.InsertCommand.Parameters.Add("@ATTACMENT_TYPE", OleDbType.LongVarChar, 8, "ATTACMENT_TYPE");
-            myDataAdapter.InsertCommand.Parameters.Add("@ATTACMENT_SIZE", OleDbType.LongVarChar, 8, "ATTACMENT_SIZE");
-            myDataAdapter.InsertCommand.Parameters.Add("@M_ID", OleDbType.LongVarChar, 8, "M_ID");
+            myDataAdapter.InsertCommand.Parameters.Add("@ITEM_ID", OleDbType.LongVarChar, 250, "ITEM_ID");
+            myDataAdapter.InsertCommand.Parameters.Add("@ATTACMENT_TYPE", OleDbType.LongVarChar, 250, "ATTACMENT_TYPE");
+            myDataAdapter.InsertCommand.Parameters.Add("@ATTACMENT_SIZE", OleDbType.LongVarChar, 250, "ATTACMENT_SIZE");
+            myDataAdapter.InsertCommand.Parameters.Add("@M_ID", OleDbType.LongVarChar, 250, "M_ID");
 
             myDataAdapter.InsertCommand.Connection = myConnection;
             myDataAdapter.InsertCommand.Connection.Open();
-            myDataAdapter.Update(p_objTable);
-            myDataAdapter.InsertCommand.Connection.Close();
-            return false;
+            try
+            {
+                myDataAdapter.Update(p_objTable);
+            }
+            finally
+            {
+                myDataAdapter.InsertCommand.Connection.Close();
+            }
+            return true;
         }
 
 
@@ -802,9 +818,9 @@ namespace PrinoVex.Archiving.Engine
 
                 if (cmd.ExecuteNonQuery() > 0)
                 {
-                    string idQry = "Select @@Identity";
+                    string idQry = m_DatabaseType == StoreType.SQLite ? "SELECT last_insert_rowid()" : "Select @@Identity";
                     cmd.CommandText = idQry;
-                    id = (int)cmd.ExecuteScalar();
+                    id = Convert.ToInt32(cmd.ExecuteScalar());
                     return true;
                 }
                 else
@@ -840,7 +856,7 @@ namespace PrinoVex.Archiving.Engine
                 switch (m_DatabaseType)
                 {
                     case StoreType.SqlServer:
-                        query = "SELECT 1 FROM sys.tables WHERE name = '" + tableName.Replace("'", "''") + "' AND schema_id = SCHEMA_ID('myschema')";
+                        query = "SELECT 1 FROM sys.tables WHERE name = '" + tableName.Replace("'", "''") + "' AND schema_id = SCHEMA_ID()";
                         exist = this.RecordExist(query);
                         break;
 
@@ -944,7 +960,7 @@ namespace PrinoVex.Archiving.Engine
                 int numScan = 0;
                 for (int i = 0; i < fields.Length; i++)
                 {
-                    if (int.TryParse(data[i], out numScan))
+                    if (int.TryParse(data[i], out numScan) && numScan.ToString() == data[i])
                         strQuery.Append(fields[i] + " =  " + data[i] + "  ,");
                     else
                         strQuery.Append(fields[i] + " = '" + (data[i] ?? "").Replace("'", "''") + "' ,");
@@ -1182,7 +1198,7 @@ namespace PrinoVex.Archiving.Engine
             {
                 conn = getConnection();
                 conn.Open();
-                query = "DROP INDEX EmailIndex; ";
+                query = "DROP INDEX IF EXISTS EmailIndex; ";
                 cmd1 = getCommand(query.ToString(), conn);
                 cmd1.ExecuteNonQuery();
 
