@@ -17,12 +17,13 @@ namespace PrinoVex.Gadgets
         // Create a csv file from a datatable by row by row
         internal void CreateCSVfile(DataTable dtable, string strFilePath, bool append)
         {
+            StreamWriter sw = null;
             try
             {
                 string tmp = null;
                 // With append true, the header line is written again on every call, so each call
                 // adds a header followed by its rows.
-                StreamWriter sw = new StreamWriter(strFilePath,append);
+                sw = new StreamWriter(strFilePath,append);
 
                 int iColCount = dtable.Columns.Count;
                 for (int i = 0; i < iColCount; i++)
@@ -43,11 +44,16 @@ namespace PrinoVex.Gadgets
                         if (!Convert.IsDBNull(dr[i]))
                         {
                             tmp = dr[i].ToString();
-                            // Turns escaped sequences back into characters. "%2F" is replaced
-                            // before "%25", so "a%252Fb" becomes "a%2Fb", not "a/b".
+                            // Turns escaped sequences back into characters. "%25" is replaced
+                            // last, so "a%252Fb" becomes "a%2Fb", not "a/b", and "a%255C"
+                            // becomes "a%5C", not "a\".
                             tmp = tmp.Replace("%2F","/");
-                            tmp = tmp.Replace("%25", "%");
                             tmp = tmp.Replace("%5C", "\\");
+                            tmp = tmp.Replace("%25", "%");
+                            // A field holding a comma, a double quote or a line break is put in
+                            // double quotes, with its own double quotes doubled.
+                            if (tmp.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) >= 0)
+                                tmp = "\"" + tmp.Replace("\"", "\"\"") + "\"";
                             sw.Write(tmp);
                         }
                         if (i < iColCount - 1)
@@ -64,6 +70,11 @@ namespace PrinoVex.Gadgets
                 // Errors are logged and not rethrown. The caller gets no signal, and the file may
                 // be left partly written.
                 ExceptionLogger.LogError("CSVReport::", "CreateCSV", ex);
+            }
+            finally
+            {
+                if (sw != null)
+                    sw.Close();
             }
         }
     }
