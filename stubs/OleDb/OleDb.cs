@@ -132,21 +132,8 @@ namespace System.Data.OleDb
         public override void Cancel() { m_Command.Cancel(); }
         public override void Prepare() { m_Command.Prepare(); }
         protected override DbParameter CreateDbParameter() { return m_Command.CreateParameter(); }
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { BindSizes(); return m_Command.ExecuteReader(behavior); }
-        public override int ExecuteNonQuery() { BindSizes(); return m_Command.ExecuteNonQuery(); }
-
-        /// <summary>
-        /// Like OLE DB, sends no more than Size characters of a text parameter that has a Size.
-        /// </summary>
-        private void BindSizes()
-        {
-            foreach (SqliteParameter objParameter in m_Command.Parameters)
-            {
-                string strValue = objParameter.Value as string;
-                if (objParameter.Size > 0 && strValue != null && strValue.Length > objParameter.Size)
-                    objParameter.Value = strValue.Substring(0, objParameter.Size);
-            }
-        }
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { return m_Command.ExecuteReader(behavior); }
+        public override int ExecuteNonQuery() { return m_Command.ExecuteNonQuery(); }
 
         /// <summary>
         /// Jet's "Select @@Identity" is the last AutoNumber of this connection, as Int32.
@@ -175,7 +162,7 @@ namespace System.Data.OleDb
 
         /// <summary>
         /// Adds a parameter filled from sourceColumn by OleDbDataAdapter.Update. The value is bound
-        /// as given, cut to size characters; the column's type converts it, as Jet does.
+        /// as given; the column's type converts it, as Jet does.
         /// </summary>
         public DbParameter Add(string name, OleDbType oleDbType, int size, string sourceColumn)
         {
