@@ -167,6 +167,16 @@ namespace Outlook_Reporter.Tests
         }
 
         [Fact]
+        public void CheckFileFormat_GivesTheReaderOfTheLastScan_AlsoAfterAUnicodeScanOnTheSameScan()
+        {
+            Scan scan = new Scan();
+            Assert.True(scan.scanPST(DataFile("sample-unicode-none.pst")));
+            Assert.IsType<PSTReader64Bit>(scan.CheckFileFormat());
+            Assert.True(scan.scanPST(DataFile("sample-ansi-none.pst")));
+            Assert.IsType<PSTReader32Bit>(scan.CheckFileFormat());
+        }
+
+        [Fact]
         public void GetItem_PicksTheClassByMessageClass_AnyOtherClassIsEMail()
         {
             Dictionary<string, int> types = new Dictionary<string, int>();

@@ -47,6 +47,7 @@ namespace Outlook_Reporter.BAL
                         PSTReaderManager.m_RecoveryError = "Invalid PST file format";
                         IsSkipEntered = false;
                     }
+                    formatSelector.Dispose();
                     if (pstReaderGenericObj == null && !IsSkipEntered)
                     {
                         return false;
@@ -86,12 +87,13 @@ namespace Outlook_Reporter.BAL
         {
             try
             {
-                // The 64-bit cast is tried first. If it throws, the 32-bit cast is tried. The
-                // fields keep values from earlier calls.
+                // The 64-bit cast is tried first. If it throws, the 64-bit field is cleared and
+                // the 32-bit cast is tried, so a reader of an earlier call is not returned.
                 PSTunicodeObject = (PSTReader64Bit)pstReaderGenericObj;
             }
             catch (Exception)
             {
+                PSTunicodeObject = null;
                 try
                 {
                     PSTAsciiObject = (PSTReader32Bit)pstReaderGenericObj;
