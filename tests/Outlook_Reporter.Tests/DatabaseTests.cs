@@ -145,6 +145,23 @@ namespace Outlook_Reporter.Tests
                     Convert.ToInt32(r["Count"]), Convert.ToDouble(r["Size"]), Convert.ToInt32(r["Attachment"]))).OrderBy(s => s));
         }
 
+        [Fact]
+        public void TopSendersAndRecipientsGiveOnlyTheAskedNumberOfTheBusiest()
+        {
+            Operation objOperation = new Operation();
+            int intMID = objOperation.creatreDatabaseMasterTable(new string[] { NewPSTName(), "NO", "" });
+            int intInbox = objOperation.creatreDatabaseFolderTable(new string[] { intMID.ToString(), "Inbox", "1", "Inbox" });
+            objOperation.creatreDatabaseEmailTable(Item(intInbox, "E-MAIL", 1048576, 0, "a@x.com", "b@x.com", 2021, intMID), false);
+            objOperation.creatreDatabaseEmailTable(Item(intInbox, "E-MAIL", 1048576, 0, "a@x.com", "b@x.com", 2021, intMID), false);
+            objOperation.creatreDatabaseEmailTable(Item(intInbox, "E-MAIL", 1048576, 0, "a@x.com", "c@x.com", 2021, intMID), false);
+            objOperation.creatreDatabaseEmailTable(Item(intInbox, "E-MAIL", 1048576, 0, "d@x.com", "c@x.com", 2021, intMID), false);
+            objOperation.creatreDatabaseEmailTable(Item(intInbox, "E-MAIL", 1048576, 0, "d@x.com", "b@x.com", 2021, intMID), false);
+            objOperation.creatreDatabaseEmailTable(Item(intInbox, "E-MAIL", 1048576, 0, "e@x.com", "f@x.com", 2021, intMID), true);
+
+            Assert.Equal(new[] { "a@x.com|3|3", "d@x.com|2|2" }, Rows(objOperation.ReadTopSender(2, intMID), "Sender"));
+            Assert.Equal(new[] { "b@x.com|3|3" }, Rows(objOperation.ReadTopRecipent(1, intMID), "Recipient"));
+        }
+
         private static string[] Rows(DataTable p_objTable, string p_strFirstColumn)
         {
             Assert.Equal(p_strFirstColumn, p_objTable.Columns[0].ColumnName);

@@ -31,6 +31,7 @@ namespace Outlook_Reporter.DAL
             }
             catch(Exception ex)
             {
+                Outlook_Reporter.Common.ExceptionLogger.LogError("Operation::", "Operation", ex);
             }
         }
 
@@ -382,12 +383,16 @@ namespace Outlook_Reporter.DAL
             try
             {
                 // Only rows whose ITEM_TYPE is exactly 'E-MAIL' are counted. The busiest
-                // recipients come first.
+                // recipients come first, and only the first p_intCount of them are kept.
                 string f_strQuery = "SELECT EMAIL_TABLE.RECIPIENT_EMIALID, Count(EMAIL_TABLE.RECIPIENT_EMIALID), ROUND((SUM(ITEM_SIZE)/(1024*1024)),2) FROM EMAIL_TABLE WHERE ITEM_TYPE='E-MAIL' AND"
                               + " M_ID='" + p_intMID + "' GROUP BY EMAIL_TABLE.RECIPIENT_EMIALID ORDER BY Count(EMAIL_TABLE.RECIPIENT_EMIALID) DESC";
                 StringBuilder f_strSQLQuery = new StringBuilder(f_strQuery);
                 f_objData = f_objDAL.ExecuteRead(f_strSQLQuery);
                 f_objTable = f_objData.Tables[0];
+                while (f_objTable.Rows.Count > p_intCount)
+                {
+                    f_objTable.Rows.RemoveAt(p_intCount);
+                }
                 f_objTable.Columns[0].ColumnName = "Recipient";
                 f_objTable.Columns[1].ColumnName = "Count";
                 f_objTable.Columns[2].ColumnName = "Size";
@@ -405,13 +410,18 @@ namespace Outlook_Reporter.DAL
             DataSet f_objData = null;
             try
             {
-                // The busiest senders come first, over 'E-MAIL' items only.
+                // The busiest senders come first, over 'E-MAIL' items only, and only the first
+                // p_intCount of them are kept.
                 string f_strQuery = "SELECT EMAIL_TABLE.SENDER_EMAILID , Count(EMAIL_TABLE.SENDER_EMAILID), "
                                 + "ROUND(SUM((ITEM_SIZE)/(1024*1024)),2) FROM EMAIL_TABLE WHERE ITEM_TYPE='E-MAIL' "
                                 + "AND M_ID ='" + p_intMID + "' GROUP BY EMAIL_TABLE.SENDER_EMAILID ORDER BY Count(EMAIL_TABLE.SENDER_EMAILID) DESC";
                 StringBuilder f_strSQLQuery = new StringBuilder(f_strQuery);
                 f_objData = f_objDAL.ExecuteRead(f_strSQLQuery);
                 f_objTable = f_objData.Tables[0];
+                while (f_objTable.Rows.Count > p_intCount)
+                {
+                    f_objTable.Rows.RemoveAt(p_intCount);
+                }
                 f_objTable.Columns[0].ColumnName = "Sender";
                 f_objTable.Columns[1].ColumnName = "Count";
                 f_objTable.Columns[2].ColumnName = "Size";
