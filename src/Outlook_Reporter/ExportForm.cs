@@ -37,6 +37,10 @@ namespace Outlook_Reporter
             try
             {
                 //Open FolderBrowserDialog
+                if (objFolderObj != null)
+                {
+                    objFolderObj.Dispose();
+                }
                 objFolderObj = new FolderBrowserDialog();
                 // Cancel keeps the previous destination, so the text box and m_strDestPath stay in
                 // step.
@@ -59,8 +63,8 @@ namespace Outlook_Reporter
         private void btnExport_Click(object sender, EventArgs e)
         {
             // Both buttons stay disabled after a success because the form closes; they are
-            // re-enabled only on the two invalid-selection paths, so an exception caught below
-            // leaves them disabled.
+            // re-enabled on the two invalid-selection paths, when no report was written and when
+            // an exception is caught below.
             btnDest.Enabled = false;
             btnExport.Enabled = false;
             CSVReport objCSVReport = new CSVReport();
@@ -73,7 +77,7 @@ namespace Outlook_Reporter
                     try
                     {
                         // When All is ticked, the individual boxes are ignored and all five
-                        // reports are attempted.
+                        // reports are attempted; a table that is null is skipped.
                         if (ChkBoxAll.Checked)
                         {
                             blnIsSelectedAllFlag = true;
@@ -81,7 +85,7 @@ namespace Outlook_Reporter
                             {
                                 // Each report has its own try block, so one failed file is logged
                                 // and the rest are still written; m_blnStatusFlag becomes true
-                                // even if every file failed.
+                                // only once a file was written.
                                 try
                                 {
                                     // The time stamp uses hyphens instead of colons, which Windows
@@ -89,7 +93,11 @@ namespace Outlook_Reporter
                                     // exports in different seconds do not overwrite each other.
                                     // Example: TopSender2024-03-05 14-07-09.csv.
                                     strPath = m_strDestPath + "\\TopSender" + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".csv";
-                                    objCSVReport.CreateCSVfile(TabControl.f_objSenderDtTble, strPath, true);
+                                    if (TabControl.f_objSenderDtTble != null)
+                                    {
+                                        objCSVReport.CreateCSVfile(TabControl.f_objSenderDtTble, strPath, true);
+                                        m_blnStatusFlag = true;
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
@@ -99,7 +107,11 @@ namespace Outlook_Reporter
                                 try
                                 {
                                     strPath = m_strDestPath + "\\TopRecipient" + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".csv";
-                                    objCSVReport.CreateCSVfile(TabControl.f_objRecipentDtTble, strPath, true);
+                                    if (TabControl.f_objRecipentDtTble != null)
+                                    {
+                                        objCSVReport.CreateCSVfile(TabControl.f_objRecipentDtTble, strPath, true);
+                                        m_blnStatusFlag = true;
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
@@ -109,7 +121,11 @@ namespace Outlook_Reporter
                                 try
                                 {
                                     strPath = m_strDestPath + "\\AttachmentWise" + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".csv";
-                                    objCSVReport.CreateCSVfile(TabControl.f_objDataTbleAttachType, strPath, true);
+                                    if (TabControl.f_objDataTbleAttachType != null)
+                                    {
+                                        objCSVReport.CreateCSVfile(TabControl.f_objDataTbleAttachType, strPath, true);
+                                        m_blnStatusFlag = true;
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
@@ -119,7 +135,11 @@ namespace Outlook_Reporter
                                 try
                                 {
                                     strPath = m_strDestPath + "\\YearWise" + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".csv";
-                                    objCSVReport.CreateCSVfile(TabControl.f_dbTableYear, strPath, true);
+                                    if (TabControl.f_dbTableYear != null)
+                                    {
+                                        objCSVReport.CreateCSVfile(TabControl.f_dbTableYear, strPath, true);
+                                        m_blnStatusFlag = true;
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
@@ -129,14 +149,16 @@ namespace Outlook_Reporter
                                 try
                                 {
                                     strPath = m_strDestPath + "\\FolderWise" + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".csv";
-                                    objCSVReport.CreateCSVfile(TabControl.f_dbTableFolderWise, strPath, true);
+                                    if (TabControl.f_dbTableFolderWise != null)
+                                    {
+                                        objCSVReport.CreateCSVfile(TabControl.f_dbTableFolderWise, strPath, true);
+                                        m_blnStatusFlag = true;
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
                                     ExceptionLogger.LogError("ExportForm::", "btnExport_Click", ex);
                                 }
-
-                                m_blnStatusFlag = true;
                             }
                             catch (Exception ex)
                             {
@@ -179,18 +201,27 @@ namespace Outlook_Reporter
                                 m_blnStatusFlag = true;
                             }
                         }
-                        // If every ticked table is null, no file is written, no message is shown
-                        // and the form stays open with both buttons disabled.
+                        // If every ticked table is null, no file is written; the user is told and
+                        // the form stays open with both buttons enabled again.
                         if (m_blnStatusFlag)
                         {
                             Util.ShowAlert(MessageClass.APPTITLE, "Export to CSV is done successfully." +
                                "You can get CSV file under following path " + m_strDestPath + ".");
                             this.Close();
                         }
+                        else
+                        {
+                            Util.ShowAlert(MessageClass.APPTITLE, "No report was exported.");
+                            btnDest.Enabled = true;
+                            btnExport.Enabled = true;
+                        }
                     }
                     catch (Exception ex)
                     {
                         ExceptionLogger.LogError("ExportForm::", "btnExport_Click", ex);
+                        Util.ShowAlert(MessageClass.APPTITLE, "Export to CSV failed. " + ex.Message);
+                        btnDest.Enabled = true;
+                        btnExport.Enabled = true;
                     }
                 }
                 else

@@ -140,6 +140,31 @@ namespace Outlook_Reporter.Tests
         }
 
         [Fact]
+        public void ExportOfReportsNotMade_SaysNothingWasExportedAndLeavesTheFormReadyForAnotherTry()
+        {
+            TabControl.f_objSenderDtTble = TabControl.f_objRecipentDtTble = TabControl.f_objDataTbleAttachType = null;
+            TabControl.f_dbTableYear = TabControl.f_dbTableFolderWise = null;
+            string strFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strFolder);
+            using (ExportForm objForm = new ExportForm())
+            {
+                objForm.Show();
+                typeof(ExportForm).GetField("m_strDestPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(objForm, strFolder);
+                Button btnExport = Field<Button>(objForm, "btnExport");
+                // All ticked, then two boxes of their own.
+                Field<CheckBox>(objForm, "ChkBoxAll").Checked = true;
+                Assert.Equal("No report was exported.", ScreenTests.AnswerAlert(btnExport.PerformClick, DialogResult.OK));
+                Assert.True(objForm.Visible && btnExport.Enabled && Field<Button>(objForm, "btnDest").Enabled);
+                Field<CheckBox>(objForm, "ChkBoxAll").Checked = false;
+                Field<CheckBox>(objForm, "chkBoxTopSender").Checked = true;
+                Field<CheckBox>(objForm, "chBoxYearWise").Checked = true;
+                Assert.Equal("No report was exported.", ScreenTests.AnswerAlert(btnExport.PerformClick, DialogResult.OK));
+                Assert.True(objForm.Visible && btnExport.Enabled && Field<Button>(objForm, "btnDest").Enabled);
+            }
+            Assert.Empty(Directory.GetFiles(strFolder));
+        }
+
+        [Fact]
         public void ClosingTheMainWindow_AsksFirstAndNoKeepsTheProgramOpen()
         {
             using (SplashForm objSplash = new SplashForm())
