@@ -94,7 +94,7 @@ namespace Outlook_Reporter
                         case "KB":
                             float FreeSpace = (20 * 1048576) - (UsedSpaceValue);
                             this.sysMetro2.TileTitle = "Free Space";
-                            this.sysMetro2.TileValue = string.Format("{0:f2}", (FreeSpace / (1048576 * 1024)))+Environment.NewLine+"(GB)";
+                            this.sysMetro2.TileValue = string.Format("{0:f2}", (FreeSpace / 1048576))+Environment.NewLine+"(GB)";
                             break;
 
                         case "MB":
@@ -122,7 +122,7 @@ namespace Outlook_Reporter
                         case "KB":
                             float FreeSpace = (2 * 1048576) - (UsedSpaceValue);
                             this.sysMetro2.TileTitle = "Free Space";
-                            this.sysMetro2.TileValue = (FreeSpace / (1048576 * 1024)) + "(GB)";
+                            this.sysMetro2.TileValue = (FreeSpace / 1048576) + "(GB)";
                             break;
 
                         case "MB":

@@ -259,6 +259,7 @@ namespace Outlook_Reporter.BAL
                         }
                         catch (Exception ex)
                         {
+                            j++;
                             ExceptionLogger.LogError("ProgressUserControl", "MapObjectByItemType", ex);
                         }
                         try
@@ -326,6 +327,7 @@ namespace Outlook_Reporter.BAL
                         }
                         catch (Exception ex)
                         {
+                            j++;
                             ExceptionLogger.LogError("ReadPST", "MapObjectByItemType", ex);
                         }
                         try
@@ -408,6 +410,7 @@ namespace Outlook_Reporter.BAL
                         }
                         catch (Exception ex)
                         {
+                            j++;
                             ExceptionLogger.LogError("ProgressUserControl", "MapObjectByItemType", ex);
                         }
                         // These reads have no try block. An exception here skips the row and the
@@ -448,6 +451,7 @@ namespace Outlook_Reporter.BAL
                         }
                         catch (Exception ex)
                         {
+                            j++;
                             ExceptionLogger.LogError("ProgressUserControl", "MapObjectByItemType", ex);
                         }
                         try
@@ -507,6 +511,7 @@ namespace Outlook_Reporter.BAL
                         }
                         catch (Exception ex)
                         {
+                            j++;
                             ExceptionLogger.LogError("ProgressUserControl", "MapObjectByItemType", ex);
                         }
                         try
@@ -567,6 +572,7 @@ namespace Outlook_Reporter.BAL
                         }
                         catch (Exception ex)
                         {
+                            j++;
                             ExceptionLogger.LogError("ProgressUserControl", "MapObjectByItemType", ex);
                         }
                         FieldArray[j++] = objDistListItem.SenderEmailAddress;
