@@ -33,7 +33,11 @@ namespace MetroUI
                 strTileImagePath = value;
                 if (value != null)
                 {
+                    // The image it replaces is released, with the lock on its file.
+                    Image objOldImage = pictureBoxTileImage.Image;
                     pictureBoxTileImage.Image = Image.FromFile(strTileImagePath);
+                    if (objOldImage != null)
+                        objOldImage.Dispose();
                 }
             }
         }

@@ -140,7 +140,7 @@ namespace Outlook_Reporter.Tests
         }
 
         [Fact]
-        public void ExportOfReportsNotMade_SaysNothingWasExportedAndLeavesTheFormReadyForAnotherTry()
+        public void ExportOfReportsNotMadeOrNotWritten_SaysSoAndLeavesTheFormReadyForAnotherTry()
         {
             TabControl.f_objSenderDtTble = TabControl.f_objRecipentDtTble = TabControl.f_objDataTbleAttachType = null;
             TabControl.f_dbTableYear = TabControl.f_dbTableFolderWise = null;
@@ -160,8 +160,20 @@ namespace Outlook_Reporter.Tests
                 Field<CheckBox>(objForm, "chBoxYearWise").Checked = true;
                 Assert.Equal("No report was exported.", ScreenTests.AnswerAlert(btnExport.PerformClick, DialogResult.OK));
                 Assert.True(objForm.Visible && btnExport.Enabled && Field<Button>(objForm, "btnDest").Enabled);
+                Assert.Empty(Directory.GetFiles(strFolder));
+
+                // The reports are made, but the picked folder is gone, so no file can be written.
+                DataTable objTable = new DataTable();
+                objTable.Columns.Add("Sender");
+                TabControl.f_objSenderDtTble = TabControl.f_objRecipentDtTble = TabControl.f_objDataTbleAttachType = objTable;
+                TabControl.f_dbTableYear = TabControl.f_dbTableFolderWise = objTable;
+                Directory.Delete(strFolder);
+                Assert.StartsWith("Export to CSV failed.", ScreenTests.AnswerAlert(btnExport.PerformClick, DialogResult.OK));
+                Assert.True(objForm.Visible && btnExport.Enabled && Field<Button>(objForm, "btnDest").Enabled);
+                Field<CheckBox>(objForm, "ChkBoxAll").Checked = true;
+                Assert.Equal("No report was exported.", ScreenTests.AnswerAlert(btnExport.PerformClick, DialogResult.OK));
+                Assert.True(objForm.Visible && btnExport.Enabled && Field<Button>(objForm, "btnDest").Enabled);
             }
-            Assert.Empty(Directory.GetFiles(strFolder));
         }
 
         [Fact]

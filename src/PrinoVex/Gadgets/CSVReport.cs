@@ -67,9 +67,10 @@ namespace PrinoVex.Gadgets
             }
             catch (Exception ex)
             {
-                // Errors are logged and not rethrown. The caller gets no signal, and the file may
-                // be left partly written.
+                // Errors are logged and passed on, so the caller knows the file was not written
+                // (it may be left partly written).
                 ExceptionLogger.LogError("CSVReport::", "CreateCSV", ex);
+                throw;
             }
             finally
             {
