@@ -436,16 +436,11 @@ namespace PrinoVex.Recovery.Email
 					}
 					// A row matrix too large for the heap is kept in a subnode of the table: then
 					// the row reference is that subnode's id (low five bits not 0), not a heap id.
-					MessageItem l_oRowsNode = new MessageItem();
-					MessageItem.ListDNodeItem l_oRowsData;
-					BTreeIndexLeafNode l_oListNode;
-					l_oRowsNode.EnryptionType = p_iEncryption;
-					if ((_7c_Header.Index2Offset_Or_HnidRows & 0x1F) != 0 && childNode.ListID > 0
-						&& m_uniqueIndexDictList.TryGetValue(childNode.ListID, out l_oListNode)
-						&& readListBlock(ref p_iEncryption, ref l_oListNode, ref l_oRowsNode)
-						&& l_oRowsNode.ListDNodesItemsData.TryGetValue(_7c_Header.Index2Offset_Or_HnidRows, out l_oRowsData))
+					byte[] l_arrbyteSubnodeRows = (_7c_Header.Index2Offset_Or_HnidRows & 0x1F) != 0
+						? readSubnodeData(p_iEncryption, childNode.ListID, _7c_Header.Index2Offset_Or_HnidRows) : null;
+					if (l_arrbyteSubnodeRows != null)
 					{
-						l_arrbyteRowData = l_oRowsData.RawData;
+						l_arrbyteRowData = l_arrbyteSubnodeRows;
 						l_iRecordSize = l_arrbyteRowData.Length;
 					}
 

@@ -383,16 +383,11 @@ namespace PrinoVex.Recovery.Email
                         return false;
                     // A row matrix too large for the heap is kept in a subnode of the table: then
                     // HnidRows is that subnode's id (low five bits not 0) and not a heap id.
-                    MessageItem rowsNode = new MessageItem();
-                    MessageItem.ListDNodeItem rowsData;
-                    BTreeIndexLeafNode listNode;
-                    rowsNode.EnryptionType = p_iEncryption;
-                    if ((header.Index2Offset_Or_HnidRows & 0x1F) != 0 && childNode.ListID > 0
-                        && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(childNode.ListID, out listNode)
-                        && readListBlock(ref p_iEncryption, ref listNode, ref rowsNode)
-                        && rowsNode.ListDNodesItemsData.TryGetValue(header.Index2Offset_Or_HnidRows, out rowsData))
+                    byte[] subnodeRows = (header.Index2Offset_Or_HnidRows & 0x1F) != 0
+                        ? readSubnodeData(p_iEncryption, childNode.ListID, header.Index2Offset_Or_HnidRows) : null;
+                    if (subnodeRows != null)
                     {
-                        _7CRows = rowsData.RawData;
+                        _7CRows = subnodeRows;
                         tag7C_Size = _7CRows.Length;
                     }
                     Stream iStreamData = null;

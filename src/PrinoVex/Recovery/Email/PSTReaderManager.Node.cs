@@ -562,6 +562,26 @@ namespace PrinoVex.Recovery.Email
         }
 
         /// <summary>
+        /// The data of subnode p_iSubnodeId of the node whose subnode block is p_lngListId, as
+        /// readListBlock gathers it (e.g. a table's row matrix kept in a subnode); null when the
+        /// block or the subnode is not found.
+        /// </summary>
+        protected byte[] readSubnodeData(int p_iEncryption, long p_lngListId, int p_iSubnodeId)
+        {
+            MessageItem l_objNode = new MessageItem();
+            MessageItem.ListDNodeItem l_objData;
+            BTreeIndexLeafNode l_Node;
+            l_objNode.EnryptionType = p_iEncryption;
+            if (p_lngListId > 0 && m_uniqueIndexDictList.TryGetValue(p_lngListId, out l_Node)
+                && readListBlock(ref p_iEncryption, ref l_Node, ref l_objNode)
+                && l_objNode.ListDNodesItemsData.TryGetValue(p_iSubnodeId, out l_objData))
+            {
+                return l_objData.RawData;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// A table cell as text, the way readTableContext writes it; null for a type it does
         /// not show.
         /// </summary>
