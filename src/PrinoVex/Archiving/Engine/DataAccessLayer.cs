@@ -613,7 +613,6 @@ namespace PrinoVex.Archiving.Engine
                 DataSet ds = new DataSet();
                 adapter.Fill(ds);
 
-                DataColumn[] primaryKeys = ds.Tables[0].PrimaryKey;
                 DataTable table = ds.Tables[0];
                 foreach (DataColumn clm in table.Columns)
                 {
@@ -1199,11 +1198,11 @@ namespace PrinoVex.Archiving.Engine
                 conn = getConnection();
                 conn.Open();
                 query = "DROP INDEX IF EXISTS EmailIndex; ";
-                cmd1 = getCommand(query.ToString(), conn);
+                cmd1 = getCommand(query, conn);
                 cmd1.ExecuteNonQuery();
 
                 query = "CREATE INDEX [EmailIndex] ON [Email] ([EmailID],[ReceivedTime])";
-                cmd2 = getCommand(query.ToString(), conn);
+                cmd2 = getCommand(query, conn);
                 cmd2.ExecuteNonQuery();
             }
             catch (Exception ex)
