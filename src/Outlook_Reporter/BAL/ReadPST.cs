@@ -28,16 +28,15 @@ namespace Outlook_Reporter.BAL
         {
             try
             {
-                Folder currentFolder = p_folder;
                 #region "Code for reading a particular folder"
 
-                if (currentFolder.TotalRecoverableEmails > 0)
+                if (p_folder.TotalRecoverableEmails > 0)
                 {
                     string[] FieldArray = null;
 
                     // Folder row: master id, path without its "IPMRoot\" prefix, default folder
                     // type, name. For example "IPMRoot\Inbox" is stored as "Inbox".
-                    FieldArray = new string[] { p_intMasterID.ToString(), Convert.ToString(currentFolder.AbsolutePath).Replace("IPMRoot\\", ""), currentFolder.DefaultFolderType.ToString(), currentFolder.Name.ToString() };
+                    FieldArray = new string[] { p_intMasterID.ToString(), p_folder.AbsolutePath.Replace("IPMRoot\\", ""), p_folder.DefaultFolderType.ToString(), p_folder.Name.ToString() };
 
                     // The id returned here links every item row from this folder to the folder
                     // row.
@@ -49,10 +48,10 @@ namespace Outlook_Reporter.BAL
 
                     // Items are fetched by index 0 to TotalRecoverableEmails - 1. When GetItem
                     // returns false, that index is skipped without a row.
-                    for (int i = 0; i < currentFolder.TotalRecoverableEmails; i++)
+                    for (int i = 0; i < p_folder.TotalRecoverableEmails; i++)
                     {
                         genericObject = null;
-                        if (currentFolder.GetItem(i, out genericObject, ref iItemType))
+                        if (p_folder.GetItem(i, out genericObject, ref iItemType))
                         {
                             FieldArray = null;
                             // Add record to table date in Add Record Database item table per folder type
@@ -66,13 +65,13 @@ namespace Outlook_Reporter.BAL
                     objOperation.creatreDatabaseEmailTable(null,true);
                 }
 
-                    if (currentFolder.HasSubFolder)
+                    if (p_folder.HasSubFolder)
                     {
                         Folder nextFolder = null;
 
                         // GetNextSubFolder gives the sub folders one after another; each one is
                         // walked in turn.
-                        while (currentFolder.GetNextSubFolder(out nextFolder))
+                        while (p_folder.GetNextSubFolder(out nextFolder))
                         {
                             if (nextFolder != null)
                             {
@@ -605,7 +604,7 @@ namespace Outlook_Reporter.BAL
                                 continue;
                             }
                             // Record attachment information in database.
-                            if (Convert.ToBoolean(objAttachement.Hidden) == false && objAttachement.ContentID == null)
+                            if (objAttachement.Hidden == false && objAttachement.ContentID == null)
                             {
                                 // The row holds the extension including the dot, for example
                                 // ".pdf", then the size and the master id.
