@@ -116,7 +116,7 @@ namespace Outlook_Reporter.BAL
 
                 DistListItem objDistListItem = null;
 
-                int x = 0, j = 0;
+                int iAttachmentCount = 0, j = 0;
 
                 // Slot order: folder id, type label, size, attachment count, sender, recipient,
                 // sent time, read flag, master id.
@@ -148,14 +148,14 @@ namespace Outlook_Reporter.BAL
 
                             if (objEmailItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objEmailItem.Attachments.Count;
+                                iAttachmentCount = objEmailItem.Attachments.Count;
                             }
 
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -249,12 +249,12 @@ namespace Outlook_Reporter.BAL
                         try
                         {
                             if (objContactItem.Attachments == null)
-                            { x = 0; }
+                            { iAttachmentCount = 0; }
                             else
                             {
-                                x = objContactItem.Attachments.Count;
+                                iAttachmentCount = objContactItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -316,13 +316,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objAppointmentItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objAppointmentItem.Attachments.Count;
+                                iAttachmentCount = objAppointmentItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -399,13 +399,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objNoteItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objNoteItem.Attachments.Count;
+                                iAttachmentCount = objNoteItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -440,13 +440,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objTaskItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objTaskItem.Attachments.Count;
+                                iAttachmentCount = objTaskItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -500,13 +500,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objJournalItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objJournalItem.Attachments.Count;
+                                iAttachmentCount = objJournalItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -561,13 +561,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objDistListItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objDistListItem.Attachments.Count;
+                                iAttachmentCount = objDistListItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -588,8 +588,7 @@ namespace Outlook_Reporter.BAL
 
                 if (objAttachmentsList != null)
                 {
-                    int iAttachmentCount = objAttachmentsList.Count;
-                    string[] TEMP = null;
+                    string[] AttachmentFieldArray = null;
                     // Each attachment has its own try block, so one bad attachment does not stop
                     // the rest.
                     foreach (Attachment objAttachement in objAttachmentsList)
@@ -608,15 +607,15 @@ namespace Outlook_Reporter.BAL
                             {
                                 // The row holds the extension including the dot, for example
                                 // ".pdf", then the size and the master id.
-                                TEMP = new string[] { Path.GetExtension(objAttachement.FileName), objAttachement.FileSize.ToString(), Convert.ToString(p_intMasterID) };
+                                AttachmentFieldArray = new string[] { Path.GetExtension(objAttachement.FileName), objAttachement.FileSize.ToString(), Convert.ToString(p_intMasterID) };
 
-                                objOperation.AddRecordDatabaseAttachmentTable(TEMP, false);
+                                objOperation.AddRecordDatabaseAttachmentTable(AttachmentFieldArray, false);
                             }
 
-                            TEMP = null;
+                            AttachmentFieldArray = null;
                             // Called after every attachment that has content, whether or not a row
                             // was added.
-                            objOperation.AddRecordDatabaseAttachmentTable(TEMP, true);
+                            objOperation.AddRecordDatabaseAttachmentTable(AttachmentFieldArray, true);
 
                         }
 
