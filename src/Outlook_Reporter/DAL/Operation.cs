@@ -123,17 +123,6 @@ namespace Outlook_Reporter.DAL
                     objDataEmailTable.Columns.Add(EmailTable.StrMasterID);
                 }
 
-                string StrFolderID = EmailTable.StrFolderID;
-                string StrItemType = EmailTable.StrItemType;
-                string StrItemSize = EmailTable.StrItemSize;
-                string StrAttachmentCount = EmailTable.StrAttachmentCount;
-                string StrSenderEmailAddress = EmailTable.StrSenderEmailAddress;
-                string StrRecipentEmailAddress = EmailTable.StrRecipentEmailAddress;
-                string StrRecivedDate = EmailTable.StrRecivedDate;
-                string StrFlagRead = EmailTable.StrFlagRead;
-                string StrMasterID = EmailTable.StrMasterID;
-
-
                 // Passing null with blForceExecute true flushes the buffer without adding a row,
                 // which is how a scan ends the batch.
                 if (f_strValues != null)
@@ -177,10 +166,6 @@ namespace Outlook_Reporter.DAL
                     objDataTabAttachments.Columns.Add(AttachmentTable.StrAttachmentSize);
                     objDataTabAttachments.Columns.Add(AttachmentTable.StrMasterID);
                 }
-
-                string PropAttachmentType = AttachmentTable.StrAttachmentType;
-                string PropAttachmentSize = AttachmentTable.StrAttachmentSize;
-                string PropMasterID = AttachmentTable.StrMasterID;
 
                 if (f_strValues != null)
                 {
