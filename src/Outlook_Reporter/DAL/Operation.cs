@@ -470,7 +470,7 @@ namespace Outlook_Reporter.DAL
         {
             DataTable f_objTable = null;
             DataSet f_objData = null;
-            String FMID = null;
+            String f_strPSTType = null;
             try
             {
                 string f_strQuery = "SELECT PST_TYPE FROM MASTER_TABLE WHERE PST_NAME = '" + EscapeSqlValue(p_strPSTName) + "' AND Scan_Status = 'YES'";
@@ -480,14 +480,14 @@ namespace Outlook_Reporter.DAL
                 // Returns null when no scanned row matches the name.
                 if (f_objTable.Rows.Count > 0)
                 {
-                    FMID = f_objTable.Rows[0][0].ToString();
+                    f_strPSTType = f_objTable.Rows[0][0].ToString();
                 }
             }
             catch (Exception ex)
             {
                 Outlook_Reporter.Common.ExceptionLogger.LogError("Operation", "ReadScanStatus", ex);
             }
-            return FMID;
+            return f_strPSTType;
         }
 
         public bool UpdateScanStaus(string[] p_Field, string[] p_Values, int p_intMID)
@@ -514,8 +514,8 @@ namespace Outlook_Reporter.DAL
             DataSet f_objData = null;
             try
             {
-                string str = "SELECT SUM(ATTACHMENT_TABLE.ATTACMENT_SIZE) FROM ATTACHMENT_TABLE WHERE M_ID='" + p_intMID + "' ";
-                StringBuilder f_strSQLQuery = new StringBuilder(str);
+                string f_strQuery = "SELECT SUM(ATTACHMENT_TABLE.ATTACMENT_SIZE) FROM ATTACHMENT_TABLE WHERE M_ID='" + p_intMID + "' ";
+                StringBuilder f_strSQLQuery = new StringBuilder(f_strQuery);
                 f_objData = f_objDAL.ExecuteRead(f_strSQLQuery);
                 f_objTable = f_objData.Tables[0];
                 // Returns DBNull when the file has no attachments, and null when the query fails.
