@@ -43,7 +43,7 @@ namespace Outlook_Reporter
                 // The inner try keeps a failed copy from stopping the main form from opening.
                 try
                 {
-                    string _strApplicationPath = System.Windows.Forms.Application.StartupPath.ToString();//apppath
+                    string _strApplicationPath = System.Windows.Forms.Application.StartupPath;//apppath
                     string _strDBPath = System.IO.Path.Combine(_strApplicationPath, "DataBase");
 
                     string _strSourceFile = System.IO.Path.Combine(_strApplicationPath, "OutlookReporter.mdb");
@@ -92,14 +92,14 @@ namespace Outlook_Reporter
 
             try
             {
-                splash objNsfSplash = new splash();
-                objNsfSplash.Show();
-                objNsfSplash.Opacity = 1;
+                splash objSplash = new splash();
+                objSplash.Show();
+                objSplash.Opacity = 1;
                 // Update forces a repaint before the sleep. Sleep blocks the UI thread for 4
                 // seconds, during which no messages are pumped.
-                objNsfSplash.Update();
+                objSplash.Update();
                 System.Threading.Thread.Sleep(4000);
-                objNsfSplash.Close();
+                objSplash.Close();
             }
             catch (Exception e)
             {
