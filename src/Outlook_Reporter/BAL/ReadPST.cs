@@ -28,16 +28,15 @@ namespace Outlook_Reporter.BAL
         {
             try
             {
-                Folder currentFolder = p_folder;
                 #region "Code for reading a particular folder"
 
-                if (currentFolder.TotalRecoverableEmails > 0)
+                if (p_folder.TotalRecoverableEmails > 0)
                 {
                     string[] FieldArray = null;
 
                     // Folder row: master id, path without its "IPMRoot\" prefix, default folder
                     // type, name. For example "IPMRoot\Inbox" is stored as "Inbox".
-                    FieldArray = new string[] { p_intMasterID.ToString(), Convert.ToString(currentFolder.AbsolutePath).Replace("IPMRoot\\", ""), currentFolder.DefaultFolderType.ToString(), currentFolder.Name.ToString() };
+                    FieldArray = new string[] { p_intMasterID.ToString(), p_folder.AbsolutePath.Replace("IPMRoot\\", ""), p_folder.DefaultFolderType.ToString(), p_folder.Name.ToString() };
 
                     // The id returned here links every item row from this folder to the folder
                     // row.
@@ -49,10 +48,10 @@ namespace Outlook_Reporter.BAL
 
                     // Items are fetched by index 0 to TotalRecoverableEmails - 1. When GetItem
                     // returns false, that index is skipped without a row.
-                    for (int i = 0; i < currentFolder.TotalRecoverableEmails; i++)
+                    for (int i = 0; i < p_folder.TotalRecoverableEmails; i++)
                     {
                         genericObject = null;
-                        if (currentFolder.GetItem(i, out genericObject, ref iItemType))
+                        if (p_folder.GetItem(i, out genericObject, ref iItemType))
                         {
                             FieldArray = null;
                             // Add record to table date in Add Record Database item table per folder type
@@ -66,13 +65,13 @@ namespace Outlook_Reporter.BAL
                     objOperation.creatreDatabaseEmailTable(null,true);
                 }
 
-                    if (currentFolder.HasSubFolder)
+                    if (p_folder.HasSubFolder)
                     {
                         Folder nextFolder = null;
 
                         // GetNextSubFolder gives the sub folders one after another; each one is
                         // walked in turn.
-                        while (currentFolder.GetNextSubFolder(out nextFolder))
+                        while (p_folder.GetNextSubFolder(out nextFolder))
                         {
                             if (nextFolder != null)
                             {
@@ -117,7 +116,7 @@ namespace Outlook_Reporter.BAL
 
                 DistListItem objDistListItem = null;
 
-                int x = 0, j = 0;
+                int iAttachmentCount = 0, j = 0;
 
                 // Slot order: folder id, type label, size, attachment count, sender, recipient,
                 // sent time, read flag, master id.
@@ -149,14 +148,14 @@ namespace Outlook_Reporter.BAL
 
                             if (objEmailItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objEmailItem.Attachments.Count;
+                                iAttachmentCount = objEmailItem.Attachments.Count;
                             }
 
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -250,12 +249,12 @@ namespace Outlook_Reporter.BAL
                         try
                         {
                             if (objContactItem.Attachments == null)
-                            { x = 0; }
+                            { iAttachmentCount = 0; }
                             else
                             {
-                                x = objContactItem.Attachments.Count;
+                                iAttachmentCount = objContactItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -317,13 +316,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objAppointmentItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objAppointmentItem.Attachments.Count;
+                                iAttachmentCount = objAppointmentItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -400,13 +399,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objNoteItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objNoteItem.Attachments.Count;
+                                iAttachmentCount = objNoteItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -441,13 +440,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objTaskItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objTaskItem.Attachments.Count;
+                                iAttachmentCount = objTaskItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -501,13 +500,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objJournalItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objJournalItem.Attachments.Count;
+                                iAttachmentCount = objJournalItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -562,13 +561,13 @@ namespace Outlook_Reporter.BAL
                         {
                             if (objDistListItem.Attachments == null)
                             {
-                                x = 0;
+                                iAttachmentCount = 0;
                             }
                             else
                             {
-                                x = objDistListItem.Attachments.Count;
+                                iAttachmentCount = objDistListItem.Attachments.Count;
                             }
-                            FieldArray[j++] = x.ToString();
+                            FieldArray[j++] = iAttachmentCount.ToString();
                         }
                         catch (Exception ex)
                         {
@@ -589,8 +588,7 @@ namespace Outlook_Reporter.BAL
 
                 if (objAttachmentsList != null)
                 {
-                    int iAttachmentCount = objAttachmentsList.Count;
-                    string[] TEMP = null;
+                    string[] AttachmentFieldArray = null;
                     // Each attachment has its own try block, so one bad attachment does not stop
                     // the rest.
                     foreach (Attachment objAttachement in objAttachmentsList)
@@ -605,19 +603,19 @@ namespace Outlook_Reporter.BAL
                                 continue;
                             }
                             // Record attachment information in database.
-                            if (Convert.ToBoolean(objAttachement.Hidden) == false && objAttachement.ContentID == null)
+                            if (objAttachement.Hidden == false && objAttachement.ContentID == null)
                             {
                                 // The row holds the extension including the dot, for example
                                 // ".pdf", then the size and the master id.
-                                TEMP = new string[] { Path.GetExtension(objAttachement.FileName), objAttachement.FileSize.ToString(), Convert.ToString(p_intMasterID) };
+                                AttachmentFieldArray = new string[] { Path.GetExtension(objAttachement.FileName), objAttachement.FileSize.ToString(), Convert.ToString(p_intMasterID) };
 
-                                objOperation.AddRecordDatabaseAttachmentTable(TEMP, false);
+                                objOperation.AddRecordDatabaseAttachmentTable(AttachmentFieldArray, false);
                             }
 
-                            TEMP = null;
+                            AttachmentFieldArray = null;
                             // Called after every attachment that has content, whether or not a row
                             // was added.
-                            objOperation.AddRecordDatabaseAttachmentTable(TEMP, true);
+                            objOperation.AddRecordDatabaseAttachmentTable(AttachmentFieldArray, true);
 
                         }
 
