@@ -314,8 +314,7 @@ namespace PrinoVex.Recovery.Email
 			}
 			catch (System.Exception ex) 
 			{
-				log4net.ILog logger = PSTReaderManager.m_objLogFile;
-				logger.Fatal("readMappingRecord : Exception reading Map record(MapPageNo,MapRecordNo)=(" + p_contItemObj.MapPageNo.ToString() + "," + p_contItemObj.MapRecordNo.ToString() + "); Exception : " + ex.Message);
+				PSTReaderManager.m_objLogFile.Fatal("readMappingRecord : Exception reading Map record(MapPageNo,MapRecordNo)=(" + p_contItemObj.MapPageNo.ToString() + "," + p_contItemObj.MapRecordNo.ToString() + "); Exception : " + ex.Message);
 				return false;
 			}
 		}
@@ -325,7 +324,6 @@ namespace PrinoVex.Recovery.Email
 		protected override bool readMappingRecord(ref int p_iMailItemType, ref MessageItem p_contItemObj) 
 		{
 			int iOffset;
-			int iStart;
 			int iTableSize;
 			int iValue;
 			int iIndex;
@@ -358,7 +356,6 @@ namespace PrinoVex.Recovery.Email
 						br = new System.IO.BinaryReader(fs);	
 						iOffset = 0;
 						iTableSize = 0;
-						iStart = 0;
 						fs.Position = (int)((MessageItem.PageData)p_contItemObj.PDataPages[p_contItemObj.MapPageNo]).IndexArray[p_contItemObj.MapRecordNo];
 
 						iTableSize = (int)((MessageItem.PageData)p_contItemObj.PDataPages[p_contItemObj.MapPageNo]).IndexArray[p_contItemObj.MapRecordNo];
@@ -400,7 +397,6 @@ namespace PrinoVex.Recovery.Email
 
 						for (iIndex = 0; iIndex < iTableSize; iIndex++) 
 						{
-							iStart = 0;
 							iOffset = 0;
 							data = new MessageItem.listdata();
 							data.ItemNo = (short)(iIndex & 0xFFFF);
@@ -446,8 +442,7 @@ namespace PrinoVex.Recovery.Email
 				{
 					sw.Close();
 				}
-				log4net.ILog logger = PSTReaderManager.m_objLogFile;
-				logger.Fatal("readMappingRecord : Exception reading Map record(MapPageNo,MapRecordNo)=(" + p_contItemObj.MapPageNo.ToString() + "," + p_contItemObj.MapRecordNo.ToString() + "); Exception : " + ex.Message);
+				PSTReaderManager.m_objLogFile.Fatal("readMappingRecord : Exception reading Map record(MapPageNo,MapRecordNo)=(" + p_contItemObj.MapPageNo.ToString() + "," + p_contItemObj.MapRecordNo.ToString() + "); Exception : " + ex.Message);
 				return false;
 			}
 		}
@@ -639,9 +634,6 @@ namespace PrinoVex.Recovery.Email
 				// If not a Low node list
 			else 
 			{
-				int Begin = 0;
-				int End = 0;
-
 				// A zero reference means no value; Data is set to null so the getters fall back to
 				// page reading, which finds nothing valid.
 				if (p_data.RefValue != 0) 

@@ -237,7 +237,6 @@ namespace PrinoVex.Recovery.Email
 			int iNodePagecbLevel = 0;
 			Int64 lDescID = 0;
 			Int64 lListID = 0;
-			string l_sLocalDesc = string.Empty;
 			if (p_dataTable == null)
 			{
 				p_dataTable = new DataTable();
