@@ -64,7 +64,7 @@ namespace PrinoVex.Recovery.Email
 
                 // Create objects to deal with multivalue property bytes
                 objMemStream = new MemoryStream(arrBytes);
-                objBinaryReader = new BinaryReader((Stream)objMemStream);
+                objBinaryReader = new BinaryReader(objMemStream);
 
                 // Read number of count in property bytes
                 iCount = objBinaryReader.ReadInt32();

@@ -151,7 +151,7 @@ namespace PrinoVex.Recovery.Email
 						{
 							if (p_contItemObj.ListDNodesItemsData.TryGetValue(p_contItemObj._7CHeader.Index2Offset_Or_HnidRows, out listnode)) 
 							{
-								arrByteData = (byte[])listnode.RawData;
+								arrByteData = listnode.RawData;
 							}
 							else
 							{
@@ -687,7 +687,7 @@ namespace PrinoVex.Recovery.Email
 		{
 			try 
 			{
-				float value = (float)0;
+				float value = 0;
 				p_strValue = string.Empty;
 				readRefValuefull(ref p_contItemObj, ref p_data);
 				// The page is read only when no list-node data was found; the check needs at least
@@ -697,7 +697,7 @@ namespace PrinoVex.Recovery.Email
 					if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 						p_data.BeginOffset >= 0 && p_data.BeginOffset + 4 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 					{
-						value = (float)BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+						value = BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 					}
 				}
 				p_strValue = value.ToString();
@@ -715,7 +715,7 @@ namespace PrinoVex.Recovery.Email
 		{
 			try 
 			{
-				double value = (double)0;
+				double value = 0;
 				p_strValue = string.Empty;
 				readRefValuefull(ref p_contItemObj, ref p_data);
 				if (p_data.Data == null) 
@@ -723,7 +723,7 @@ namespace PrinoVex.Recovery.Email
 					if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 						p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 					{
-						value = (double)BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+						value = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 					}
 				}
 				p_strValue = value.ToString();
@@ -741,14 +741,14 @@ namespace PrinoVex.Recovery.Email
 		{
 			try 
 			{
-				long value = (long)0;
+				long value = 0;
 				readRefValuefull(ref p_contItemObj, ref p_data);
 				if (p_data.Data == null) 
 				{
 					if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 						p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 					{
-						value = (long)BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+						value = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 					}
 				}
 				p_strValue = value.ToString();
@@ -764,14 +764,14 @@ namespace PrinoVex.Recovery.Email
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getTimeAppValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref string p_strValue) 
 		{
-			double szValue = (double)0;
+			double szValue = 0;
 			readRefValuefull(ref p_contItemObj, ref p_data);
 			if (p_data.Data == null) 
 			{
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					szValue = ((double)BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset));
+					szValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 				}
 			}
 			// PT_APPTIME is a floating-point count of days since 30 December 1899 (an OLE
@@ -785,14 +785,14 @@ namespace PrinoVex.Recovery.Email
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getUInt64Value(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref string p_strValue) 
 		{
-			ulong value = (ulong)0;
+			ulong value = 0;
 			readRefValuefull(ref p_contItemObj, ref p_data);
 			if (p_data.Data == null) 
 			{
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					value = (ulong)BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+					value = BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 				}
 			}
 			p_strValue = value.ToString();
@@ -812,7 +812,7 @@ namespace PrinoVex.Recovery.Email
 					p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
 					arrByte = new byte[p_data.ItemSize];
-					Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, arrByte, 0, p_data.ItemSize);
+					Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, arrByte, 0, p_data.ItemSize);
 				}
 			}
 			else 
@@ -838,7 +838,7 @@ namespace PrinoVex.Recovery.Email
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					p_strValue = Encoding.Unicode.GetString(((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]), (int)p_data.BeginOffset, p_data.ItemSize);
+					p_strValue = Encoding.Unicode.GetString(((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]), p_data.BeginOffset, p_data.ItemSize);
 				}
 			}
 			else 
@@ -853,7 +853,7 @@ namespace PrinoVex.Recovery.Email
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getSystemTimeValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref string p_strValue) 
 		{
-			long szValue = (long)0;
+			long szValue = 0;
 
 			readRefValuefull(ref p_contItemObj, ref p_data);
 			if (p_data.Data == null) 
@@ -861,7 +861,7 @@ namespace PrinoVex.Recovery.Email
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					szValue = ((long)BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset));
+					szValue = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 				}
 			}
 
@@ -886,7 +886,7 @@ namespace PrinoVex.Recovery.Email
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.BeginOffset + 16 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, arrByte, 0, 16);
+					Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, arrByte, 0, 16);
 					// Guid(byte[]) reads the first three fields little-endian, so the text differs
 					// from a plain hex dump of the 16 bytes.
 					guid = new Guid(arrByte);
@@ -907,7 +907,7 @@ namespace PrinoVex.Recovery.Email
 					p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
 					arrBuffer = new byte[p_data.ItemSize];
-					Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, arrBuffer, 0, p_data.ItemSize);
+					Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, arrBuffer, 0, p_data.ItemSize);
 				}
 			}
 			else 

@@ -155,7 +155,7 @@ namespace PrinoVex.Recovery.Email
                     // The low five bits of the descriptor key decide the item kind. Class 2 goes
                     // to the folder list and class 4 goes to the message list; every other class
                     // is ignored. For example, key 0x22 & 31 = 2, so it is a folder.
-                    l_ItemClass = (int)(l_NDict.Key & ((Int64)31));
+                    l_ItemClass = (int)(l_NDict.Key & 31);
                     switch (l_ItemClass)
                     {
                         case 2:
@@ -356,7 +356,7 @@ namespace PrinoVex.Recovery.Email
                 LeafNodeDictionary<Int64, Int64> l_ParentIDDict = new LeafNodeDictionary<long, long>();
                 foreach (KeyValuePair<Int64, BTreeDescLeafNode> l_NDict in m_uniqueDescDictList)
                 {
-                    l_ItemClass = (int)(l_NDict.Key & ((Int64)31));
+                    l_ItemClass = (int)(l_NDict.Key & 31);
                     switch (l_ItemClass)
                     {
                         case 2:
@@ -521,7 +521,7 @@ namespace PrinoVex.Recovery.Email
                 LeafNodeDictionary<Int64, Int64> l_ParentIDDict = new LeafNodeDictionary<long, long>();
                 foreach (KeyValuePair<Int64, BTreeDescLeafNode> l_NDict in m_uniqueDescDictList)
                 {
-                    l_ItemClass = (int)(l_NDict.Key & ((Int64)31));
+                    l_ItemClass = (int)(l_NDict.Key & 31);
                     switch (l_ItemClass)
                     {
                         case 2:

@@ -188,7 +188,7 @@ namespace PrinoVex.Recovery.Email
 					    byte[] l_bBuff = new byte[0];
 						foreach (BTreeIndexLeafNode childbNode in l_daIndexNodes)
 						{
-							l_bBuff = new byte[(int)childbNode.Size];
+							l_bBuff = new byte[childbNode.Size];
 							// A failed block ends copying, and the rest of the buffer stays zero
 							// but is still stored.
 							if (false == decryptNodePageSimple(l_iEncryption, childbNode, ref l_bBuff))
@@ -338,9 +338,9 @@ namespace PrinoVex.Recovery.Email
 				// The two bytes just read are discarded and the stream is rewound, so the header
 				// is read from offset 0.
 				l_oStream_HN.Seek(0, SeekOrigin.Begin);
-				l_iHNOffset = (UInt16)l_bReader_HN.ReadUInt16();
-				l_iSignature = (UInt16)l_bReader_HN.ReadUInt16();
-				l_iRowIndex = (Int32)l_bReader_HN.ReadInt32();
+				l_iHNOffset = l_bReader_HN.ReadUInt16();
+				l_iSignature = l_bReader_HN.ReadUInt16();
+				l_iRowIndex = l_bReader_HN.ReadInt32();
 
 				int iReadBytesCount = 0;
 				// The page map must lie inside the block and below 8192: its count word and the
@@ -384,25 +384,25 @@ namespace PrinoVex.Recovery.Email
 					MessageItem._7CHeader_Or_TCINFO _7c_Header = new MessageItem._7CHeader_Or_TCINFO();
 					l_oStream_HN.Seek(l_iCurrOffset, SeekOrigin.Begin);
 					_7c_Header.Signature = l_bReader_HN.ReadByte();
-					_7c_Header.ColsCount = (UInt16)l_bReader_HN.ReadByte();
+					_7c_Header.ColsCount = l_bReader_HN.ReadByte();
 					_7c_Header.rgib = new Int16[4];
-					_7c_Header.rgib[0] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.rgib[1] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.rgib[2] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.rgib[3] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.b5Offset_Or_HidRowIndex = (Int32)l_bReader_HN.ReadInt32();
-					_7c_Header.Index2Offset_Or_HnidRows = (Int32)l_bReader_HN.ReadInt32();
-					_7c_Header.unknown_Or_HidIndex = (Int32)l_bReader_HN.ReadInt32();
+					_7c_Header.rgib[0] = l_bReader_HN.ReadInt16();
+					_7c_Header.rgib[1] = l_bReader_HN.ReadInt16();
+					_7c_Header.rgib[2] = l_bReader_HN.ReadInt16();
+					_7c_Header.rgib[3] = l_bReader_HN.ReadInt16();
+					_7c_Header.b5Offset_Or_HidRowIndex = l_bReader_HN.ReadInt32();
+					_7c_Header.Index2Offset_Or_HnidRows = l_bReader_HN.ReadInt32();
+					_7c_Header.unknown_Or_HidIndex = l_bReader_HN.ReadInt32();
 
 					System.Collections.ArrayList l_arrlstColumns = new ArrayList();
 					for (l_iIndex = 0; l_iIndex < _7c_Header.ColsCount; l_iIndex++)
 					{
 						MessageItem._7CCol_Or_TCOLDESC _7c_Col = new MessageItem._7CCol_Or_TCOLDESC();
-						_7c_Col.RefType = (Int16)l_bReader_HN.ReadInt16();
-						_7c_Col.ItemType = (Int16)l_bReader_HN.ReadInt16();
-						_7c_Col.DataOffset = (Int16)l_bReader_HN.ReadInt16();
-						_7c_Col.Size = (byte)l_bReader_HN.ReadByte();
-						_7c_Col.CEB = (byte)l_bReader_HN.ReadByte();
+						_7c_Col.RefType = l_bReader_HN.ReadInt16();
+						_7c_Col.ItemType = l_bReader_HN.ReadInt16();
+						_7c_Col.DataOffset = l_bReader_HN.ReadInt16();
+						_7c_Col.Size = l_bReader_HN.ReadByte();
+						_7c_Col.CEB = l_bReader_HN.ReadByte();
 						// Columns whose data offset is negative or past rgib[2] are dropped, so
 						// they are never read.
 						if (_7c_Col.DataOffset >= 0 && _7c_Col.DataOffset <= _7c_Header.rgib[2])
@@ -449,7 +449,7 @@ namespace PrinoVex.Recovery.Email
 					l_bReader_Data = new BinaryReader(l_oStream);
 					// rgib[3] is the row width. A 120-byte matrix with 24-byte rows gives 5
 					// records, and a zero width gives no rows.
-					Int32 l_iNoOfRecords = (_7c_Header.rgib[3] > 0) ? (Int32)(l_iRecordSize / _7c_Header.rgib[3]) : 0;
+					Int32 l_iNoOfRecords = (_7c_Header.rgib[3] > 0) ? (l_iRecordSize / _7c_Header.rgib[3]) : 0;
 					Int32 iValue = 0;
                     int l_iRefStartOffset, l_iRefEnd;
                     System.Collections.ArrayList l_arrOuterList = new System.Collections.ArrayList();
@@ -747,8 +747,8 @@ namespace PrinoVex.Recovery.Email
 				SubnodeIntermediateEntry l_oSINode1 = new SubnodeIntermediateEntry();
 
 				l_oSINode1.FileOffset = m_fileStream.Position;
-				l_oSINode1.Id = (UInt32)(m_BinaryReader.ReadInt32() & 0xffffffff);
-				l_oSINode1.DescID = (UInt32)(m_BinaryReader.ReadInt32() & 0xffffffff);
+				l_oSINode1.Id = m_BinaryReader.ReadInt32() & 0xffffffff;
+				l_oSINode1.DescID = m_BinaryReader.ReadInt32() & 0xffffffff;
 				l_oSINode1.DescID = l_oSINode1.DescID & 0xfffffffe;
 
 				readOffset += 8;
@@ -789,7 +789,7 @@ namespace PrinoVex.Recovery.Email
 				m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16();
 				iNumEntries = (UInt16)m_BinaryReader.ReadInt16();
-				cbEnt = (UInt32)m_BinaryReader.ReadUInt32();
+				cbEnt = m_BinaryReader.ReadUInt32();
 				// Size takes the total byte count from the outer header; the inner headers' counts
 				// are added to cbSize.
 				p_contItemObj.Size = (Int32)cbEnt;
@@ -801,7 +801,7 @@ namespace PrinoVex.Recovery.Email
 				{
 					l_ID = 0;
 					l_DIDNodeObj = new BTreeIndexLeafNode();
-					l_ID = (UInt32)(m_BinaryReader.ReadInt32() & 0xffffffff);
+					l_ID = m_BinaryReader.ReadInt32() & 0xffffffff;
 					l_ID = l_ID & 0xfffffffeL;
 					if (l_ID > 0 && m_uniqueIndexDictList.TryGetValue(l_ID, out l_DIDNodeObj))
 					{
@@ -827,7 +827,7 @@ namespace PrinoVex.Recovery.Email
 					cbEnt = m_BinaryReader.ReadUInt32();
 					l_iCount += iNumEntries;
 					cbSize += cbEnt;
-					l_DIDNodeObj = (BTreeIndexLeafNode)oChildNode;
+					l_DIDNodeObj = oChildNode;
 					// Only inner lists typed cyclic are expanded; any other type adds no entries,
 					// and the count check below then fails.
 					if (getEncryptionType(ref l_iEncryption, ref l_DIDNodeObj)
@@ -951,7 +951,7 @@ namespace PrinoVex.Recovery.Email
 				m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16();
 				iNumEntries = (UInt16)m_BinaryReader.ReadInt16();
-				cbSize = (Int32)m_BinaryReader.ReadInt32();
+				cbSize = m_BinaryReader.ReadInt32();
 				p_contItemObj.Size = cbSize;
 
 				// An existing DescIDNodes list is reused, so entries from an earlier call stay in

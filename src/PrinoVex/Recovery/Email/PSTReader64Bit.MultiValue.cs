@@ -17,10 +17,10 @@ namespace PrinoVex.Recovery.Email
                 // Copies straight from the page only when the offset and size fit inside it;
                 // otherwise any data already attached to the item is used, else the buffer stays
                 // empty.
-                if ((p_data.Data == null) && p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count && p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])(p_contItemObj.ByteArrPages[(int)p_data.PageNo])).Length)
+                if ((p_data.Data == null) && p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count && p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])(p_contItemObj.ByteArrPages[p_data.PageNo])).Length)
                 {
                     arrBuffer = new byte[p_data.ItemSize];
-                    Array.Copy((byte[])p_contItemObj.ByteArrPages[(int)p_data.PageNo], (int)p_data.BeginOffset, arrBuffer, 0, p_data.ItemSize);
+                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, arrBuffer, 0, p_data.ItemSize);
                 }
                 else if (p_data.Data != null)
                 {

@@ -153,7 +153,7 @@ namespace PrinoVex.Recovery.Email
                         // When the low five bits are all set, the row data lives in a list node
                         // rather than on a page. It is then looked up whole by the full reference
                         // value, and a missing entry fails the read.
-                        if ((p_contItemObj._7CHeader.Index2Offset_Or_HnidRows & 0x1F) == (short)0x1F) // Read Map Value from List node Item
+                        if ((p_contItemObj._7CHeader.Index2Offset_Or_HnidRows & 0x1F) == 0x1F) // Read Map Value from List node Item
                         {
                             MessageItem.ListDNodeItem itmValue;
                             if (p_contItemObj.ListDNodesItemsData.TryGetValue(p_contItemObj._7CHeader.Index2Offset_Or_HnidRows, out itmValue))
@@ -650,7 +650,7 @@ namespace PrinoVex.Recovery.Email
                         if (itmValue.RawData != null)
                         {
                             p_data.ItemSize = itmValue.RawData.Length;
-                            p_data.Data = (byte[])itmValue.RawData;
+                            p_data.Data = itmValue.RawData;
                         }
                     }
                 }
@@ -712,7 +712,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 4) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    strValue = BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
                 // An unreadable value produces "0" and not an empty string, so a caller cannot
@@ -737,7 +737,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
 
@@ -763,7 +763,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    strValue = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
                 p_strValue = strValue.ToString();
@@ -785,7 +785,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
                 // PtypFloatingTime is a floating-point count of days since 30 December 1899 (an
                 // OLE Automation date). An unreadable value of 0 becomes that day, and a value out
@@ -811,7 +811,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    strValue = BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
                 p_strValue = strValue.ToString();
             }
@@ -835,7 +835,7 @@ namespace PrinoVex.Recovery.Email
                                 (p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
                     strValue = new byte[p_data.ItemSize];
-                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, strValue, 0, p_data.ItemSize);
+                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, strValue, 0, p_data.ItemSize);
                 }
                 else if (p_data.Data != null)
                 {
@@ -864,7 +864,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    p_strValue = Encoding.Unicode.GetString((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, p_data.ItemSize);
+                    p_strValue = Encoding.Unicode.GetString((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, p_data.ItemSize);
                 }
                 else if (p_data.Data != null)
                 {
@@ -890,7 +890,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    tmVal = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    tmVal = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
                 DateTime TmpDt = DateTime.FromFileTime(tmVal);
@@ -920,7 +920,7 @@ namespace PrinoVex.Recovery.Email
                     // The Guid constructor reads the first three fields little-endian, matching
                     // the order the GUID bytes are stored in. An unreadable value leaves the
                     // output empty.
-                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, bGuid, 0, 0x10);
+                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, bGuid, 0, 0x10);
                     strValue = new Guid(bGuid);
                     p_strValue = strValue.ToString();
                 }

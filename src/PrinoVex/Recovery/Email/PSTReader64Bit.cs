@@ -432,7 +432,7 @@ namespace PrinoVex.Recovery.Email
                                 {
                                     int refType3 = 0;
                                     int refVal3 = 0;
-                                    dataElment.Data = iBinaryReaderData.ReadBytes((int)col.Size);
+                                    dataElment.Data = iBinaryReaderData.ReadBytes(col.Size);
                                     refI = BitConverter.ToInt32(dataElment.Data, 0);
 
                                     readRefValue(refI, ref refType3, ref refVal3);
@@ -453,7 +453,7 @@ namespace PrinoVex.Recovery.Email
                                     || dataElment.RefType == 0xa || dataElment.RefType == 0xb
                                     || dataElment.RefType == 0x14 || dataElment.RefType == 0x40)
                                 {
-                                    dataElment.Data = iBinaryReaderData.ReadBytes((int)col.Size);
+                                    dataElment.Data = iBinaryReaderData.ReadBytes(col.Size);
                                     // Fixed-size types only go through the heap when the cell is
                                     // wider than 8 bytes. Values of 8 bytes or less are taken
                                     // straight from the row.

@@ -354,8 +354,8 @@ namespace PrinoVex.Recovery.Email
                     BTreeDescLeafNode newNodeTemp = new BTreeDescLeafNode();
                     newNodeTemp.FileOffset = p_fileStrm.Position;
                     newNodeTemp.Id = p_binReader.ReadInt64();// NID or BID
-                    newNodeTemp.DescID = (long)p_binReader.ReadInt64();// DescID
-                    newNodeTemp.ListID = (long)p_binReader.ReadInt64();// RefId
+                    newNodeTemp.DescID = p_binReader.ReadInt64();// DescID
+                    newNodeTemp.ListID = p_binReader.ReadInt64();// RefId
                     newNodeTemp.ParentID = p_binReader.ReadInt32();// ParentID
                     newNodeTemp.Unknown2 = p_binReader.ReadInt32();
                     newNodeTemp.ChildNodes = null;
