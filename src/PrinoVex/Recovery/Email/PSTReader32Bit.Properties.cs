@@ -466,25 +466,25 @@ namespace PrinoVex.Recovery.Email
 				switch (szValue) 
 				{
 					case "IPM.Contact":
-						p_iMailItemType = 1;
+						p_iMailItemType = (int)MessageItem.MailItemType.IPM_Contact;
 						break;
 					case "IPM.Appointment":
-						p_iMailItemType = 2;
+						p_iMailItemType = (int)MessageItem.MailItemType.IPM_Appointment;
 						break;
 					case "IPM.Activity":
-						p_iMailItemType = 13;
+						p_iMailItemType = (int)MessageItem.MailItemType.IPM_ACTIVITY;
 						break;
 					case "IPM.DistList":
-						p_iMailItemType = 3;
+						p_iMailItemType = (int)MessageItem.MailItemType.IPM_DistList;
 						break;
 					case "IPM.StickyNote":
-						p_iMailItemType = 5;
+						p_iMailItemType = (int)MessageItem.MailItemType.IPM_StickyNote;
 						break;
 					case "IPM.Task":
-						p_iMailItemType = 6;
+						p_iMailItemType = (int)MessageItem.MailItemType.IPM_Task;
 						break;
 					default:
-						p_iMailItemType = 4;
+						p_iMailItemType = (int)MessageItem.MailItemType.IPM_Other;
 						break;
 				}
 			}

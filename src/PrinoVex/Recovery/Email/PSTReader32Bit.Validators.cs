@@ -158,7 +158,7 @@ namespace PrinoVex.Recovery.Email
                     l_ItemClass = (int)(l_NDict.Key & 31);
                     switch (l_ItemClass)
                     {
-                        case 2:
+                        case (int)BType.NID_FOLDER:
                             // A key is added to each list only once. The dictionary keeps the
                             // ArrayList free of duplicates.
                             if (!l_FolderLeafIDDict.ContainsKey(l_NDict.Key))
@@ -174,7 +174,7 @@ namespace PrinoVex.Recovery.Email
                                 }
                             }
                             break;
-                        case 4:
+                        case (int)BType.NID_MESSAGE:
                             if (!l_MsgLeafIDDict.ContainsKey(l_NDict.Key))
                             {
                                 m_allMessageList.Add(l_NDict.Key);
@@ -359,7 +359,7 @@ namespace PrinoVex.Recovery.Email
                     l_ItemClass = (int)(l_NDict.Key & 31);
                     switch (l_ItemClass)
                     {
-                        case 2:
+                        case (int)BType.NID_FOLDER:
                             if (!l_FolderLeafIDDict.ContainsKey(l_NDict.Key))
                             {
                                 m_allFolderIDList.Add(l_NDict.Key);
@@ -370,7 +370,7 @@ namespace PrinoVex.Recovery.Email
                                 }
                             }
                             break;
-                        case 4:
+                        case (int)BType.NID_MESSAGE:
                             if (!l_MsgLeafIDDict.ContainsKey(l_NDict.Key))
                             {
                                 m_allMessageList.Add(l_NDict.Key);
@@ -524,7 +524,7 @@ namespace PrinoVex.Recovery.Email
                     l_ItemClass = (int)(l_NDict.Key & 31);
                     switch (l_ItemClass)
                     {
-                        case 2:
+                        case (int)BType.NID_FOLDER:
                             if (!l_FolderLeafIDDict.ContainsKey(l_NDict.Key))
                             {
                                 m_allFolderIDList.Add(l_NDict.Key);
@@ -535,7 +535,7 @@ namespace PrinoVex.Recovery.Email
                                 }
                             }
                             break;
-                        case 4:
+                        case (int)BType.NID_MESSAGE:
                             if (!l_MsgLeafIDDict.ContainsKey(l_NDict.Key))
                             {
                                 m_allMessageList.Add(l_NDict.Key);

@@ -32,7 +32,7 @@ namespace PrinoVex.Recovery.Email
                     {
                         return false;
                     }
-                    if (dataEncrypted == 4)
+                    if (dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_CRYPT_PERMUTE)
                     {
                         m_fileStream.Seek(iNode.Offset, SeekOrigin.Begin);
                         m_BinaryReader.ReadInt16(); //ignore it.
@@ -74,7 +74,7 @@ namespace PrinoVex.Recovery.Email
                     // by the branch above. A one-level block (type 3) wraps its own node so the
                     // same loop expands it. Either way cNodesList ends up holding the leaf data
                     // blocks in stored order.
-                    if (dataEncrypted == 3 || xNodesList != null)
+                    if (dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_CRYPT_CYCLIC || xNodesList != null)
                     {
                         if (xNodesList == null)
                         {
@@ -129,11 +129,11 @@ namespace PrinoVex.Recovery.Email
                     {
                         // Only encodings 0, 1, 2, 8, 9 and 10 are passed through to
                         // decryptNodePageSimple. Any other value on the item falls back to 1.
-                        if (p_contTblObj.EnryptionType != 0 && p_contTblObj.EnryptionType != 1 && p_contTblObj.EnryptionType != 2 
+                        if (p_contTblObj.EnryptionType != 0 && p_contTblObj.EnryptionType != (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT && p_contTblObj.EnryptionType != 2 
                                 && p_contTblObj.EnryptionType != 8 && p_contTblObj.EnryptionType != 9
                                 && p_contTblObj.EnryptionType != 10)
                         {
-                            dataEncrypted = 0x1;
+                            dataEncrypted = (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT;
                         }
                         else
                         {
@@ -764,7 +764,7 @@ namespace PrinoVex.Recovery.Email
                     iNode = xNode;
                     // Only children whose own type is 3, a one-level list, are expanded. Any other
                     // child adds to n but adds no pages, so the count check below fails.
-                    if (getEncryptionType(ref dataEncrypted, ref iNode) && dataEncrypted == 3)
+                    if (getEncryptionType(ref dataEncrypted, ref iNode) && dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_CRYPT_CYCLIC)
                     {
                         m_fileStream.Seek(xNode.Offset + 8, SeekOrigin.Begin);
                         for (j = 0; j < xRec && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
@@ -801,7 +801,7 @@ namespace PrinoVex.Recovery.Email
                     return false;
                 }
 
-                if (!(dataEncrypted == 0x1 || dataEncrypted == 0x2 || dataEncrypted == 0
+                if (!(dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT || dataEncrypted == 0x2 || dataEncrypted == 0
                     || dataEncrypted == 9 || dataEncrypted == 10 || dataEncrypted == 8))
                 {
                     return false;
@@ -899,7 +899,7 @@ namespace PrinoVex.Recovery.Email
                     return false;
                 }
 
-                if (!(dataEncrypted == 0x1 || dataEncrypted == 0x2 || dataEncrypted == 0
+                if (!(dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT || dataEncrypted == 0x2 || dataEncrypted == 0
                     || dataEncrypted == 9 || dataEncrypted == 10 || dataEncrypted == 8))
                 {
                     return false;

@@ -141,11 +141,11 @@ namespace PrinoVex.Recovery.Email
                     p_contItemObj.EnryptionType = l_iEncryption;
                 }
                 else if (l_iEncryption == (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT
-                    || l_iEncryption == 2
-                    || l_iEncryption == 0
+                    || l_iEncryption == KCryptCyclic
+                    || l_iEncryption == KCryptNone
                     || l_iEncryption == 9
                     || l_iEncryption == 10
-                    || l_iEncryption == 8)
+                    || l_iEncryption == KHeapPage)
                 {
                     p_contItemObj.EnryptionType = l_iEncryption;
                     p_contItemObj.ByteArrPages = new ArrayList();
