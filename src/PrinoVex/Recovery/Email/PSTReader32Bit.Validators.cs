@@ -134,9 +134,9 @@ namespace PrinoVex.Recovery.Email
                         lock (this)
                         {
                             m_iThreadProgressBar += (l_CurrProgressVal - l_PrevProgressVal);
-                            if (br != null)
+                            if (m_AnsiItemFound != null)
                             {
-                                br(m_iThreadProgressBar, 0);
+                                m_AnsiItemFound(m_iThreadProgressBar, 0);
                             }
                         }
                         l_PrevProgressVal = l_CurrProgressVal;
@@ -209,9 +209,9 @@ namespace PrinoVex.Recovery.Email
                     // 10.
                     m_iThreadProgressBar += 2;
                     // Checked as in the loop: with no ItemFound subscriber the delegate is null.
-                    if (br != null)
+                    if (m_AnsiItemFound != null)
                     {
-                        br(m_iThreadProgressBar, 0);
+                        m_AnsiItemFound(m_iThreadProgressBar, 0);
                     }
                 }
                 l_FolderLeafIDDict.Clear();
@@ -338,9 +338,9 @@ namespace PrinoVex.Recovery.Email
                         lock (this)
                         {
                             m_iThreadProgressBar += (l_CurrProgressVal - l_PrevProgressVal);
-                            if (br != null)
+                            if (m_AnsiItemFound != null)
                             {
-                                br(m_iThreadProgressBar, 0);
+                                m_AnsiItemFound(m_iThreadProgressBar, 0);
                             }
                         }
                         l_PrevProgressVal = l_CurrProgressVal;
@@ -397,9 +397,9 @@ namespace PrinoVex.Recovery.Email
                 {
                     m_iThreadProgressBar += 2;
                     // Checked as in the loop: with no ItemFound subscriber the delegate is null.
-                    if (br != null)
+                    if (m_AnsiItemFound != null)
                     {
-                        br(m_iThreadProgressBar, 0);
+                        m_AnsiItemFound(m_iThreadProgressBar, 0);
                     }
                 }
                 l_FolderLeafIDDict.Clear();
@@ -930,9 +930,9 @@ namespace PrinoVex.Recovery.Email
                         lock (this)
                         {
                             m_iThreadProgressBar += (l_CurrProgressVal - l_PrevProgressVal);
-                            if (br != null)
+                            if (m_AnsiItemFound != null)
                             {
-                                br(m_iThreadProgressBar, 0);
+                                m_AnsiItemFound(m_iThreadProgressBar, 0);
                             }
                         }
                         l_PrevProgressVal = l_CurrProgressVal;

@@ -412,8 +412,8 @@ namespace PrinoVex.Recovery.Email
                         lock (this)
                         {
                             m_iThreadProgressBar += temp - percent;
-                            if (bt != null)
-                                bt(m_iThreadProgressBar, 0);
+                            if (m_UnicodeItemFound != null)
+                                m_UnicodeItemFound(m_iThreadProgressBar, 0);
                         }
                         percent = temp;
                     }
@@ -477,8 +477,8 @@ namespace PrinoVex.Recovery.Email
                     // total.
                     m_iThreadProgressBar += 2;
                     // Checked as in the loop: with no ItemFound subscriber the delegate is null.
-                    if (bt != null)
-                        bt(m_iThreadProgressBar, 0);
+                    if (m_UnicodeItemFound != null)
+                        m_UnicodeItemFound(m_iThreadProgressBar, 0);
                 }
 
                 fList.Clear();
@@ -954,8 +954,8 @@ namespace PrinoVex.Recovery.Email
                         lock (this)
                         {
                             m_iThreadProgressBar += temp - percent;
-                            if (bt != null)
-                                bt(m_iThreadProgressBar, 0);
+                            if (m_UnicodeItemFound != null)
+                                m_UnicodeItemFound(m_iThreadProgressBar, 0);
                         }
                         percent = temp;
                     }

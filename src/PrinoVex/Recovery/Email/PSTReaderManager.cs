@@ -16,16 +16,16 @@ namespace PrinoVex.Recovery.Email
         public delegate void OnItemFound(int Percentage, long BytesRead);
 
         /// <summary>
-        /// Progress delegates that the ANSI (br) and Unicode (bt) validators raise; both carry the
-        /// ItemFound subscribers.
+        /// Progress delegates that the ANSI and Unicode validators raise; both carry the ItemFound
+        /// subscribers.
         /// </summary>
-        protected OnItemFound br;
-        protected OnItemFound bt;
+        protected OnItemFound m_AnsiItemFound;
+        protected OnItemFound m_UnicodeItemFound;
 
         public event OnItemFound ItemFound
         {
-            add { br += value; bt += value; }
-            remove { br -= value; bt -= value; }
+            add { m_AnsiItemFound += value; m_UnicodeItemFound += value; }
+            remove { m_AnsiItemFound -= value; m_UnicodeItemFound -= value; }
         }
 
         public static string m_StrFileFormat;
@@ -306,11 +306,11 @@ namespace PrinoVex.Recovery.Email
         }
 
         /// <summary>
-        /// Raises ItemFound; br and bt carry the same subscribers.
+        /// Raises ItemFound; m_AnsiItemFound and m_UnicodeItemFound carry the same subscribers.
         /// </summary>
         private void raiseProgress(int p_iPercent, long p_lngBytesRead)
         {
-            OnItemFound l_Handler = bt;
+            OnItemFound l_Handler = m_UnicodeItemFound;
             if (l_Handler != null)
                 l_Handler(p_iPercent, p_lngBytesRead);
         }
