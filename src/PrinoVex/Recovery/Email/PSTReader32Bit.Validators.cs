@@ -27,10 +27,10 @@ namespace PrinoVex.Recovery.Email
         private void validateDescNodeThread32Bit(object param)
         {
             int l_itemCount = 0,
-                l_NUll1 = 0,
-                l_NUll2 = 0,
+                l_maxCount = 0,
+                l_entrySize = 0,
                 l_level = 0,
-                l_offset = 0,
+                l_nodeCRC = 0,
                 l_initialCount = 0,
                 l_finalCount = 0,
                 l_PrevProgressVal = 0,
@@ -64,10 +64,10 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
                         l_itemCount = 0;
-                        l_NUll1 = 0;
-                        l_NUll2 = 0;
+                        l_maxCount = 0;
+                        l_entrySize = 0;
                         l_level = -1;
-                        l_offset = 0;
+                        l_nodeCRC = 0;
                         // These four bytes sit just before the marker: an item count of at most
                         // 31, then the fixed bytes 31 and 16, then a level that must be 0. Any
                         // mismatch drops the marker.
@@ -78,14 +78,14 @@ namespace PrinoVex.Recovery.Email
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll1 = l_PrivBinaryReader.ReadByte();
-                        if (l_NUll1 != 31)
+                        l_maxCount = l_PrivBinaryReader.ReadByte();
+                        if (l_maxCount != 31)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll2 = l_PrivBinaryReader.ReadByte();
-                        if (l_NUll2 != 16)
+                        l_entrySize = l_PrivBinaryReader.ReadByte();
+                        if (l_entrySize != 16)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
@@ -99,13 +99,13 @@ namespace PrinoVex.Recovery.Email
                         // This reads the int32 at marker + 8, the last four bytes of the page, and
                         // stores it as NodeCRC.
                         v_PrivFileStream.Position = (long)m_arrDescMarkLst[i] + 8;
-                        l_offset = l_PrivBinaryReader.ReadInt32();
+                        l_nodeCRC = l_PrivBinaryReader.ReadInt32();
                         BtreeDescNode l_Node = new BtreeDescNode();
                         v_PrivFileStream.Position = (long)m_arrDescMarkLst[i] - 500;
                         l_Node.FileOffset = v_PrivFileStream.Position;
                         l_Node.Level = l_level;
                         l_Node.ItemCount = l_itemCount;
-                        l_Node.NodeCRC = l_offset;
+                        l_Node.NodeCRC = l_nodeCRC;
                         l_Node.Childs = new ArrayList();
                         // ReadBytes(512) leaves the position at the end of the page. The position
                         // is moved back to the page start below, because the leaf reader parses
@@ -238,11 +238,11 @@ namespace PrinoVex.Recovery.Email
         private void validateDescNodeThread(object param)
         {
             int l_itemCount = 0,
-                l_NUll1 = 0,
-                l_NUll2 = 0,
+                l_maxCount = 0,
+                l_entrySize = 0,
                 l_level = 0,                
-                l_NUll3 = 0,
-                l_NUll4 = 0,
+                l_padding = 0,
+                l_nodeCRC = 0,
                 l_initialCount = 0,
                 l_finalCount = 0,
                 l_PrevProgressVal = 0,
@@ -272,11 +272,11 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
                         l_itemCount = 0;
-                        l_NUll1 = 0;
-                        l_NUll2 = 0;
+                        l_maxCount = 0;
+                        l_entrySize = 0;
                         l_level = -1;
-                        l_NUll3 = 0;
-                        l_NUll4 = 0;
+                        l_padding = 0;
+                        l_nodeCRC = 0;
                         // The header must read as follows: an item count of at most 15, then the
                         // bytes 15 and 32, level 0, and then an int32 that must be zero. Any
                         // mismatch drops the marker.
@@ -287,14 +287,14 @@ namespace PrinoVex.Recovery.Email
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll1 = l_PrivBinaryReader.ReadByte();
-                        if (l_NUll1 != 15)
+                        l_maxCount = l_PrivBinaryReader.ReadByte();
+                        if (l_maxCount != 15)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll2 = l_PrivBinaryReader.ReadByte();
-                        if (l_NUll2 != 32)
+                        l_entrySize = l_PrivBinaryReader.ReadByte();
+                        if (l_entrySize != 32)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
@@ -305,21 +305,21 @@ namespace PrinoVex.Recovery.Email
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll3 = l_PrivBinaryReader.ReadInt32();
-                        if (l_NUll3 != 0)
+                        l_padding = l_PrivBinaryReader.ReadInt32();
+                        if (l_padding != 0)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
                         // The int32 at marker + 4 is kept as NodeCRC. It is not checked here.
                         v_PrivFileStream.Position = (long)m_arrDescMarkLst[i] + 4;
-                        l_NUll4 = l_PrivBinaryReader.ReadInt32();
+                        l_nodeCRC = l_PrivBinaryReader.ReadInt32();
                         BtreeDescNode l_Node = new BtreeDescNode();
                         v_PrivFileStream.Position = (long)m_arrDescMarkLst[i] - 496;
                         l_Node.FileOffset = v_PrivFileStream.Position;
                         l_Node.Level = l_level;
                         l_Node.ItemCount = l_itemCount;
-                        l_Node.NodeCRC = l_NUll4;
+                        l_Node.NodeCRC = l_nodeCRC;
                         l_Node.Childs = new ArrayList();
                         l_Node.Data = l_PrivBinaryReader.ReadBytes(512);
                         v_PrivFileStream.Position = (long)m_arrDescMarkLst[i] - 496;
@@ -426,11 +426,11 @@ namespace PrinoVex.Recovery.Email
         private bool validateDescNode()
         {
             int l_itemCount = 0,
-                l_NUll1 = 0,
-                l_NUll2 = 0,
+                l_maxCount = 0,
+                l_entrySize = 0,
                 l_level = 0,
-                l_NUll3 = 0,
-                l_NUll4 = 0,
+                l_padding = 0,
+                l_nodeCRC = 0,
                 l_initialCount = 0,
                 l_finalCount = 0;
 
@@ -454,11 +454,11 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
                         l_itemCount = 0;
-                        l_NUll1 = 0;
-                        l_NUll2 = 0;
+                        l_maxCount = 0;
+                        l_entrySize = 0;
                         l_level = -1;
-                        l_NUll3 = 0;
-                        l_NUll4 = 0;
+                        l_padding = 0;
+                        l_nodeCRC = 0;
                         m_fileStream.Position = (long)m_arrDescMarkLst[i] - 8;
                         l_itemCount = m_BinaryReader.ReadByte();
                         if (l_itemCount < 0 || l_itemCount > 15)
@@ -466,14 +466,14 @@ namespace PrinoVex.Recovery.Email
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll1 = m_BinaryReader.ReadByte();
-                        if (l_NUll1 != 15)
+                        l_maxCount = m_BinaryReader.ReadByte();
+                        if (l_maxCount != 15)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll2 = m_BinaryReader.ReadByte();
-                        if (l_NUll2 != 32)
+                        l_entrySize = m_BinaryReader.ReadByte();
+                        if (l_entrySize != 32)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
@@ -484,20 +484,20 @@ namespace PrinoVex.Recovery.Email
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll3 = m_BinaryReader.ReadInt32();
-                        if (l_NUll3 != 0)
+                        l_padding = m_BinaryReader.ReadInt32();
+                        if (l_padding != 0)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
                         m_fileStream.Position = (long)m_arrDescMarkLst[i] + 4;
-                        l_NUll4 = m_BinaryReader.ReadInt32();
+                        l_nodeCRC = m_BinaryReader.ReadInt32();
                         BtreeDescNode l_Node = new BtreeDescNode();
                         m_fileStream.Position = (long)m_arrDescMarkLst[i] - 496;
                         l_Node.FileOffset = m_fileStream.Position;
                         l_Node.Level = l_level;
                         l_Node.ItemCount = l_itemCount;
-                        l_Node.NodeCRC = l_NUll4;
+                        l_Node.NodeCRC = l_nodeCRC;
                         l_Node.Childs = new ArrayList();
                         l_Node.Data = m_BinaryReader.ReadBytes(512);
                         m_fileStream.Position = (long)m_arrDescMarkLst[i] - 496;
@@ -825,9 +825,9 @@ namespace PrinoVex.Recovery.Email
         {
             int l_itemCount = 0,
                 l_level = 0,
-                l_NUll1 = 0,
-                l_NUll2 = 0,
-                l_NUll3 = 0,
+                l_maxCount = 0,
+                l_entrySize = 0,
+                l_padding = 0,
                 l_initialCount = 0,
                 l_finalCount = 0,
                 l_PrevProgressVal = 0,
@@ -864,15 +864,15 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
                         l_itemCount = 0;
-                        l_NUll1 = 0;
-                        l_NUll2 = 0;
+                        l_maxCount = 0;
+                        l_entrySize = 0;
                         l_level = -1;
-                        l_NUll3 = 0;
+                        l_padding = 0;
                         // The header is 8 bytes before the marker: an int32 that must be zero,
                         // then an item count from 1 to 41, then the bytes 41 and 12, then level 0.
                         v_PrivFileStream.Position = (long)m_arrIndexMarkLst[i] - 8;
-                        l_NUll3 = l_PrivBinaryReader.ReadInt32();
-                        if (l_NUll3 != 0)
+                        l_padding = l_PrivBinaryReader.ReadInt32();
+                        if (l_padding != 0)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
@@ -883,14 +883,14 @@ namespace PrinoVex.Recovery.Email
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll1 = l_PrivBinaryReader.ReadByte();
-                        if (l_NUll1 != 41)
+                        l_maxCount = l_PrivBinaryReader.ReadByte();
+                        if (l_maxCount != 41)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
                         }
-                        l_NUll2 = l_PrivBinaryReader.ReadByte();
-                        if (l_NUll2 != 12)
+                        l_entrySize = l_PrivBinaryReader.ReadByte();
+                        if (l_entrySize != 12)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;

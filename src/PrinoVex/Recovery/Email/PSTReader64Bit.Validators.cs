@@ -289,12 +289,12 @@ namespace PrinoVex.Recovery.Email
         [MethodImpl(MethodImplOptions.NoInlining)]
         void validateDescNodeThread(object param)
         {
-            int dwByteVal = 0;    // Item Count : Read 1 Byte
-            int wWordVal = 0;     // Expected 0x0F : Read 1 Byte
-            int dw32Val = 0;      // Expected 0x20 : Read 1 Byte
-            int dwOneVal = -1;    // Expected 00   : Read 1 Byte (for level)
-            int dwZero32Val = 0;  // Expected ZERO Read 4 Bytes
-            int dwIBRefId = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
+            int itemCount = 0;    // Item Count : Read 1 Byte
+            int maxCount = 0;     // Expected 0x0F : Read 1 Byte
+            int entrySize = 0;      // Expected 0x20 : Read 1 Byte
+            int level = -1;    // Expected 00   : Read 1 Byte (for level)
+            int padding = 0;  // Expected ZERO Read 4 Bytes
+            int nodeCRC = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
 
             int doneItems = 0;
             int totItems = 0;
@@ -328,48 +328,48 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
 
-                        dwByteVal = 0;    // Item Count : Read 1 Byte
-                        wWordVal = 0;     // Expected 0x0F : Read 1 Byte
-                        dw32Val = 0;      // Expected 0x20 : Read 1 Byte
-                        dwOneVal = -1;    // Expected 00   : Read 1 Byte (for level)
-                        dwZero32Val = 0;  // Expected ZERO Read 4 Bytes
-                        dwIBRefId = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
+                        itemCount = 0;    // Item Count : Read 1 Byte
+                        maxCount = 0;     // Expected 0x0F : Read 1 Byte
+                        entrySize = 0;      // Expected 0x20 : Read 1 Byte
+                        level = -1;    // Expected 00   : Read 1 Byte (for level)
+                        padding = 0;  // Expected ZERO Read 4 Bytes
+                        nodeCRC = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
 
                         /// Go to this position [ Go Back to itemcount 0x0F ]
                         objFileStream.Position = ((long)m_arrDescMarkLst[i] - 8);
                         /// read item count
-                        dwByteVal = objBinReader.ReadByte();
-                        if (dwByteVal < 0 || dwByteVal > 0x0F)
+                        itemCount = objBinReader.ReadByte();
+                        if (itemCount < 0 || itemCount > 0x0F)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        wWordVal = objBinReader.ReadByte();
-                        if (wWordVal != 0x0F)
+                        maxCount = objBinReader.ReadByte();
+                        if (maxCount != 0x0F)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// read Maximum Index NodeCount as 32
-                        dw32Val = objBinReader.ReadByte();
-                        if (dw32Val != 0x20)
+                        entrySize = objBinReader.ReadByte();
+                        if (entrySize != 0x20)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// read intermediate/leaf BT 1st=leaf 2nd=mid
-                        dwOneVal = objBinReader.ReadByte();
-                        if (dwOneVal != 0x00)
+                        level = objBinReader.ReadByte();
+                        if (level != 0x00)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// Fill up Zero32-DWORD
-                        dwZero32Val = objBinReader.ReadInt32();
-                        if (dwZero32Val != 0)
+                        padding = objBinReader.ReadInt32();
+                        if (padding != 0)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
@@ -377,7 +377,7 @@ namespace PrinoVex.Recovery.Email
 
                         // Read ID2 / ID
                         objFileStream.Position = (long)m_arrDescMarkLst[i] + 4;
-                        dwIBRefId = objBinReader.ReadInt32();
+                        nodeCRC = objBinReader.ReadInt32();
 
                         BtreeDescNode tempDescNode = new BtreeDescNode();
                         // The page starts 496 bytes before the marker. 512 bytes are read for
@@ -385,9 +385,9 @@ namespace PrinoVex.Recovery.Email
                         // first entry.
                         objFileStream.Position = ((long)m_arrDescMarkLst[i] - 496);
                         tempDescNode.FileOffset = objFileStream.Position;
-                        tempDescNode.Level = dwOneVal;
-                        tempDescNode.ItemCount = dwByteVal;
-                        tempDescNode.NodeCRC = dwIBRefId;
+                        tempDescNode.Level = level;
+                        tempDescNode.ItemCount = itemCount;
+                        tempDescNode.NodeCRC = nodeCRC;
                         tempDescNode.Childs = new ArrayList();
                         tempDescNode.Data = objBinReader.ReadBytes(512);
                         objFileStream.Position = ((long)m_arrDescMarkLst[i] - 496);
@@ -504,12 +504,12 @@ namespace PrinoVex.Recovery.Email
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool validateDescNode()
         {
-            int dwByteVal = 0;    // Item Count : Read 1 Byte
-            int wWordVal = 0;     // Expected 0x0F : Read 1 Byte
-            int dw32Val = 0;      // Expected 0x20 : Read 1 Byte
-            int dwOneVal = -1;    // Expected 00   : Read 1 Byte (for level)
-            int dwZero32Val = 0;  // Expected ZERO Read 4 Bytes
-            int dwIBRefId = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
+            int itemCount = 0;    // Item Count : Read 1 Byte
+            int maxCount = 0;     // Expected 0x0F : Read 1 Byte
+            int entrySize = 0;      // Expected 0x20 : Read 1 Byte
+            int level = -1;    // Expected 00   : Read 1 Byte (for level)
+            int padding = 0;  // Expected ZERO Read 4 Bytes
+            int nodeCRC = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
 
             int doneItems = 0;
             int totItems = 0;
@@ -534,48 +534,48 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
 
-                        dwByteVal = 0;    // Item Count : Read 1 Byte
-                        wWordVal = 0;     // Expected 0x0F : Read 1 Byte
-                        dw32Val = 0;      // Expected 0x20 : Read 1 Byte
-                        dwOneVal = -1;    // Expected 00   : Read 1 Byte (for level)
-                        dwZero32Val = 0;  // Expected ZERO Read 4 Bytes
-                        dwIBRefId = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
+                        itemCount = 0;    // Item Count : Read 1 Byte
+                        maxCount = 0;     // Expected 0x0F : Read 1 Byte
+                        entrySize = 0;      // Expected 0x20 : Read 1 Byte
+                        level = -1;    // Expected 00   : Read 1 Byte (for level)
+                        padding = 0;  // Expected ZERO Read 4 Bytes
+                        nodeCRC = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
 
                         /// Go to this position [ Go Back to itemcount 0x0F ]
                         m_fileStream.Position = ((long)m_arrDescMarkLst[i] - 8);
                         /// read item count
-                        dwByteVal = m_BinaryReader.ReadByte();
-                        if (dwByteVal < 0 || dwByteVal > 0x0F)
+                        itemCount = m_BinaryReader.ReadByte();
+                        if (itemCount < 0 || itemCount > 0x0F)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
-                        wWordVal = m_BinaryReader.ReadByte();
-                        if (wWordVal != 0x0F)
+                        maxCount = m_BinaryReader.ReadByte();
+                        if (maxCount != 0x0F)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// read Maximum Index NodeCount as 32
-                        dw32Val = m_BinaryReader.ReadByte();
-                        if (dw32Val != 0x20)
+                        entrySize = m_BinaryReader.ReadByte();
+                        if (entrySize != 0x20)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// read intermediate/leaf BT 1st=leaf 2nd=mid
-                        dwOneVal = m_BinaryReader.ReadByte();
-                        if (dwOneVal != 0x00)
+                        level = m_BinaryReader.ReadByte();
+                        if (level != 0x00)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// Fill up Zero32-DWORD
-                        dwZero32Val = m_BinaryReader.ReadInt32();
-                        if (dwZero32Val != 0)
+                        padding = m_BinaryReader.ReadInt32();
+                        if (padding != 0)
                         {
                             m_arrDescMarkLst.RemoveAt(i);
                             continue;
@@ -583,14 +583,14 @@ namespace PrinoVex.Recovery.Email
 
                         // Read ID2 / ID
                         m_fileStream.Position = (long)m_arrDescMarkLst[i] + 4;
-                        dwIBRefId = m_BinaryReader.ReadInt32();
+                        nodeCRC = m_BinaryReader.ReadInt32();
 
                         BtreeDescNode tempDescNode = new BtreeDescNode();
                         m_fileStream.Position = ((long)m_arrDescMarkLst[i] - 496);
                         tempDescNode.FileOffset = m_fileStream.Position;
-                        tempDescNode.Level = dwOneVal;
-                        tempDescNode.ItemCount = dwByteVal;
-                        tempDescNode.NodeCRC = dwIBRefId;
+                        tempDescNode.Level = level;
+                        tempDescNode.ItemCount = itemCount;
+                        tempDescNode.NodeCRC = nodeCRC;
                         tempDescNode.Childs = new ArrayList();
                         tempDescNode.Data = m_BinaryReader.ReadBytes(512);
                         // Rewinds to the page start after reading Data, so the entries are parsed
@@ -831,12 +831,12 @@ namespace PrinoVex.Recovery.Email
         [MethodImpl(MethodImplOptions.NoInlining)]
         void validateIndexNodeThread(object param)
         {
-            int dwByteVal = 0;    // Item Count : Read 1 Byte
-            int wWordVal = 0;     // Expected 0x14 : Read 1 Byte
-            int dw18Val = 0;      // Expected 0x18 : Read 1 Byte
-            int dwOneVal = -1;    // Expected 00   : BTIntMidNode - Read 1 Byte
-            int dwZero32Val = 0;  // Expected ZERO Read 4 Bytes
-            int dwIBRefId = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
+            int itemCount = 0;    // Item Count : Read 1 Byte
+            int maxCount = 0;     // Expected 0x14 : Read 1 Byte
+            int entrySize = 0;      // Expected 0x18 : Read 1 Byte
+            int level = -1;    // Expected 00   : BTIntMidNode - Read 1 Byte
+            int padding = 0;  // Expected ZERO Read 4 Bytes
+            int nodeCRC = 0;    // ID Reference  : BTreeDescIntMidNode - Read 4 Bytes
 
             int doneItems = 0;
             int totItems = 0;
@@ -876,70 +876,70 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
 
-                        dwByteVal = 0;    // Item Count : Read 1 Byte
-                        wWordVal = 0;     // Expected 0x14 : Read 1 Byte
-                        dw18Val = 0;      // Expected 0x18 : Read 1 Byte
-                        dwOneVal = -1;    // Expected 00   : BTIntMidNode - Read 1 Byte (for level)
-                        dwZero32Val = 0;  // Expected ZERO Read 4 Bytes
-                        dwIBRefId = 0;    // ID Reference  : BTIntMidNode - Read 4 Bytes
+                        itemCount = 0;    // Item Count : Read 1 Byte
+                        maxCount = 0;     // Expected 0x14 : Read 1 Byte
+                        entrySize = 0;      // Expected 0x18 : Read 1 Byte
+                        level = -1;    // Expected 00   : BTIntMidNode - Read 1 Byte (for level)
+                        padding = 0;  // Expected ZERO Read 4 Bytes
+                        nodeCRC = 0;    // ID Reference  : BTIntMidNode - Read 4 Bytes
 
 
                         /// Go to this position [ Go Back to itemcount 0x14 ]
                         objFileStream.Position = ((long)m_arrIndexMarkLst[i] - 8);
                         /// read item count
-                        dwByteVal = objBinReader.ReadByte();
+                        itemCount = objBinReader.ReadByte();
                         // An index page must hold between 1 and 20 entries, and its header bytes
                         // must be 0x14, 0x18, level 0, and a zero DWORD.
-                        if (dwByteVal <= 0 || dwByteVal > 20)
+                        if (itemCount <= 0 || itemCount > 20)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
                         }
-                        wWordVal = objBinReader.ReadByte();
-                        if (wWordVal != 0x14)
+                        maxCount = objBinReader.ReadByte();
+                        if (maxCount != 0x14)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// read Maximum Index NodeCount as 18 since NDB is new format
-                        dw18Val = objBinReader.ReadByte();
-                        if (dw18Val != 0x18)
+                        entrySize = objBinReader.ReadByte();
+                        if (entrySize != 0x18)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// read intermediate/leaf BT 1st=leaf 2nd=mid
-                        dwOneVal = objBinReader.ReadByte();
-                        if (dwOneVal != 0x00)
+                        level = objBinReader.ReadByte();
+                        if (level != 0x00)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
                         }
 
                         /// Fill up Zero32-DWORD
-                        dwZero32Val = objBinReader.ReadInt32();
-                        if (dwZero32Val != 0)
+                        padding = objBinReader.ReadInt32();
+                        if (padding != 0)
                         {
                             m_arrIndexMarkLst.RemoveAt(i);
                             continue;
                         }
                         objFileStream.Position = (long)m_arrIndexMarkLst[i] + 4;
-                        dwIBRefId = objBinReader.ReadInt32();
+                        nodeCRC = objBinReader.ReadInt32();
 
-                        BTreeIndexNode tempDescNode = new BTreeIndexNode();
+                        BTreeIndexNode tempIndexNode = new BTreeIndexNode();
                         objFileStream.Position = ((long)m_arrIndexMarkLst[i] - 496);
-                        tempDescNode.FileOffset = objFileStream.Position;
-                        tempDescNode.Level = dwOneVal;
-                        tempDescNode.ItemCount = dwByteVal;
-                        tempDescNode.NodeCRC = dwIBRefId;
-                        tempDescNode.Childs = new ArrayList();
-                        tempDescNode.Data = objBinReader.ReadBytes(512);
+                        tempIndexNode.FileOffset = objFileStream.Position;
+                        tempIndexNode.Level = level;
+                        tempIndexNode.ItemCount = itemCount;
+                        tempIndexNode.NodeCRC = nodeCRC;
+                        tempIndexNode.Childs = new ArrayList();
+                        tempIndexNode.Data = objBinReader.ReadBytes(512);
                         // Rewinds to the page start so readIndexLeafNode parses entries from the
                         // beginning of the 512-byte page.
                         objFileStream.Position = ((long)m_arrIndexMarkLst[i] - 496);
-                        readIndexLeafNode(m_uniqueIndexDictList, tempDescNode, objBinReader, objFileStream);
+                        readIndexLeafNode(m_uniqueIndexDictList, tempIndexNode, objBinReader, objFileStream);
                     }
                     catch (Exception)
                     {
