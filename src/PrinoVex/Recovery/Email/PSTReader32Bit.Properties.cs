@@ -20,13 +20,13 @@ namespace PrinoVex.Recovery.Email
 			int iTableSize = 0;
 			int iByteOffset = 0;
 			int iByteOffset1 = 0;
-			int itemsCount = 0;
-			int index1 = 0;
-			int index2 = 0;
-			int index3 = 0;
-			int index4 = 0;
-			int map_Coumn = 0;
-			int rgib_3 = 0;
+			int iRowNo = 0;
+			int iHeaderPageNo = 0;
+			int iHeaderRecordNo = 0;
+			int iRefPageNo = 0;
+			int iRefRecordNo = 0;
+			int iCellRef = 0;
+			int iRowCount = 0;
 			byte[] arrByteData = null;
 
 			System.IO.Stream fs = null;
@@ -46,28 +46,28 @@ namespace PrinoVex.Recovery.Email
 				// Check the RefValue against page count and index list
 				if (p_contItemObj.Type == 0x7cec) 
 				{
-					index1 = 0;
-					index2 = 0;
+					iHeaderPageNo = 0;
+					iHeaderRecordNo = 0;
 
-					readRefValue(p_contItemObj.RefValue, ref index1, ref index2);
+					readRefValue(p_contItemObj.RefValue, ref iHeaderPageNo, ref iHeaderRecordNo);
 				
 					iOffset = 0;
 					iTableSize = 0;
 					iByteOffset = 0;
 
 					// Open stream & Read 7C Header and set column infomartion
-					if (index1 >= 0 && index1 < p_contItemObj.ByteArrPages.Count  && 
-						index1 < p_contItemObj.PDataPages.Count &&
-						index2 >= 0 && index2 < ((MessageItem.PageData)p_contItemObj.PDataPages[index1]).IndexArray.Count) 
+					if (iHeaderPageNo >= 0 && iHeaderPageNo < p_contItemObj.ByteArrPages.Count  && 
+						iHeaderPageNo < p_contItemObj.PDataPages.Count &&
+						iHeaderRecordNo >= 0 && iHeaderRecordNo < ((MessageItem.PageData)p_contItemObj.PDataPages[iHeaderPageNo]).IndexArray.Count) 
 					{
-						arrByteData = (byte[])p_contItemObj.ByteArrPages[index1];
+						arrByteData = (byte[])p_contItemObj.ByteArrPages[iHeaderPageNo];
 						fs = new System.IO.MemoryStream(arrByteData);
 						br= new System.IO.BinaryReader(fs);
 
 						// Create new bct header item
 						p_contItemObj._7CHeader = new MessageItem._7CHeader_Or_TCINFO();
 						header = p_contItemObj._7CHeader;
-						fs.Position = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index1]).IndexArray[index2];
+						fs.Position = (int)((MessageItem.PageData)p_contItemObj.PDataPages[iHeaderPageNo]).IndexArray[iHeaderRecordNo];
 
 						header.Signature = br.ReadByte();
 						header.ColsCount = br.ReadByte();
@@ -108,14 +108,14 @@ namespace PrinoVex.Recovery.Email
 						}
 
 						// 7c Row Array read as per header information
-						readRefValue(header.b5Offset_Or_HidRowIndex, ref index3, ref index4);
-						if (index3 >= 0 && index3 < p_contItemObj.ByteArrPages.Count && 
-							index4 >= 0 && index4 < ((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray.Count) 
+						readRefValue(header.b5Offset_Or_HidRowIndex, ref iRefPageNo, ref iRefRecordNo);
+						if (iRefPageNo >= 0 && iRefPageNo < p_contItemObj.ByteArrPages.Count && 
+							iRefRecordNo >= 0 && iRefRecordNo < ((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray.Count) 
 						{
-							arrByteData = (byte[])p_contItemObj.ByteArrPages[index3];
+							arrByteData = (byte[])p_contItemObj.ByteArrPages[iRefPageNo];
 							fs = new System.IO.MemoryStream(arrByteData);
 							br= new System.IO.BinaryReader(fs);
-							fs.Position =  (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4];
+							fs.Position =  (int)((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray[iRefRecordNo];
 							p_contItemObj.b5HeaderObj.Type = br.ReadByte();
 							p_contItemObj.b5HeaderObj.IdentifierSize = br.ReadByte();
 							p_contItemObj.b5HeaderObj.ValueSize = br.ReadByte();
@@ -130,7 +130,7 @@ namespace PrinoVex.Recovery.Email
 							return false;
 						}
 
-						index1 = 0;
+						iHeaderPageNo = 0;
 						iByteOffset = 0;
 						iByteOffset1 = 0;
 						arrByteData = null;
@@ -205,13 +205,13 @@ namespace PrinoVex.Recovery.Email
 				// Row count is the table byte length divided by the row width in rgib[3], e.g. 120
 				// bytes with rgib[3] = 24 gives 5 rows; a trailing partial row is dropped by the
 				// integer division.
-				rgib_3 = arrByteData.Length / p_contItemObj._7CHeader.rgib[3];
+				iRowCount = arrByteData.Length / p_contItemObj._7CHeader.rgib[3];
 				p_contItemObj._7CRows = new System.Collections.ArrayList();
 				System.Collections.ArrayList rows = p_contItemObj._7CRows;
 
 				MessageItem._7CDataElement element;
 
-				for (itemsCount = 0; itemsCount < rgib_3; itemsCount++) 
+				for (iRowNo = 0; iRowNo < iRowCount; iRowNo++) 
 				{
 					System.Collections.ArrayList itemList = new System.Collections.ArrayList();
 
@@ -219,7 +219,7 @@ namespace PrinoVex.Recovery.Email
 					foreach (MessageItem._7CCol_Or_TCOLDESC TCOLDESC in p_contItemObj._7CColumns) 
 					{	
 						// Column wise offset seek
-						fs.Seek(TCOLDESC.DataOffset + (itemsCount * p_contItemObj._7CHeader.rgib[3]), SeekOrigin.Begin);
+						fs.Seek(TCOLDESC.DataOffset + (iRowNo * p_contItemObj._7CHeader.rgib[3]), SeekOrigin.Begin);
 						element = new MessageItem._7CDataElement();
 						element.RefType = TCOLDESC.RefType;
 						element.ItemType = TCOLDESC.ItemType;
@@ -242,23 +242,23 @@ namespace PrinoVex.Recovery.Email
 								element.RefType == 0x101E || 
 								element.RefType == 0x1102)
 							{
-								index3 = 0;
-								index4 = 0;
+								iRefPageNo = 0;
+								iRefRecordNo = 0;
 								element.Data = br.ReadBytes(TCOLDESC.Size);
 								// Only the first 4 bytes of the cell form the reference; any
 								// further bytes are ignored.
-								map_Coumn = BitConverter.ToInt32(element.Data, 0);
-								readRefValue(map_Coumn, ref index3, ref index4);
+								iCellRef = BitConverter.ToInt32(element.Data, 0);
+								readRefValue(iCellRef, ref iRefPageNo, ref iRefRecordNo);
 	
-								if (index3 >=0 && index3 < p_contItemObj.ByteArrPages.Count && 
-									index3 < p_contItemObj.PDataPages.Count) 
+								if (iRefPageNo >=0 && iRefPageNo < p_contItemObj.ByteArrPages.Count && 
+									iRefPageNo < p_contItemObj.PDataPages.Count) 
 								{
-									fsMem = new System.IO.MemoryStream((byte[])p_contItemObj.ByteArrPages[index3]);
+									fsMem = new System.IO.MemoryStream((byte[])p_contItemObj.ByteArrPages[iRefPageNo]);
 									brMem = new System.IO.BinaryReader(fsMem);
-									if (index4 >= 0 && index4 + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray.Count) 
+									if (iRefRecordNo >= 0 && iRefRecordNo + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray.Count) 
 									{
-										iOffset = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4];
-										iByteOffset1 = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4 + 1];
+										iOffset = (int)((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray[iRefRecordNo];
+										iByteOffset1 = (int)((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray[iRefRecordNo + 1];
 										iTableSize = iByteOffset1 - iOffset;
 										fsMem.Seek(iOffset, System.IO.SeekOrigin.Begin);
 										element.Data = brMem.ReadBytes(iTableSize);
@@ -284,19 +284,19 @@ namespace PrinoVex.Recovery.Email
 								// variable-size types above.
 								if (TCOLDESC.Size > 8) 
 								{
-									index3 = 0;
-									index4 = 0;
-									map_Coumn = BitConverter.ToInt32(element.Data, 0);
-									readRefValue(map_Coumn, ref index3, ref index4);
-									if (index3 >=0 && index3 < p_contItemObj.ByteArrPages.Count && 
-										index3 < p_contItemObj.PDataPages.Count) 
+									iRefPageNo = 0;
+									iRefRecordNo = 0;
+									iCellRef = BitConverter.ToInt32(element.Data, 0);
+									readRefValue(iCellRef, ref iRefPageNo, ref iRefRecordNo);
+									if (iRefPageNo >=0 && iRefPageNo < p_contItemObj.ByteArrPages.Count && 
+										iRefPageNo < p_contItemObj.PDataPages.Count) 
 									{
-										fsMem = new System.IO.MemoryStream((byte[])p_contItemObj.ByteArrPages[index3]);
+										fsMem = new System.IO.MemoryStream((byte[])p_contItemObj.ByteArrPages[iRefPageNo]);
 										brMem = new System.IO.BinaryReader(fsMem);
-										if (index4 >= 0 && index4 + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray.Count) 
+										if (iRefRecordNo >= 0 && iRefRecordNo + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray.Count) 
 										{
-											iOffset = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4];
-											iByteOffset1 = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index3]).IndexArray[index4 + 1];
+											iOffset = (int)((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray[iRefRecordNo];
+											iByteOffset1 = (int)((MessageItem.PageData)p_contItemObj.PDataPages[iRefPageNo]).IndexArray[iRefRecordNo + 1];
 											iTableSize = iByteOffset1 - iOffset;
 
 											fsMem.Seek(iOffset, System.IO.SeekOrigin.Begin);
@@ -638,28 +638,28 @@ namespace PrinoVex.Recovery.Email
 				// page reading, which finds nothing valid.
 				if (p_data.RefValue != 0) 
 				{
-					int index1 = -1;
-					int index2 = -1;
+					int iPageNo = -1;
+					int iRecordNo = -1;
 					int iOffsetStart = 0;
 					int iOffsetEnd = 0;
-					readRefValue(p_data.RefValue, ref index1, ref index2);
+					readRefValue(p_data.RefValue, ref iPageNo, ref iRecordNo);
 
-					if (index1 >= 0 && index1 < p_contItemObj.PDataPages.Count) 
+					if (iPageNo >= 0 && iPageNo < p_contItemObj.PDataPages.Count) 
 					{
-						if ( index2 >= 0 && index2 < ((MessageItem.PageData)p_contItemObj.PDataPages[index1]).IndexArray.Count) 
+						if ( iRecordNo >= 0 && iRecordNo < ((MessageItem.PageData)p_contItemObj.PDataPages[iPageNo]).IndexArray.Count) 
 						{
-							iOffsetStart = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index1]).IndexArray[index2];
+							iOffsetStart = (int)((MessageItem.PageData)p_contItemObj.PDataPages[iPageNo]).IndexArray[iRecordNo];
 							iOffsetEnd = iOffsetStart;
 							// The value ends where the next index entry starts; for the last entry
 							// the end equals the start and ItemSize becomes 0.
-							if (index2 + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[index1]).IndexArray.Count) 
+							if (iRecordNo + 1 < ((MessageItem.PageData)p_contItemObj.PDataPages[iPageNo]).IndexArray.Count) 
 							{
-								iOffsetEnd = (int)((MessageItem.PageData)p_contItemObj.PDataPages[index1]).IndexArray[index2 + 1];
+								iOffsetEnd = (int)((MessageItem.PageData)p_contItemObj.PDataPages[iPageNo]).IndexArray[iRecordNo + 1];
 							}
 						}
 						// PageNo is only set when the page index is in range; otherwise it keeps
 						// its earlier value.
-						p_data.PageNo = (short)index1;
+						p_data.PageNo = (short)iPageNo;
 					}
 
 					p_data.BeginOffset = iOffsetStart;
@@ -764,20 +764,20 @@ namespace PrinoVex.Recovery.Email
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getTimeAppValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref string p_strValue) 
 		{
-			double szValue = 0;
+			double value = 0;
 			readRefValuefull(ref p_contItemObj, ref p_data);
 			if (p_data.Data == null) 
 			{
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					szValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
+					value = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 				}
 			}
 			// PT_APPTIME is a floating-point count of days since 30 December 1899 (an OLE
 			// Automation date); 0 gives that day and a value out of range throws, which reaches
 			// the caller's catch because this method has none.
-			DateTime dt = DateTime.FromOADate(szValue);
+			DateTime dt = DateTime.FromOADate(value);
 			p_strValue = dt.ToString();
 		}
 
@@ -853,7 +853,7 @@ namespace PrinoVex.Recovery.Email
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getSystemTimeValue(ref MessageItem p_contItemObj, ref MessageItem.listdata p_data, ref string p_strValue) 
 		{
-			long szValue = 0;
+			long value = 0;
 
 			readRefValuefull(ref p_contItemObj, ref p_data);
 			if (p_data.Data == null) 
@@ -861,13 +861,13 @@ namespace PrinoVex.Recovery.Email
 				if (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count &&
 					p_data.BeginOffset >= 0 && p_data.BeginOffset + 8 < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length) 
 				{
-					szValue = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
+					value = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
 				}
 			}
 
 			// DateTime.FromFileTime counts 100 ns ticks since 1601 UTC, shown as local time in the
 			// current culture's format.
-			DateTime dt = DateTime.FromFileTime(szValue);
+			DateTime dt = DateTime.FromFileTime(value);
 			p_strValue = dt.ToString();
 		}
 

@@ -233,8 +233,8 @@ namespace PrinoVex.Recovery.Email
 			BTreeIndexLeafNode l_HeapNodePageMap;
 			BTreeIndexLeafNode l_SubnodeLeafLIDNode;
 			MessageItem containerItem;
-			int iNodePagegBType = 0;
-			int iNodePagecbLevel = 0;
+			int iMailItemType = 0;
+			int iEncryption = 0;
 			Int64 lDescID = 0;
 			Int64 lListID = 0;
 			if (p_dataTable == null)
@@ -253,7 +253,7 @@ namespace PrinoVex.Recovery.Email
                 if (lDescID > 0 && m_uniqueIndexDictList.TryGetValue(lDescID, out l_HeapNodePageMap)
 					&& (l_HeapNodePageMap.Offset + l_HeapNodePageMap.Size) <= m_fileStream.Length)
 				{
-					if (false == readDescBlock(ref iNodePagegBType, ref iNodePagecbLevel, ref l_HeapNodePageMap, ref containerItem))
+					if (false == readDescBlock(ref iMailItemType, ref iEncryption, ref l_HeapNodePageMap, ref containerItem))
 					{
 						return false;
 					}
@@ -265,7 +265,7 @@ namespace PrinoVex.Recovery.Email
 					// The dictionary must exist before readListBlock, which fills it with subnode
 					// data.
 					containerItem.ListDNodesItemsData = new LeafNodeDictionary<long, MessageItem.ListDNodeItem>();
-					if (false == readListBlock(ref iNodePagecbLevel, ref l_SubnodeLeafLIDNode, ref containerItem))
+					if (false == readListBlock(ref iEncryption, ref l_SubnodeLeafLIDNode, ref containerItem))
 					{
 						return false;
 					}

@@ -607,9 +607,9 @@ namespace PrinoVex.Recovery.Email
                 //PtypBinary 0x0102 An uninterpreted sequence of bytes.; 
                 if (p_data.RefType == 0x0102)
                 {
-                    byte[] strTmpValueDt = new byte[0];
-                    getBinaryValue(ref p_contItemObj, ref p_data, ref strTmpValueDt);
-                    p_Value = strTmpValueDt;
+                    byte[] arrBuffer = new byte[0];
+                    getBinaryValue(ref p_contItemObj, ref p_data, ref arrBuffer);
+                    p_Value = arrBuffer;
                 }
 
                 //Multi-valued properties are of type PtypMultiple, which have a value of 0x1000 added to the value of the corresponding singlevalued
@@ -703,7 +703,7 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                float strValue = 0;
+                float value = 0;
                 p_strValue = string.Empty;
                 readRefValuefull(ref p_contItemObj, ref p_data);
 
@@ -712,12 +712,12 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 4) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
+                    value = BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
                 // An unreadable value produces "0" and not an empty string, so a caller cannot
                 // tell a missing value from a real zero.
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -731,17 +731,17 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                double strValue = 0;
+                double value = 0;
                 p_strValue = string.Empty;
                 readRefValuefull(ref p_contItemObj, ref p_data);
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
+                    value = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
 
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -757,16 +757,16 @@ namespace PrinoVex.Recovery.Email
             {
                 // p_strValue is not cleared here. An exception before the final assignment leaves
                 // the caller's earlier text in place.
-                Int64 strValue = 0;
+                Int64 value = 0;
                 readRefValuefull(ref p_contItemObj, ref p_data);
 
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
+                    value = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -780,17 +780,17 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                double strValue = 0;
+                double value = 0;
                 readRefValuefull(ref p_contItemObj, ref p_data);
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
+                    value = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
                 // PtypFloatingTime is a floating-point count of days since 30 December 1899 (an
                 // OLE Automation date). An unreadable value of 0 becomes that day, and a value out
                 // of range throws and is logged.
-                DateTime TmpDt = DateTime.FromOADate(strValue);
+                DateTime TmpDt = DateTime.FromOADate(value);
                 p_strValue = TmpDt.ToString();
 
             }
@@ -806,14 +806,14 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                UInt64 strValue = 0;
+                UInt64 value = 0;
                 readRefValuefull(ref p_contItemObj, ref p_data);
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
+                    value = BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -828,24 +828,24 @@ namespace PrinoVex.Recovery.Email
             try
             {
                 p_strValue = "";
-                byte[] strValue = new byte[0];
+                byte[] arrByte = new byte[0];
                 readRefValuefull(ref p_contItemObj, ref p_data);
 
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = new byte[p_data.ItemSize];
-                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, strValue, 0, p_data.ItemSize);
+                    arrByte = new byte[p_data.ItemSize];
+                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, arrByte, 0, p_data.ItemSize);
                 }
                 else if (p_data.Data != null)
                 {
-                    strValue = (byte[])p_data.Data;
+                    arrByte = (byte[])p_data.Data;
                 }
 
                 // The bytes are decoded as Latin-1 whatever code page the message declares, then
                 // re-encoded as UTF-8 and decoded again. Each byte maps to a single character.
-                strValue = Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, strValue);
-                p_strValue = Encoding.UTF8.GetString(strValue);
+                arrByte = Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, arrByte);
+                p_strValue = Encoding.UTF8.GetString(arrByte);
             }
             catch (Exception Ex)
             {
@@ -908,7 +908,7 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                Guid strValue;
+                Guid guid;
                 byte[] bGuid = new byte[16];
                 p_strValue = "";
 
@@ -921,8 +921,8 @@ namespace PrinoVex.Recovery.Email
                     // the order the GUID bytes are stored in. An unreadable value leaves the
                     // output empty.
                     Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, bGuid, 0, 0x10);
-                    strValue = new Guid(bGuid);
-                    p_strValue = strValue.ToString();
+                    guid = new Guid(bGuid);
+                    p_strValue = guid.ToString();
                 }
             }
             catch (Exception Ex)

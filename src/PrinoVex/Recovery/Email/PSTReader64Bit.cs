@@ -216,7 +216,7 @@ namespace PrinoVex.Recovery.Email
             BTreeIndexLeafNode iNode1;
             MessageItem iContTblObj;
             int dataEncrypt = 0;
-            int i = 0;
+            int iMailItemType = 0;
             long descID;
             long listID;
             if (p_dataTable == null)
@@ -225,7 +225,7 @@ namespace PrinoVex.Recovery.Email
             }
             try
             {
-                i = 0;
+                iMailItemType = 0;
                 descID = p_TableNodeObj.DescID;
                 listID = p_TableNodeObj.ListID;
                 iContTblObj = new MessageItem();
@@ -233,7 +233,7 @@ namespace PrinoVex.Recovery.Email
                 // beyond the file length is skipped quietly instead of failing.
                 if (descID > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(descID, out iNode) && iNode.Offset + iNode.Size <= m_fileStream.Length)
                 {
-                    if (readDescBlock(ref i, ref dataEncrypt, ref iNode, ref iContTblObj) == false)
+                    if (readDescBlock(ref iMailItemType, ref dataEncrypt, ref iNode, ref iContTblObj) == false)
                     {
                         return false;
                     }
