@@ -39,8 +39,8 @@ namespace PrinoVex.Recovery.Email
 
             long lQBCBlockOffset = 0;
             long mBCentryoffset;
-            GenericItem f;
-            GenericItem fL;
+            GenericItem newItem;
+            GenericItem existingItem;
             try
             {
                 // Initial count, kept so the log line can report how many markers were rejected.
@@ -214,24 +214,24 @@ namespace PrinoVex.Recovery.Email
                             continue;
                         }
 
-                        f = new GenericItem();
+                        newItem = new GenericItem();
                         // Records where the page starts, two bytes before the marker, matching
                         // where the window was read from.
-                        f.FileOffset = (long)m_arrBCTabNormalMarkLst[i] - 2;
-                        f.Id = nQChkBCBlockNID;
-                        f.itemType = BlockType.BCNorType;
+                        newItem.FileOffset = (long)m_arrBCTabNormalMarkLst[i] - 2;
+                        newItem.Id = nQChkBCBlockNID;
+                        newItem.itemType = BlockType.BCNorType;
                         // The size stored is the trailer's nEntry value, not the window length.
-                        f.size = (int)nBcmPageOffset;
+                        newItem.size = (int)nBcmPageOffset;
                         // When an item with the same id already exists, the new one is attached as
                         // a child. It is skipped if a child already has the same offset and size.
                         // The first item found for an id stays the main entry.
-                        if (m_genericItemsDictList.TryGetValue(nQChkBCBlockNID, out fL))
+                        if (m_genericItemsDictList.TryGetValue(nQChkBCBlockNID, out existingItem))
                         {
                             bool dul = false;
-                            if (fL.ChildNodes != null)
-                                foreach (GenericItem item in fL.ChildNodes)
+                            if (existingItem.ChildNodes != null)
+                                foreach (GenericItem item in existingItem.ChildNodes)
                                 {
-                                    if (item.FileOffset == f.FileOffset && item.size == f.size)
+                                    if (item.FileOffset == newItem.FileOffset && item.size == newItem.size)
                                     {
                                         dul = true;
                                         break;
@@ -239,13 +239,13 @@ namespace PrinoVex.Recovery.Email
                                 }
                             if (!dul)
                             {
-                                if (fL.ChildNodes == null)
-                                    fL.ChildNodes = new ArrayList();
-                                fL.ChildNodes.Add(f);
+                                if (existingItem.ChildNodes == null)
+                                    existingItem.ChildNodes = new ArrayList();
+                                existingItem.ChildNodes.Add(newItem);
                             }
                         }
                         else
-                            m_genericItemsDictList.Add(f.Id, f);
+                            m_genericItemsDictList.Add(newItem.Id, newItem);
                     }
                     catch (Exception)
                     {

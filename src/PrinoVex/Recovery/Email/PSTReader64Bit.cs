@@ -18,11 +18,11 @@ namespace PrinoVex.Recovery.Email
             BTreeIndexLeafNode iNode;
             ArrayList cNodesList = null;
             ArrayList xNodesList = null;
-            int rec = 0;
-            int n = 0;
+            int entryCount = 0;
+            int totalEntries = 0;
             uint iSize = 0;
             uint totalSizeA = 0;
-            long temp = 0;
+            long blockId = 0;
             int dataEncrypted = 0;
             if (childNode.DescID > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(childNode.DescID, out iNode))
             {
@@ -36,23 +36,23 @@ namespace PrinoVex.Recovery.Email
                     {
                         m_fileStream.Seek(iNode.Offset, SeekOrigin.Begin);
                         m_BinaryReader.ReadInt16(); //ignore it.
-                        rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                        entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                         iSize = m_BinaryReader.ReadUInt32();
                         p_contTblObj.Size = (int)iSize;
                         xNodesList = new ArrayList();
 
                         m_fileStream.Seek(iNode.Offset + 8, SeekOrigin.Begin);
-                        for (int x = 0; x < rec && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
+                        for (int x = 0; x < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
                         {
-                            temp = 0;
+                            blockId = 0;
                             BTreeIndexLeafNode iNode1 = new BTreeIndexLeafNode();
-                            temp = m_BinaryReader.ReadInt64();
+                            blockId = m_BinaryReader.ReadInt64();
                             // Block ids in the index keep their low bit clear and the top bit
                             // unused, so both are masked off before lookup. Without the mask, a
                             // reference with either bit set would never match a key in the index
                             // dictionary.
-                            temp &= 0x7FFFFFFFFFFFFFFE;
-                            if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode1))
+                            blockId &= 0x7FFFFFFFFFFFFFFE;
+                            if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode1))
                             {
                                 xNodesList.Add(iNode1);
                             }
@@ -65,7 +65,7 @@ namespace PrinoVex.Recovery.Email
                         // If the loop stopped early on a missing or zero child, the list is
                         // shorter than the count in the header, and the whole direct-data read is
                         // abandoned instead of joining a partial stream.
-                        if (xNodesList != null && xNodesList.Count != rec)
+                        if (xNodesList != null && xNodesList.Count != entryCount)
                         {
                             return false;
                         }
@@ -82,28 +82,28 @@ namespace PrinoVex.Recovery.Email
                             xNodesList.Add(iNode);
                         }
                         cNodesList = new ArrayList();
-                        n = 0;
+                        totalEntries = 0;
                         totalSizeA = 0;
                         foreach (BTreeIndexLeafNode iNode1 in xNodesList)
                         {
                             m_fileStream.Seek(iNode1.Offset, SeekOrigin.Begin);
                             m_BinaryReader.ReadInt16(); //ignore it.
-                            rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                            entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                             iSize = m_BinaryReader.ReadUInt32();
-                            // n adds up the child counts of every intermediate block. The check
+                            // totalEntries adds up the child counts of every intermediate block. The check
                             // after the loop then compares it with the leaves actually resolved,
                             // so one unresolved leaf fails the whole read. totalSizeA is summed
                             // but never used afterwards.
-                            n += rec;
+                            totalEntries += entryCount;
                             totalSizeA += iSize;
                             m_fileStream.Seek(iNode1.Offset + 8, SeekOrigin.Begin);
-                            for (int x = 0; x < rec && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
+                            for (int x = 0; x < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
                             {
-                                temp = 0;
+                                blockId = 0;
                                 BTreeIndexLeafNode iNode2 = new BTreeIndexLeafNode();
-                                temp = m_BinaryReader.ReadInt64();
-                                temp &= 0x7FFFFFFFFFFFFFFE;
-                                if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode2))
+                                blockId = m_BinaryReader.ReadInt64();
+                                blockId &= 0x7FFFFFFFFFFFFFFE;
+                                if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode2))
                                 {
                                     cNodesList.Add(iNode2);
                                 }
@@ -115,7 +115,7 @@ namespace PrinoVex.Recovery.Email
                             }
                         }
 
-                        if (cNodesList != null && cNodesList.Count != n)
+                        if (cNodesList != null && cNodesList.Count != totalEntries)
                         {
 
                             return false;
@@ -613,7 +613,7 @@ namespace PrinoVex.Recovery.Email
         {
             m_fileStream.Seek(p_LIDNode.Offset, SeekOrigin.Begin);
             m_BinaryReader.ReadInt16(); //ignore it.
-            int rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+            int entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
             m_BinaryReader.ReadInt32(); //ignore it.
             int i = 0;
             BTreeIndexLeafNode iDescNode = new BTreeIndexLeafNode();
@@ -628,7 +628,7 @@ namespace PrinoVex.Recovery.Email
                 long iOffset = p_LIDNode.Offset + 8;
                 // The bound on the file length stops reading at the end of a truncated file, even
                 // when the count in the header says there are more entries.
-                for (i = 0; i < rec && (iOffset + 24) < m_fileStream.Length; i++)
+                for (i = 0; i < entryCount && (iOffset + 24) < m_fileStream.Length; i++)
                 {
                     m_fileStream.Seek(iOffset, SeekOrigin.Begin);
                     SubnodeLeafEntry iLeafNode = new SubnodeLeafEntry();
@@ -665,7 +665,7 @@ namespace PrinoVex.Recovery.Email
         {
             m_fileStream.Seek(p_LIDNode.Offset, SeekOrigin.Begin);
             m_BinaryReader.ReadInt16(); //ignore it.
-            int rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+            int entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
             m_BinaryReader.ReadInt32(); //ignore it.
             int i = 0;
             BTreeIndexLeafNode iDescNode = new BTreeIndexLeafNode();
@@ -677,7 +677,7 @@ namespace PrinoVex.Recovery.Email
             try
             {
                 long iOffset = p_LIDNode.Offset + 8;
-                for (i = 0; i < rec && (iOffset + 16) < m_fileStream.Length; i++)
+                for (i = 0; i < entryCount && (iOffset + 16) < m_fileStream.Length; i++)
                 {
                     m_fileStream.Seek(iOffset, SeekOrigin.Begin);
                     SubnodeIntermediateEntry iLeafNode = new SubnodeIntermediateEntry();
@@ -709,30 +709,30 @@ namespace PrinoVex.Recovery.Email
             BTreeIndexLeafNode iNode1;
             ArrayList cNodesList = null;
             ArrayList xNodesList = null;
-            int xRec = 0;
-            int n = 0;
+            int entryCount = 0;
+            int totalEntries = 0;
             uint iSize = 0;
             uint totalSizeA = 0;
             int j = 0;
-            long temp = 0;
+            long blockId = 0;
             int dataEncrypted = 0;
             try
             {
                 m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16(); //ignore it.
-                xRec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                 iSize = m_BinaryReader.ReadUInt32();
                 p_contItemObj.Size = (int)iSize;
                 xNodesList = new ArrayList();
 
                 m_fileStream.Seek(p_IndexNodeObj.Offset + 8, SeekOrigin.Begin);
-                for (j = 0; j < xRec && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
+                for (j = 0; j < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
                 {
-                    temp = 0;
+                    blockId = 0;
                     iNode = new BTreeIndexLeafNode();
-                    temp = m_BinaryReader.ReadInt64();
-                    temp &= 0x7FFFFFFFFFFFFFFE;
-                    if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode))
+                    blockId = m_BinaryReader.ReadInt64();
+                    blockId &= 0x7FFFFFFFFFFFFFFE;
+                    if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode))
                     {
                         xNodesList.Add(iNode);
                     }
@@ -744,36 +744,36 @@ namespace PrinoVex.Recovery.Email
 
                 // If any intermediate block id fails to resolve, the read stops. A partial page
                 // list would put the heap offsets of the later pages out of line.
-                if (xNodesList != null && xNodesList.Count != xRec)
+                if (xNodesList != null && xNodesList.Count != entryCount)
                 {
                     return false;
                 }
 
                 p_contItemObj.DescIDNodes = new ArrayList();
                 cNodesList = p_contItemObj.DescIDNodes;
-                n = 0;
+                totalEntries = 0;
                 totalSizeA = 0;
                 foreach (BTreeIndexLeafNode xNode in xNodesList)
                 {
                     m_fileStream.Seek(xNode.Offset, SeekOrigin.Begin);
                     m_BinaryReader.ReadInt16(); //ignore it.
-                    xRec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                    entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                     iSize = m_BinaryReader.ReadUInt32();
-                    n += xRec;
+                    totalEntries += entryCount;
                     totalSizeA += iSize;
                     iNode = xNode;
                     // Only children whose own type is 3, a one-level list, are expanded. Any other
-                    // child adds to n but adds no pages, so the count check below fails.
+                    // child adds to totalEntries but adds no pages, so the count check below fails.
                     if (getEncryptionType(ref dataEncrypted, ref iNode) && dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_CRYPT_CYCLIC)
                     {
                         m_fileStream.Seek(xNode.Offset + 8, SeekOrigin.Begin);
-                        for (j = 0; j < xRec && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
+                        for (j = 0; j < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
                         {
-                            temp = 0;
+                            blockId = 0;
                             iNode = new BTreeIndexLeafNode();
-                            temp = m_BinaryReader.ReadInt64();
-                            temp &= 0x7FFFFFFFFFFFFFFE;
-                            if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode))
+                            blockId = m_BinaryReader.ReadInt64();
+                            blockId &= 0x7FFFFFFFFFFFFFFE;
+                            if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode))
                             {
                                 cNodesList.Add(iNode);
                             }
@@ -785,7 +785,7 @@ namespace PrinoVex.Recovery.Email
                     }
                 }
 
-                if (cNodesList != null && cNodesList.Count != n)
+                if (cNodesList != null && cNodesList.Count != totalEntries)
                 {
                     return false;
                 }
@@ -810,7 +810,7 @@ namespace PrinoVex.Recovery.Email
                 {
                     p_contItemObj.ByteArrPages = new ArrayList();
                 }
-                if (n == cNodesList.Count)
+                if (totalEntries == cNodesList.Count)
                 {
                     foreach (BTreeIndexLeafNode cNode in cNodesList)
                     {
@@ -823,8 +823,8 @@ namespace PrinoVex.Recovery.Email
 
                 int i;
                 // Parsing only continues when every expected page decoded. A break in the decode
-                // loop leaves fewer pages than n, and the method returns false.
-                if (p_contItemObj.ByteArrPages.Count == n)
+                // loop leaves fewer pages than totalEntries, and the method returns false.
+                if (p_contItemObj.ByteArrPages.Count == totalEntries)
                 {
                     p_contItemObj.PDataPages = new ArrayList();
                     for (i = 0; i < p_contItemObj.ByteArrPages.Count; i++)
@@ -851,29 +851,29 @@ namespace PrinoVex.Recovery.Email
         {
             BTreeIndexLeafNode iNode;
             ArrayList cNodesList = null;
-            int level = 0;
+            int entryCount = 0;
             int totalSize = 0;
-            long temp = 0;
+            long blockId = 0;
             int i = 0;
             int dataEncrypted = 0;
             try
             {
                 m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16(); //ignore it.
-                level = m_BinaryReader.ReadInt16() & 0xFFFF;
+                entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                 totalSize = m_BinaryReader.ReadInt32();
                 p_contItemObj.Size = totalSize;
                 if (p_contItemObj.DescIDNodes == null)
                     p_contItemObj.DescIDNodes = new ArrayList();
                 cNodesList = p_contItemObj.DescIDNodes;
 
-                for (i = 0; i < level && (m_fileStream.Position + 8) < m_fileStream.Length; i++)
+                for (i = 0; i < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; i++)
                 {
-                    temp = 0;
+                    blockId = 0;
                     iNode = new BTreeIndexLeafNode();
-                    temp = m_BinaryReader.ReadInt64();
-                    temp &= 0x7FFFFFFFFFFFFFFE;
-                    if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode))
+                    blockId = m_BinaryReader.ReadInt64();
+                    blockId &= 0x7FFFFFFFFFFFFFFE;
+                    if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode))
                     {
                         cNodesList.Add(iNode);
                     }
@@ -885,7 +885,7 @@ namespace PrinoVex.Recovery.Email
 
                 // This compares the running total in DescIDNodes with this block's count. If the
                 // list already held entries, the check fails.
-                if (cNodesList != null && cNodesList.Count != level)
+                if (cNodesList != null && cNodesList.Count != entryCount)
                 {
                     return false;
                 }
@@ -908,7 +908,7 @@ namespace PrinoVex.Recovery.Email
                 {
                     p_contItemObj.ByteArrPages = new ArrayList();
                 }
-                if (level == cNodesList.Count)
+                if (entryCount == cNodesList.Count)
                 {
                     foreach (BTreeIndexLeafNode iNode1 in cNodesList)
                     {
@@ -918,7 +918,7 @@ namespace PrinoVex.Recovery.Email
                         }
                     }
                 }
-                if (cNodesList.Count == level)
+                if (cNodesList.Count == entryCount)
                 {
                     if (p_contItemObj.PDataPages == null)
                         p_contItemObj.PDataPages = new ArrayList();
