@@ -714,7 +714,7 @@ namespace PrinoVex.Recovery.Email
 		}
         #endregion
 
-		#region read_SLIS_Block
+		#region readSubnodeIntermediateBlock
 		/// <summary>
         /// read sub node
         /// generates OST Child Node Entries Intermediate Blocks
@@ -744,19 +744,19 @@ namespace PrinoVex.Recovery.Email
 			{
 				m_fileStream.Seek(readOffset, SeekOrigin.Begin);
 
-				SubnodeIntermediateEntry l_oSINode1 = new SubnodeIntermediateEntry();
+				SubnodeIntermediateEntry l_oSINode = new SubnodeIntermediateEntry();
 
-				l_oSINode1.FileOffset = m_fileStream.Position;
-				l_oSINode1.Id = m_BinaryReader.ReadInt32() & 0xffffffff;
-				l_oSINode1.DescID = m_BinaryReader.ReadInt32() & 0xffffffff;
-				l_oSINode1.DescID = l_oSINode1.DescID & 0xfffffffe;
+				l_oSINode.FileOffset = m_fileStream.Position;
+				l_oSINode.Id = m_BinaryReader.ReadInt32() & 0xffffffff;
+				l_oSINode.DescID = m_BinaryReader.ReadInt32() & 0xffffffff;
+				l_oSINode.DescID = l_oSINode.DescID & 0xfffffffe;
 
 				readOffset += 8;
-                l_bIsThere = (l_oSINode1.DescID > 0 )? m_uniqueIndexDictList.TryGetValue(l_oSINode1.DescID, out l_DIDNodeObj): false;
+                l_bIsThere = (l_oSINode.DescID > 0 )? m_uniqueIndexDictList.TryGetValue(l_oSINode.DescID, out l_DIDNodeObj): false;
 				 
 				if (l_bIsThere)
 				{
-                    l_daList.Add(l_oSINode1);
+                    l_daList.Add(l_oSINode);
 					readSubnodeLeafBlock(ref l_DIDNodeObj, ref p_contTblObj);
 				}
 

@@ -16,7 +16,7 @@ namespace PrinoVex.Recovery.Email
     #region Pst Reader 64Bit
     public partial class PSTReader64Bit : PSTReaderManager
     {
-        #region Exchange 2007
+        #region read7CRows
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool read7CRows(ref MessageItem p_contItemObj)
         {
@@ -339,7 +339,7 @@ namespace PrinoVex.Recovery.Email
         }
         #endregion
 
-        #region Exchange 2003
+        #region readMappingRecord
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool readMappingRecord(ref int p_iMailItemType, ref MessageItem p_contItemObj)
         {
@@ -452,7 +452,7 @@ namespace PrinoVex.Recovery.Email
         }
         #endregion
 
-        #region Item Germent
+        #region Property values
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void getMailItemType(ref int p_iMailItemType, ref MessageItem p_contItemObj, ref MessageItem.listdata data)
