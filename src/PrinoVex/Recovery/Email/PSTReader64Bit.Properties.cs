@@ -25,13 +25,13 @@ namespace PrinoVex.Recovery.Email
             int iRecordStart = 0;
             int iRecordEnd = 0;
             int cNo = 0;
-            int rNo = 0;
+            int rowCount = 0;
             int iMapGetPageNo = 0;
             int iMapGetBTOffset = 0;
             int multVal = 0;
 
             byte[] PagDat = null;
-            byte[] tcolData = null;
+            byte[] rowData = null;
             Stream fileReader = null;
             BinaryReader fileBinReader = null;
             Stream subFileStream = null;
@@ -41,7 +41,7 @@ namespace PrinoVex.Recovery.Email
             {
 
                 // Only items of type 0x7CEC fill the header, columns and row data. Any other type
-                // leaves tcolData null, so the method returns false at the check after this
+                // leaves rowData null, so the method returns false at the check after this
                 // block.
                 if (p_contItemObj.Type == 0x7CEC)
                 {
@@ -54,7 +54,7 @@ namespace PrinoVex.Recovery.Email
                     multVal = 0;
                     // The reference is split into a page index and a record index. Both have to
                     // fall inside the cached page lists before anything is read, otherwise the
-                    // header is skipped and tcolData stays null.
+                    // header is skipped and rowData stays null.
                     if ((iHeaderPageNo >= 0 && iHeaderPageNo < p_contItemObj.ByteArrPages.Count && iHeaderPageNo < p_contItemObj.PDataPages.Count) &&
                         (iHeaderRecordNo >= 0 && iHeaderRecordNo < ((MessageItem.PageData)p_contItemObj.PDataPages[iHeaderPageNo]).IndexArray.Count))
                     {
@@ -158,7 +158,7 @@ namespace PrinoVex.Recovery.Email
                             MessageItem.ListDNodeItem itmValue;
                             if (p_contItemObj.ListDNodesItemsData.TryGetValue(p_contItemObj._7CHeader.Index2Offset_Or_HnidRows, out itmValue))
                             {
-                                tcolData = itmValue.RawData;
+                                rowData = itmValue.RawData;
                             }
                             else
                             {
@@ -168,7 +168,7 @@ namespace PrinoVex.Recovery.Email
                         else if ((p_contItemObj._7CHeader.Index2Offset_Or_HnidRows & 0x1F) != (short)0x1F && // Read Map Value from Index
                             (p_contItemObj.MapPageNo >= 0 && p_contItemObj.MapPageNo < p_contItemObj.ByteArrPages.Count && p_contItemObj.MapPageNo < p_contItemObj.PDataPages.Count))
                         {
-                            // A map record index that is out of range leaves tcolData null without
+                            // A map record index that is out of range leaves rowData null without
                             // returning, and that null is handled by the check after the header
                             // block.
                             if (p_contItemObj.MapRecordNo >= 0 && p_contItemObj.MapRecordNo < ((MessageItem.PageData)p_contItemObj.PDataPages[p_contItemObj.MapPageNo]).IndexArray.Count)
@@ -193,8 +193,8 @@ namespace PrinoVex.Recovery.Email
                                     return false;
                                 }
 
-                                tcolData = new byte[multVal];
-                                Array.Copy((byte[])p_contItemObj.ByteArrPages[p_contItemObj.MapPageNo], iRecordStart, tcolData, 0, multVal);
+                                rowData = new byte[multVal];
+                                Array.Copy((byte[])p_contItemObj.ByteArrPages[p_contItemObj.MapPageNo], iRecordStart, rowData, 0, multVal);
                             }
                         }
                         else
@@ -203,22 +203,22 @@ namespace PrinoVex.Recovery.Email
                         }
                     }
                 }
-                // A null or empty tcolData means there are no row bytes to read.
-                if (tcolData == null || tcolData.Length <= 0)
+                // A null or empty rowData means there are no row bytes to read.
+                if (rowData == null || rowData.Length <= 0)
                 {
                     return false;
                 }
 
-                fileReader = new MemoryStream(tcolData);
+                fileReader = new MemoryStream(rowData);
                 fileBinReader = new BinaryReader(fileReader);
-                rNo = 0;
+                rowCount = 0;
                 // Row count comes from integer division by the row width in rgib[3], so a trailing
                 // partial row is dropped; for example 100 bytes with a 24-byte row width gives 4
                 // rows. A zero row width throws, and the exception is caught and logged below.
-                rNo = tcolData.Length / p_contItemObj._7CHeader.rgib[3];
+                rowCount = rowData.Length / p_contItemObj._7CHeader.rgib[3];
                 p_contItemObj._7CRows = new ArrayList();
                 ArrayList rowsList = p_contItemObj._7CRows;
-                for (int iRowNo = 0; iRowNo < rNo; iRowNo++)
+                for (int iRowNo = 0; iRowNo < rowCount; iRowNo++)
                 {
                     ArrayList onRowList;
                     MessageItem._7CDataElement cData;

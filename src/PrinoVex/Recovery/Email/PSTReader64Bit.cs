@@ -267,9 +267,9 @@ namespace PrinoVex.Recovery.Email
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override bool readTableContext(int p_iEncryption, SubnodeLeafEntry childNode, out DataTable p_dataTable)
         {
-            int headerBsize;
+            int mapOffset;
             int signature;
-            int refI;
+            int refValue;
             byte[] byteArr = null;
             Stream iStream = null;
             BinaryReader iBinaryReader = null;
@@ -292,21 +292,21 @@ namespace PrinoVex.Recovery.Email
                 if (byteArr.Length < 8)
                     return false;
                 iStream.Seek(0, SeekOrigin.Begin);
-                headerBsize = iBinaryReader.ReadUInt16() & 0xFFFF;
+                mapOffset = iBinaryReader.ReadUInt16() & 0xFFFF;
                 signature = iBinaryReader.ReadUInt16() & 0xFFFF;
-                refI = iBinaryReader.ReadInt32();
+                refValue = iBinaryReader.ReadInt32();
                 int x = 0;
                 // The map offset has to fall inside one 8192-byte page, and the signature must
                 // mark a table context. Anything else is returned as an empty table with true.
-                if (headerBsize > 0 && headerBsize < 8192 && signature == 0x7CEC)
+                if (mapOffset > 0 && mapOffset < 8192 && signature == 0x7CEC)
                 {
                     //header start;
-                    iStream.Seek(headerBsize, SeekOrigin.Begin);
+                    iStream.Seek(mapOffset, SeekOrigin.Begin);
                     int numElements = iBinaryReader.ReadInt16();
                     // The map holds numElements + 2 16-bit entries after the count, including a
                     // trailing end offset. For example, 5 elements at offset 1000 end at 1000 +
                     // 7*2 = 1014, which must stay within the page.
-                    if (headerBsize + ((numElements + 2) * 2) > 8192)
+                    if (mapOffset + ((numElements + 2) * 2) > 8192)
                         return false;
                     int startOfElement = 0;
                     ArrayList rgibTable = new ArrayList();
@@ -319,7 +319,7 @@ namespace PrinoVex.Recovery.Email
                     int refType1 = 0;
                     int refVal1 = 0;
 
-                    readRefValue(refI, ref refType1, ref refVal1);
+                    readRefValue(refValue, ref refType1, ref refVal1);
                     int tag7C_startPos = 0;
                     int tag7C_endPos = 0;
                     int tag7C_Size = 0;
@@ -433,9 +433,9 @@ namespace PrinoVex.Recovery.Email
                                     int refType3 = 0;
                                     int refVal3 = 0;
                                     dataElment.Data = iBinaryReaderData.ReadBytes(col.Size);
-                                    refI = BitConverter.ToInt32(dataElment.Data, 0);
+                                    refValue = BitConverter.ToInt32(dataElment.Data, 0);
 
-                                    readRefValue(refI, ref refType3, ref refVal3);
+                                    readRefValue(refValue, ref refType3, ref refVal3);
                                     // refVal3 must be greater than zero, not just zero or more.
                                     // Index 0 is never followed, unlike the header lookup above.
                                     if (refType3 == 0x0 && refVal3 > 0 && refVal3 + 1 < rgibTable.Count)
@@ -461,9 +461,9 @@ namespace PrinoVex.Recovery.Email
                                     {
                                         int refType3 = 0;
                                         int refVal3 = 0;
-                                        refI = BitConverter.ToInt32(dataElment.Data, 0);
+                                        refValue = BitConverter.ToInt32(dataElment.Data, 0);
 
-                                        readRefValue(refI, ref refType3, ref refVal3);
+                                        readRefValue(refValue, ref refType3, ref refVal3);
                                         if (refType3 == 0x0 && refVal3 > 0 && refVal3 + 1 < rgibTable.Count)
                                         {
                                             tag7C_startPos = (int)rgibTable[refVal3];
@@ -487,7 +487,7 @@ namespace PrinoVex.Recovery.Email
                     }
                     try
                     {
-                        string hexConvertedText = string.Empty;
+                        string cellText = string.Empty;
                         p_dataTable = new DataTable();
                         foreach (MessageItem._7CCol_Or_TCOLDESC col in _7CHeaderCols)
                         {
@@ -504,7 +504,7 @@ namespace PrinoVex.Recovery.Email
                                 try
                                 {
                                     string dataElmentColumnName = string.Empty;
-                                    hexConvertedText = string.Empty;
+                                    cellText = string.Empty;
                                     refType1 = 0;
                                     refVal1 = 0;
 
@@ -564,13 +564,13 @@ namespace PrinoVex.Recovery.Email
                                         // 8-bit strings are decoded as Latin-1. The
                                         // Convert/GetString round trip yields the same text as
                                         // decoding with Latin-1 directly.
-                                        hexConvertedText = Encoding.UTF8.GetString(Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, dataElment.Data));
-                                        dataRow[dataElmentColumnName] = hexConvertedText;
+                                        cellText = Encoding.UTF8.GetString(Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, dataElment.Data));
+                                        dataRow[dataElmentColumnName] = cellText;
                                     }
                                     else if (dataElment.RefType == 0x1F)
                                     {
-                                        hexConvertedText = Encoding.Unicode.GetString(dataElment.Data);
-                                        dataRow[dataElmentColumnName] = hexConvertedText;
+                                        cellText = Encoding.Unicode.GetString(dataElment.Data);
+                                        dataRow[dataElmentColumnName] = cellText;
                                     }
                                     else if (dataElment.RefType == 0x48)
                                     {
