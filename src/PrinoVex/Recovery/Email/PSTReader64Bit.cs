@@ -167,23 +167,23 @@ namespace PrinoVex.Recovery.Email
 
                         int curStartPos = 0;
                         byte[] iArrNodeListRawData = new byte[iListDataSize];
-                        byte[] tmpNode = new byte[0];
+                        byte[] blockData = new byte[0];
                         foreach (BTreeIndexLeafNode iNode1 in cNodesList)
                         {
-                            tmpNode = new byte[iNode1.Size];
-                            if (decryptNodePageSimple(dataEncrypted, iNode1, ref tmpNode) == false)
+                            blockData = new byte[iNode1.Size];
+                            if (decryptNodePageSimple(dataEncrypted, iNode1, ref blockData) == false)
                             {
                                 break;
                             }
                             // If decryption returns more bytes than the index size recorded,
                             // copying stops so the buffer is not overrun. The bytes joined so far
                             // are still stored under the subnode id.
-                            if (tmpNode == null || tmpNode.Length > iArrNodeListRawData.Length - curStartPos)
+                            if (blockData == null || blockData.Length > iArrNodeListRawData.Length - curStartPos)
                             {
                                 break;
                             }
-                            Array.Copy(tmpNode, 0, iArrNodeListRawData, curStartPos, tmpNode.Length);
-                            curStartPos += tmpNode.Length;
+                            Array.Copy(blockData, 0, iArrNodeListRawData, curStartPos, blockData.Length);
+                            curStartPos += blockData.Length;
                         }
 
                         MessageItem.ListDNodeItem iNodeItem = new MessageItem.ListDNodeItem();
@@ -680,16 +680,16 @@ namespace PrinoVex.Recovery.Email
                 for (i = 0; i < entryCount && (iOffset + 16) < m_fileStream.Length; i++)
                 {
                     m_fileStream.Seek(iOffset, SeekOrigin.Begin);
-                    SubnodeIntermediateEntry iLeafNode = new SubnodeIntermediateEntry();
-                    iLeafNode.FileOffset = m_fileStream.Position;
-                    iLeafNode.Id = m_BinaryReader.ReadInt64();
-                    iLeafNode.DescID = m_BinaryReader.ReadInt64();
-                    iLeafNode.DescID = iLeafNode.DescID & 0x7FFFFFFFFFFFFFFE;
+                    SubnodeIntermediateEntry iIntermediateNode = new SubnodeIntermediateEntry();
+                    iIntermediateNode.FileOffset = m_fileStream.Position;
+                    iIntermediateNode.Id = m_BinaryReader.ReadInt64();
+                    iIntermediateNode.DescID = m_BinaryReader.ReadInt64();
+                    iIntermediateNode.DescID = iIntermediateNode.DescID & 0x7FFFFFFFFFFFFFFE;
                     iOffset += 16;
-                    hasDesc = iLeafNode.DescID > 0 ? PSTReaderManager.m_uniqueIndexDictList.TryGetValue(iLeafNode.DescID, out iDescNode) : false;
+                    hasDesc = iIntermediateNode.DescID > 0 ? PSTReaderManager.m_uniqueIndexDictList.TryGetValue(iIntermediateNode.DescID, out iDescNode) : false;
                     if (hasDesc)
                     {
-                        NodesList.Add(iLeafNode);
+                        NodesList.Add(iIntermediateNode);
                         readSubnodeLeafBlock(ref iDescNode, ref p_contTblObj);
                     }
                 }
