@@ -188,7 +188,7 @@ namespace PrinoVex.Recovery.Email
 					    byte[] l_bBuff = new byte[0];
 						foreach (BTreeIndexLeafNode childbNode in l_daIndexNodes)
 						{
-							l_bBuff = new byte[(int)childbNode.Size];
+							l_bBuff = new byte[childbNode.Size];
 							// A failed block ends copying, and the rest of the buffer stays zero
 							// but is still stored.
 							if (false == decryptNodePageSimple(l_iEncryption, childbNode, ref l_bBuff))
@@ -233,11 +233,10 @@ namespace PrinoVex.Recovery.Email
 			BTreeIndexLeafNode l_HeapNodePageMap;
 			BTreeIndexLeafNode l_SubnodeLeafLIDNode;
 			MessageItem containerItem;
-			int iNodePagegBType = 0;
-			int iNodePagecbLevel = 0;
+			int iMailItemType = 0;
+			int iEncryption = 0;
 			Int64 lDescID = 0;
 			Int64 lListID = 0;
-			string l_sLocalDesc = string.Empty;
 			if (p_dataTable == null)
 			{
 				p_dataTable = new DataTable();
@@ -254,7 +253,7 @@ namespace PrinoVex.Recovery.Email
                 if (lDescID > 0 && m_uniqueIndexDictList.TryGetValue(lDescID, out l_HeapNodePageMap)
 					&& (l_HeapNodePageMap.Offset + l_HeapNodePageMap.Size) <= m_fileStream.Length)
 				{
-					if (false == readDescBlock(ref iNodePagegBType, ref iNodePagecbLevel, ref l_HeapNodePageMap, ref containerItem))
+					if (false == readDescBlock(ref iMailItemType, ref iEncryption, ref l_HeapNodePageMap, ref containerItem))
 					{
 						return false;
 					}
@@ -266,7 +265,7 @@ namespace PrinoVex.Recovery.Email
 					// The dictionary must exist before readListBlock, which fills it with subnode
 					// data.
 					containerItem.ListDNodesItemsData = new LeafNodeDictionary<long, MessageItem.ListDNodeItem>();
-					if (false == readListBlock(ref iNodePagecbLevel, ref l_SubnodeLeafLIDNode, ref containerItem))
+					if (false == readListBlock(ref iEncryption, ref l_SubnodeLeafLIDNode, ref containerItem))
 					{
 						return false;
 					}
@@ -339,9 +338,9 @@ namespace PrinoVex.Recovery.Email
 				// The two bytes just read are discarded and the stream is rewound, so the header
 				// is read from offset 0.
 				l_oStream_HN.Seek(0, SeekOrigin.Begin);
-				l_iHNOffset = (UInt16)l_bReader_HN.ReadUInt16();
-				l_iSignature = (UInt16)l_bReader_HN.ReadUInt16();
-				l_iRowIndex = (Int32)l_bReader_HN.ReadInt32();
+				l_iHNOffset = l_bReader_HN.ReadUInt16();
+				l_iSignature = l_bReader_HN.ReadUInt16();
+				l_iRowIndex = l_bReader_HN.ReadInt32();
 
 				int iReadBytesCount = 0;
 				// The page map must lie inside the block and below 8192: its count word and the
@@ -385,25 +384,25 @@ namespace PrinoVex.Recovery.Email
 					MessageItem._7CHeader_Or_TCINFO _7c_Header = new MessageItem._7CHeader_Or_TCINFO();
 					l_oStream_HN.Seek(l_iCurrOffset, SeekOrigin.Begin);
 					_7c_Header.Signature = l_bReader_HN.ReadByte();
-					_7c_Header.ColsCount = (UInt16)l_bReader_HN.ReadByte();
+					_7c_Header.ColsCount = l_bReader_HN.ReadByte();
 					_7c_Header.rgib = new Int16[4];
-					_7c_Header.rgib[0] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.rgib[1] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.rgib[2] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.rgib[3] = (Int16)l_bReader_HN.ReadInt16();
-					_7c_Header.b5Offset_Or_HidRowIndex = (Int32)l_bReader_HN.ReadInt32();
-					_7c_Header.Index2Offset_Or_HnidRows = (Int32)l_bReader_HN.ReadInt32();
-					_7c_Header.unknown_Or_HidIndex = (Int32)l_bReader_HN.ReadInt32();
+					_7c_Header.rgib[0] = l_bReader_HN.ReadInt16();
+					_7c_Header.rgib[1] = l_bReader_HN.ReadInt16();
+					_7c_Header.rgib[2] = l_bReader_HN.ReadInt16();
+					_7c_Header.rgib[3] = l_bReader_HN.ReadInt16();
+					_7c_Header.b5Offset_Or_HidRowIndex = l_bReader_HN.ReadInt32();
+					_7c_Header.Index2Offset_Or_HnidRows = l_bReader_HN.ReadInt32();
+					_7c_Header.unknown_Or_HidIndex = l_bReader_HN.ReadInt32();
 
 					System.Collections.ArrayList l_arrlstColumns = new ArrayList();
 					for (l_iIndex = 0; l_iIndex < _7c_Header.ColsCount; l_iIndex++)
 					{
 						MessageItem._7CCol_Or_TCOLDESC _7c_Col = new MessageItem._7CCol_Or_TCOLDESC();
-						_7c_Col.RefType = (Int16)l_bReader_HN.ReadInt16();
-						_7c_Col.ItemType = (Int16)l_bReader_HN.ReadInt16();
-						_7c_Col.DataOffset = (Int16)l_bReader_HN.ReadInt16();
-						_7c_Col.Size = (byte)l_bReader_HN.ReadByte();
-						_7c_Col.CEB = (byte)l_bReader_HN.ReadByte();
+						_7c_Col.RefType = l_bReader_HN.ReadInt16();
+						_7c_Col.ItemType = l_bReader_HN.ReadInt16();
+						_7c_Col.DataOffset = l_bReader_HN.ReadInt16();
+						_7c_Col.Size = l_bReader_HN.ReadByte();
+						_7c_Col.CEB = l_bReader_HN.ReadByte();
 						// Columns whose data offset is negative or past rgib[2] are dropped, so
 						// they are never read.
 						if (_7c_Col.DataOffset >= 0 && _7c_Col.DataOffset <= _7c_Header.rgib[2])
@@ -450,7 +449,7 @@ namespace PrinoVex.Recovery.Email
 					l_bReader_Data = new BinaryReader(l_oStream);
 					// rgib[3] is the row width. A 120-byte matrix with 24-byte rows gives 5
 					// records, and a zero width gives no rows.
-					Int32 l_iNoOfRecords = (_7c_Header.rgib[3] > 0) ? (Int32)(l_iRecordSize / _7c_Header.rgib[3]) : 0;
+					Int32 l_iNoOfRecords = (_7c_Header.rgib[3] > 0) ? (l_iRecordSize / _7c_Header.rgib[3]) : 0;
 					Int32 iValue = 0;
                     int l_iRefStartOffset, l_iRefEnd;
                     System.Collections.ArrayList l_arrOuterList = new System.Collections.ArrayList();
@@ -715,7 +714,7 @@ namespace PrinoVex.Recovery.Email
 		}
         #endregion
 
-		#region read_SLIS_Block
+		#region readSubnodeIntermediateBlock
 		/// <summary>
         /// read sub node
         /// generates OST Child Node Entries Intermediate Blocks
@@ -745,19 +744,19 @@ namespace PrinoVex.Recovery.Email
 			{
 				m_fileStream.Seek(readOffset, SeekOrigin.Begin);
 
-				SubnodeIntermediateEntry l_oSINode1 = new SubnodeIntermediateEntry();
+				SubnodeIntermediateEntry l_oSINode = new SubnodeIntermediateEntry();
 
-				l_oSINode1.FileOffset = m_fileStream.Position;
-				l_oSINode1.Id = (UInt32)(m_BinaryReader.ReadInt32() & 0xffffffff);
-				l_oSINode1.DescID = (UInt32)(m_BinaryReader.ReadInt32() & 0xffffffff);
-				l_oSINode1.DescID = l_oSINode1.DescID & 0xfffffffe;
+				l_oSINode.FileOffset = m_fileStream.Position;
+				l_oSINode.Id = m_BinaryReader.ReadInt32() & 0xffffffff;
+				l_oSINode.DescID = m_BinaryReader.ReadInt32() & 0xffffffff;
+				l_oSINode.DescID = l_oSINode.DescID & 0xfffffffe;
 
 				readOffset += 8;
-                l_bIsThere = (l_oSINode1.DescID > 0 )? m_uniqueIndexDictList.TryGetValue(l_oSINode1.DescID, out l_DIDNodeObj): false;
+                l_bIsThere = (l_oSINode.DescID > 0 )? m_uniqueIndexDictList.TryGetValue(l_oSINode.DescID, out l_DIDNodeObj): false;
 				 
 				if (l_bIsThere)
 				{
-                    l_daList.Add(l_oSINode1);
+                    l_daList.Add(l_oSINode);
 					readSubnodeLeafBlock(ref l_DIDNodeObj, ref p_contTblObj);
 				}
 
@@ -790,7 +789,7 @@ namespace PrinoVex.Recovery.Email
 				m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16();
 				iNumEntries = (UInt16)m_BinaryReader.ReadInt16();
-				cbEnt = (UInt32)m_BinaryReader.ReadUInt32();
+				cbEnt = m_BinaryReader.ReadUInt32();
 				// Size takes the total byte count from the outer header; the inner headers' counts
 				// are added to cbSize.
 				p_contItemObj.Size = (Int32)cbEnt;
@@ -802,7 +801,7 @@ namespace PrinoVex.Recovery.Email
 				{
 					l_ID = 0;
 					l_DIDNodeObj = new BTreeIndexLeafNode();
-					l_ID = (UInt32)(m_BinaryReader.ReadInt32() & 0xffffffff);
+					l_ID = m_BinaryReader.ReadInt32() & 0xffffffff;
 					l_ID = l_ID & 0xfffffffeL;
 					if (l_ID > 0 && m_uniqueIndexDictList.TryGetValue(l_ID, out l_DIDNodeObj))
 					{
@@ -828,7 +827,7 @@ namespace PrinoVex.Recovery.Email
 					cbEnt = m_BinaryReader.ReadUInt32();
 					l_iCount += iNumEntries;
 					cbSize += cbEnt;
-					l_DIDNodeObj = (BTreeIndexLeafNode)oChildNode;
+					l_DIDNodeObj = oChildNode;
 					// Only inner lists typed cyclic are expanded; any other type adds no entries,
 					// and the count check below then fails.
 					if (getEncryptionType(ref l_iEncryption, ref l_DIDNodeObj)
@@ -952,7 +951,7 @@ namespace PrinoVex.Recovery.Email
 				m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16();
 				iNumEntries = (UInt16)m_BinaryReader.ReadInt16();
-				cbSize = (Int32)m_BinaryReader.ReadInt32();
+				cbSize = m_BinaryReader.ReadInt32();
 				p_contItemObj.Size = cbSize;
 
 				// An existing DescIDNodes list is reused, so entries from an earlier call stay in

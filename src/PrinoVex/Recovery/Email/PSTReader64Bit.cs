@@ -18,11 +18,11 @@ namespace PrinoVex.Recovery.Email
             BTreeIndexLeafNode iNode;
             ArrayList cNodesList = null;
             ArrayList xNodesList = null;
-            int rec = 0;
-            int n = 0;
+            int entryCount = 0;
+            int totalEntries = 0;
             uint iSize = 0;
             uint totalSizeA = 0;
-            long temp = 0;
+            long blockId = 0;
             int dataEncrypted = 0;
             if (childNode.DescID > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(childNode.DescID, out iNode))
             {
@@ -32,27 +32,27 @@ namespace PrinoVex.Recovery.Email
                     {
                         return false;
                     }
-                    if (dataEncrypted == 4)
+                    if (dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_CRYPT_PERMUTE)
                     {
                         m_fileStream.Seek(iNode.Offset, SeekOrigin.Begin);
                         m_BinaryReader.ReadInt16(); //ignore it.
-                        rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                        entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                         iSize = m_BinaryReader.ReadUInt32();
                         p_contTblObj.Size = (int)iSize;
                         xNodesList = new ArrayList();
 
                         m_fileStream.Seek(iNode.Offset + 8, SeekOrigin.Begin);
-                        for (int x = 0; x < rec && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
+                        for (int x = 0; x < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
                         {
-                            temp = 0;
+                            blockId = 0;
                             BTreeIndexLeafNode iNode1 = new BTreeIndexLeafNode();
-                            temp = m_BinaryReader.ReadInt64();
+                            blockId = m_BinaryReader.ReadInt64();
                             // Block ids in the index keep their low bit clear and the top bit
                             // unused, so both are masked off before lookup. Without the mask, a
                             // reference with either bit set would never match a key in the index
                             // dictionary.
-                            temp &= 0x7FFFFFFFFFFFFFFE;
-                            if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode1))
+                            blockId &= 0x7FFFFFFFFFFFFFFE;
+                            if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode1))
                             {
                                 xNodesList.Add(iNode1);
                             }
@@ -65,7 +65,7 @@ namespace PrinoVex.Recovery.Email
                         // If the loop stopped early on a missing or zero child, the list is
                         // shorter than the count in the header, and the whole direct-data read is
                         // abandoned instead of joining a partial stream.
-                        if (xNodesList != null && xNodesList.Count != rec)
+                        if (xNodesList != null && xNodesList.Count != entryCount)
                         {
                             return false;
                         }
@@ -74,7 +74,7 @@ namespace PrinoVex.Recovery.Email
                     // by the branch above. A one-level block (type 3) wraps its own node so the
                     // same loop expands it. Either way cNodesList ends up holding the leaf data
                     // blocks in stored order.
-                    if (dataEncrypted == 3 || xNodesList != null)
+                    if (dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_CRYPT_CYCLIC || xNodesList != null)
                     {
                         if (xNodesList == null)
                         {
@@ -82,28 +82,28 @@ namespace PrinoVex.Recovery.Email
                             xNodesList.Add(iNode);
                         }
                         cNodesList = new ArrayList();
-                        n = 0;
+                        totalEntries = 0;
                         totalSizeA = 0;
                         foreach (BTreeIndexLeafNode iNode1 in xNodesList)
                         {
                             m_fileStream.Seek(iNode1.Offset, SeekOrigin.Begin);
                             m_BinaryReader.ReadInt16(); //ignore it.
-                            rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                            entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                             iSize = m_BinaryReader.ReadUInt32();
-                            // n adds up the child counts of every intermediate block. The check
+                            // totalEntries adds up the child counts of every intermediate block. The check
                             // after the loop then compares it with the leaves actually resolved,
                             // so one unresolved leaf fails the whole read. totalSizeA is summed
                             // but never used afterwards.
-                            n += rec;
+                            totalEntries += entryCount;
                             totalSizeA += iSize;
                             m_fileStream.Seek(iNode1.Offset + 8, SeekOrigin.Begin);
-                            for (int x = 0; x < rec && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
+                            for (int x = 0; x < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; x++)
                             {
-                                temp = 0;
+                                blockId = 0;
                                 BTreeIndexLeafNode iNode2 = new BTreeIndexLeafNode();
-                                temp = m_BinaryReader.ReadInt64();
-                                temp &= 0x7FFFFFFFFFFFFFFE;
-                                if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode2))
+                                blockId = m_BinaryReader.ReadInt64();
+                                blockId &= 0x7FFFFFFFFFFFFFFE;
+                                if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode2))
                                 {
                                     cNodesList.Add(iNode2);
                                 }
@@ -115,7 +115,7 @@ namespace PrinoVex.Recovery.Email
                             }
                         }
 
-                        if (cNodesList != null && cNodesList.Count != n)
+                        if (cNodesList != null && cNodesList.Count != totalEntries)
                         {
 
                             return false;
@@ -129,11 +129,11 @@ namespace PrinoVex.Recovery.Email
                     {
                         // Only encodings 0, 1, 2, 8, 9 and 10 are passed through to
                         // decryptNodePageSimple. Any other value on the item falls back to 1.
-                        if (p_contTblObj.EnryptionType != 0 && p_contTblObj.EnryptionType != 1 && p_contTblObj.EnryptionType != 2 
+                        if (p_contTblObj.EnryptionType != 0 && p_contTblObj.EnryptionType != (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT && p_contTblObj.EnryptionType != 2 
                                 && p_contTblObj.EnryptionType != 8 && p_contTblObj.EnryptionType != 9
                                 && p_contTblObj.EnryptionType != 10)
                         {
-                            dataEncrypted = 0x1;
+                            dataEncrypted = (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT;
                         }
                         else
                         {
@@ -167,23 +167,23 @@ namespace PrinoVex.Recovery.Email
 
                         int curStartPos = 0;
                         byte[] iArrNodeListRawData = new byte[iListDataSize];
-                        byte[] tmpNode = new byte[0];
+                        byte[] blockData = new byte[0];
                         foreach (BTreeIndexLeafNode iNode1 in cNodesList)
                         {
-                            tmpNode = new byte[iNode1.Size];
-                            if (decryptNodePageSimple(dataEncrypted, iNode1, ref tmpNode) == false)
+                            blockData = new byte[iNode1.Size];
+                            if (decryptNodePageSimple(dataEncrypted, iNode1, ref blockData) == false)
                             {
                                 break;
                             }
                             // If decryption returns more bytes than the index size recorded,
                             // copying stops so the buffer is not overrun. The bytes joined so far
                             // are still stored under the subnode id.
-                            if (tmpNode == null || tmpNode.Length > iArrNodeListRawData.Length - curStartPos)
+                            if (blockData == null || blockData.Length > iArrNodeListRawData.Length - curStartPos)
                             {
                                 break;
                             }
-                            Array.Copy(tmpNode, 0, iArrNodeListRawData, curStartPos, tmpNode.Length);
-                            curStartPos += tmpNode.Length;
+                            Array.Copy(blockData, 0, iArrNodeListRawData, curStartPos, blockData.Length);
+                            curStartPos += blockData.Length;
                         }
 
                         MessageItem.ListDNodeItem iNodeItem = new MessageItem.ListDNodeItem();
@@ -216,7 +216,7 @@ namespace PrinoVex.Recovery.Email
             BTreeIndexLeafNode iNode1;
             MessageItem iContTblObj;
             int dataEncrypt = 0;
-            int i = 0;
+            int iMailItemType = 0;
             long descID;
             long listID;
             if (p_dataTable == null)
@@ -225,7 +225,7 @@ namespace PrinoVex.Recovery.Email
             }
             try
             {
-                i = 0;
+                iMailItemType = 0;
                 descID = p_TableNodeObj.DescID;
                 listID = p_TableNodeObj.ListID;
                 iContTblObj = new MessageItem();
@@ -233,7 +233,7 @@ namespace PrinoVex.Recovery.Email
                 // beyond the file length is skipped quietly instead of failing.
                 if (descID > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(descID, out iNode) && iNode.Offset + iNode.Size <= m_fileStream.Length)
                 {
-                    if (readDescBlock(ref i, ref dataEncrypt, ref iNode, ref iContTblObj) == false)
+                    if (readDescBlock(ref iMailItemType, ref dataEncrypt, ref iNode, ref iContTblObj) == false)
                     {
                         return false;
                     }
@@ -267,9 +267,9 @@ namespace PrinoVex.Recovery.Email
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override bool readTableContext(int p_iEncryption, SubnodeLeafEntry childNode, out DataTable p_dataTable)
         {
-            int headerBsize;
+            int mapOffset;
             int signature;
-            int refI;
+            int refValue;
             byte[] byteArr = null;
             Stream iStream = null;
             BinaryReader iBinaryReader = null;
@@ -292,21 +292,21 @@ namespace PrinoVex.Recovery.Email
                 if (byteArr.Length < 8)
                     return false;
                 iStream.Seek(0, SeekOrigin.Begin);
-                headerBsize = iBinaryReader.ReadUInt16() & 0xFFFF;
+                mapOffset = iBinaryReader.ReadUInt16() & 0xFFFF;
                 signature = iBinaryReader.ReadUInt16() & 0xFFFF;
-                refI = iBinaryReader.ReadInt32();
+                refValue = iBinaryReader.ReadInt32();
                 int x = 0;
                 // The map offset has to fall inside one 8192-byte page, and the signature must
                 // mark a table context. Anything else is returned as an empty table with true.
-                if (headerBsize > 0 && headerBsize < 8192 && signature == 0x7CEC)
+                if (mapOffset > 0 && mapOffset < 8192 && signature == 0x7CEC)
                 {
                     //header start;
-                    iStream.Seek(headerBsize, SeekOrigin.Begin);
+                    iStream.Seek(mapOffset, SeekOrigin.Begin);
                     int numElements = iBinaryReader.ReadInt16();
                     // The map holds numElements + 2 16-bit entries after the count, including a
                     // trailing end offset. For example, 5 elements at offset 1000 end at 1000 +
                     // 7*2 = 1014, which must stay within the page.
-                    if (headerBsize + ((numElements + 2) * 2) > 8192)
+                    if (mapOffset + ((numElements + 2) * 2) > 8192)
                         return false;
                     int startOfElement = 0;
                     ArrayList rgibTable = new ArrayList();
@@ -319,7 +319,7 @@ namespace PrinoVex.Recovery.Email
                     int refType1 = 0;
                     int refVal1 = 0;
 
-                    readRefValue(refI, ref refType1, ref refVal1);
+                    readRefValue(refValue, ref refType1, ref refVal1);
                     int tag7C_startPos = 0;
                     int tag7C_endPos = 0;
                     int tag7C_Size = 0;
@@ -432,10 +432,10 @@ namespace PrinoVex.Recovery.Email
                                 {
                                     int refType3 = 0;
                                     int refVal3 = 0;
-                                    dataElment.Data = iBinaryReaderData.ReadBytes((int)col.Size);
-                                    refI = BitConverter.ToInt32(dataElment.Data, 0);
+                                    dataElment.Data = iBinaryReaderData.ReadBytes(col.Size);
+                                    refValue = BitConverter.ToInt32(dataElment.Data, 0);
 
-                                    readRefValue(refI, ref refType3, ref refVal3);
+                                    readRefValue(refValue, ref refType3, ref refVal3);
                                     // refVal3 must be greater than zero, not just zero or more.
                                     // Index 0 is never followed, unlike the header lookup above.
                                     if (refType3 == 0x0 && refVal3 > 0 && refVal3 + 1 < rgibTable.Count)
@@ -453,7 +453,7 @@ namespace PrinoVex.Recovery.Email
                                     || dataElment.RefType == 0xa || dataElment.RefType == 0xb
                                     || dataElment.RefType == 0x14 || dataElment.RefType == 0x40)
                                 {
-                                    dataElment.Data = iBinaryReaderData.ReadBytes((int)col.Size);
+                                    dataElment.Data = iBinaryReaderData.ReadBytes(col.Size);
                                     // Fixed-size types only go through the heap when the cell is
                                     // wider than 8 bytes. Values of 8 bytes or less are taken
                                     // straight from the row.
@@ -461,9 +461,9 @@ namespace PrinoVex.Recovery.Email
                                     {
                                         int refType3 = 0;
                                         int refVal3 = 0;
-                                        refI = BitConverter.ToInt32(dataElment.Data, 0);
+                                        refValue = BitConverter.ToInt32(dataElment.Data, 0);
 
-                                        readRefValue(refI, ref refType3, ref refVal3);
+                                        readRefValue(refValue, ref refType3, ref refVal3);
                                         if (refType3 == 0x0 && refVal3 > 0 && refVal3 + 1 < rgibTable.Count)
                                         {
                                             tag7C_startPos = (int)rgibTable[refVal3];
@@ -487,7 +487,7 @@ namespace PrinoVex.Recovery.Email
                     }
                     try
                     {
-                        string hexConvertedText = string.Empty;
+                        string cellText = string.Empty;
                         p_dataTable = new DataTable();
                         foreach (MessageItem._7CCol_Or_TCOLDESC col in _7CHeaderCols)
                         {
@@ -504,7 +504,7 @@ namespace PrinoVex.Recovery.Email
                                 try
                                 {
                                     string dataElmentColumnName = string.Empty;
-                                    hexConvertedText = string.Empty;
+                                    cellText = string.Empty;
                                     refType1 = 0;
                                     refVal1 = 0;
 
@@ -564,13 +564,13 @@ namespace PrinoVex.Recovery.Email
                                         // 8-bit strings are decoded as Latin-1. The
                                         // Convert/GetString round trip yields the same text as
                                         // decoding with Latin-1 directly.
-                                        hexConvertedText = Encoding.UTF8.GetString(Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, dataElment.Data));
-                                        dataRow[dataElmentColumnName] = hexConvertedText;
+                                        cellText = Encoding.UTF8.GetString(Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, dataElment.Data));
+                                        dataRow[dataElmentColumnName] = cellText;
                                     }
                                     else if (dataElment.RefType == 0x1F)
                                     {
-                                        hexConvertedText = Encoding.Unicode.GetString(dataElment.Data);
-                                        dataRow[dataElmentColumnName] = hexConvertedText;
+                                        cellText = Encoding.Unicode.GetString(dataElment.Data);
+                                        dataRow[dataElmentColumnName] = cellText;
                                     }
                                     else if (dataElment.RefType == 0x48)
                                     {
@@ -613,7 +613,7 @@ namespace PrinoVex.Recovery.Email
         {
             m_fileStream.Seek(p_LIDNode.Offset, SeekOrigin.Begin);
             m_BinaryReader.ReadInt16(); //ignore it.
-            int rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+            int entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
             m_BinaryReader.ReadInt32(); //ignore it.
             int i = 0;
             BTreeIndexLeafNode iDescNode = new BTreeIndexLeafNode();
@@ -628,7 +628,7 @@ namespace PrinoVex.Recovery.Email
                 long iOffset = p_LIDNode.Offset + 8;
                 // The bound on the file length stops reading at the end of a truncated file, even
                 // when the count in the header says there are more entries.
-                for (i = 0; i < rec && (iOffset + 24) < m_fileStream.Length; i++)
+                for (i = 0; i < entryCount && (iOffset + 24) < m_fileStream.Length; i++)
                 {
                     m_fileStream.Seek(iOffset, SeekOrigin.Begin);
                     SubnodeLeafEntry iLeafNode = new SubnodeLeafEntry();
@@ -665,7 +665,7 @@ namespace PrinoVex.Recovery.Email
         {
             m_fileStream.Seek(p_LIDNode.Offset, SeekOrigin.Begin);
             m_BinaryReader.ReadInt16(); //ignore it.
-            int rec = m_BinaryReader.ReadInt16() & 0xFFFF;
+            int entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
             m_BinaryReader.ReadInt32(); //ignore it.
             int i = 0;
             BTreeIndexLeafNode iDescNode = new BTreeIndexLeafNode();
@@ -677,19 +677,19 @@ namespace PrinoVex.Recovery.Email
             try
             {
                 long iOffset = p_LIDNode.Offset + 8;
-                for (i = 0; i < rec && (iOffset + 16) < m_fileStream.Length; i++)
+                for (i = 0; i < entryCount && (iOffset + 16) < m_fileStream.Length; i++)
                 {
                     m_fileStream.Seek(iOffset, SeekOrigin.Begin);
-                    SubnodeIntermediateEntry iLeafNode = new SubnodeIntermediateEntry();
-                    iLeafNode.FileOffset = m_fileStream.Position;
-                    iLeafNode.Id = m_BinaryReader.ReadInt64();
-                    iLeafNode.DescID = m_BinaryReader.ReadInt64();
-                    iLeafNode.DescID = iLeafNode.DescID & 0x7FFFFFFFFFFFFFFE;
+                    SubnodeIntermediateEntry iIntermediateNode = new SubnodeIntermediateEntry();
+                    iIntermediateNode.FileOffset = m_fileStream.Position;
+                    iIntermediateNode.Id = m_BinaryReader.ReadInt64();
+                    iIntermediateNode.DescID = m_BinaryReader.ReadInt64();
+                    iIntermediateNode.DescID = iIntermediateNode.DescID & 0x7FFFFFFFFFFFFFFE;
                     iOffset += 16;
-                    hasDesc = iLeafNode.DescID > 0 ? PSTReaderManager.m_uniqueIndexDictList.TryGetValue(iLeafNode.DescID, out iDescNode) : false;
+                    hasDesc = iIntermediateNode.DescID > 0 ? PSTReaderManager.m_uniqueIndexDictList.TryGetValue(iIntermediateNode.DescID, out iDescNode) : false;
                     if (hasDesc)
                     {
-                        NodesList.Add(iLeafNode);
+                        NodesList.Add(iIntermediateNode);
                         readSubnodeLeafBlock(ref iDescNode, ref p_contTblObj);
                     }
                 }
@@ -709,30 +709,30 @@ namespace PrinoVex.Recovery.Email
             BTreeIndexLeafNode iNode1;
             ArrayList cNodesList = null;
             ArrayList xNodesList = null;
-            int xRec = 0;
-            int n = 0;
+            int entryCount = 0;
+            int totalEntries = 0;
             uint iSize = 0;
             uint totalSizeA = 0;
             int j = 0;
-            long temp = 0;
+            long blockId = 0;
             int dataEncrypted = 0;
             try
             {
                 m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16(); //ignore it.
-                xRec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                 iSize = m_BinaryReader.ReadUInt32();
                 p_contItemObj.Size = (int)iSize;
                 xNodesList = new ArrayList();
 
                 m_fileStream.Seek(p_IndexNodeObj.Offset + 8, SeekOrigin.Begin);
-                for (j = 0; j < xRec && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
+                for (j = 0; j < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
                 {
-                    temp = 0;
+                    blockId = 0;
                     iNode = new BTreeIndexLeafNode();
-                    temp = m_BinaryReader.ReadInt64();
-                    temp &= 0x7FFFFFFFFFFFFFFE;
-                    if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode))
+                    blockId = m_BinaryReader.ReadInt64();
+                    blockId &= 0x7FFFFFFFFFFFFFFE;
+                    if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode))
                     {
                         xNodesList.Add(iNode);
                     }
@@ -744,36 +744,36 @@ namespace PrinoVex.Recovery.Email
 
                 // If any intermediate block id fails to resolve, the read stops. A partial page
                 // list would put the heap offsets of the later pages out of line.
-                if (xNodesList != null && xNodesList.Count != xRec)
+                if (xNodesList != null && xNodesList.Count != entryCount)
                 {
                     return false;
                 }
 
                 p_contItemObj.DescIDNodes = new ArrayList();
                 cNodesList = p_contItemObj.DescIDNodes;
-                n = 0;
+                totalEntries = 0;
                 totalSizeA = 0;
                 foreach (BTreeIndexLeafNode xNode in xNodesList)
                 {
                     m_fileStream.Seek(xNode.Offset, SeekOrigin.Begin);
                     m_BinaryReader.ReadInt16(); //ignore it.
-                    xRec = m_BinaryReader.ReadInt16() & 0xFFFF;
+                    entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                     iSize = m_BinaryReader.ReadUInt32();
-                    n += xRec;
+                    totalEntries += entryCount;
                     totalSizeA += iSize;
                     iNode = xNode;
                     // Only children whose own type is 3, a one-level list, are expanded. Any other
-                    // child adds to n but adds no pages, so the count check below fails.
-                    if (getEncryptionType(ref dataEncrypted, ref iNode) && dataEncrypted == 3)
+                    // child adds to totalEntries but adds no pages, so the count check below fails.
+                    if (getEncryptionType(ref dataEncrypted, ref iNode) && dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_CRYPT_CYCLIC)
                     {
                         m_fileStream.Seek(xNode.Offset + 8, SeekOrigin.Begin);
-                        for (j = 0; j < xRec && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
+                        for (j = 0; j < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; j++)
                         {
-                            temp = 0;
+                            blockId = 0;
                             iNode = new BTreeIndexLeafNode();
-                            temp = m_BinaryReader.ReadInt64();
-                            temp &= 0x7FFFFFFFFFFFFFFE;
-                            if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode))
+                            blockId = m_BinaryReader.ReadInt64();
+                            blockId &= 0x7FFFFFFFFFFFFFFE;
+                            if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode))
                             {
                                 cNodesList.Add(iNode);
                             }
@@ -785,7 +785,7 @@ namespace PrinoVex.Recovery.Email
                     }
                 }
 
-                if (cNodesList != null && cNodesList.Count != n)
+                if (cNodesList != null && cNodesList.Count != totalEntries)
                 {
                     return false;
                 }
@@ -801,7 +801,7 @@ namespace PrinoVex.Recovery.Email
                     return false;
                 }
 
-                if (!(dataEncrypted == 0x1 || dataEncrypted == 0x2 || dataEncrypted == 0
+                if (!(dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT || dataEncrypted == 0x2 || dataEncrypted == 0
                     || dataEncrypted == 9 || dataEncrypted == 10 || dataEncrypted == 8))
                 {
                     return false;
@@ -810,7 +810,7 @@ namespace PrinoVex.Recovery.Email
                 {
                     p_contItemObj.ByteArrPages = new ArrayList();
                 }
-                if (n == cNodesList.Count)
+                if (totalEntries == cNodesList.Count)
                 {
                     foreach (BTreeIndexLeafNode cNode in cNodesList)
                     {
@@ -823,8 +823,8 @@ namespace PrinoVex.Recovery.Email
 
                 int i;
                 // Parsing only continues when every expected page decoded. A break in the decode
-                // loop leaves fewer pages than n, and the method returns false.
-                if (p_contItemObj.ByteArrPages.Count == n)
+                // loop leaves fewer pages than totalEntries, and the method returns false.
+                if (p_contItemObj.ByteArrPages.Count == totalEntries)
                 {
                     p_contItemObj.PDataPages = new ArrayList();
                     for (i = 0; i < p_contItemObj.ByteArrPages.Count; i++)
@@ -851,29 +851,29 @@ namespace PrinoVex.Recovery.Email
         {
             BTreeIndexLeafNode iNode;
             ArrayList cNodesList = null;
-            int level = 0;
+            int entryCount = 0;
             int totalSize = 0;
-            long temp = 0;
+            long blockId = 0;
             int i = 0;
             int dataEncrypted = 0;
             try
             {
                 m_fileStream.Seek(p_IndexNodeObj.Offset, SeekOrigin.Begin);
                 m_BinaryReader.ReadInt16(); //ignore it.
-                level = m_BinaryReader.ReadInt16() & 0xFFFF;
+                entryCount = m_BinaryReader.ReadInt16() & 0xFFFF;
                 totalSize = m_BinaryReader.ReadInt32();
                 p_contItemObj.Size = totalSize;
                 if (p_contItemObj.DescIDNodes == null)
                     p_contItemObj.DescIDNodes = new ArrayList();
                 cNodesList = p_contItemObj.DescIDNodes;
 
-                for (i = 0; i < level && (m_fileStream.Position + 8) < m_fileStream.Length; i++)
+                for (i = 0; i < entryCount && (m_fileStream.Position + 8) < m_fileStream.Length; i++)
                 {
-                    temp = 0;
+                    blockId = 0;
                     iNode = new BTreeIndexLeafNode();
-                    temp = m_BinaryReader.ReadInt64();
-                    temp &= 0x7FFFFFFFFFFFFFFE;
-                    if (temp > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(temp, out iNode))
+                    blockId = m_BinaryReader.ReadInt64();
+                    blockId &= 0x7FFFFFFFFFFFFFFE;
+                    if (blockId > 0 && PSTReaderManager.m_uniqueIndexDictList.TryGetValue(blockId, out iNode))
                     {
                         cNodesList.Add(iNode);
                     }
@@ -885,7 +885,7 @@ namespace PrinoVex.Recovery.Email
 
                 // This compares the running total in DescIDNodes with this block's count. If the
                 // list already held entries, the check fails.
-                if (cNodesList != null && cNodesList.Count != level)
+                if (cNodesList != null && cNodesList.Count != entryCount)
                 {
                     return false;
                 }
@@ -899,7 +899,7 @@ namespace PrinoVex.Recovery.Email
                     return false;
                 }
 
-                if (!(dataEncrypted == 0x1 || dataEncrypted == 0x2 || dataEncrypted == 0
+                if (!(dataEncrypted == (int)EN_PST_ENCCRYPT_TYPE.NDB_DECRYPT || dataEncrypted == 0x2 || dataEncrypted == 0
                     || dataEncrypted == 9 || dataEncrypted == 10 || dataEncrypted == 8))
                 {
                     return false;
@@ -908,7 +908,7 @@ namespace PrinoVex.Recovery.Email
                 {
                     p_contItemObj.ByteArrPages = new ArrayList();
                 }
-                if (level == cNodesList.Count)
+                if (entryCount == cNodesList.Count)
                 {
                     foreach (BTreeIndexLeafNode iNode1 in cNodesList)
                     {
@@ -918,7 +918,7 @@ namespace PrinoVex.Recovery.Email
                         }
                     }
                 }
-                if (cNodesList.Count == level)
+                if (cNodesList.Count == entryCount)
                 {
                     if (p_contItemObj.PDataPages == null)
                         p_contItemObj.PDataPages = new ArrayList();

@@ -16,7 +16,7 @@ namespace PrinoVex.Recovery.Email
     #region Pst Reader 64Bit
     public partial class PSTReader64Bit : PSTReaderManager
     {
-        #region Exchange 2007
+        #region read7CRows
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool read7CRows(ref MessageItem p_contItemObj)
         {
@@ -25,13 +25,13 @@ namespace PrinoVex.Recovery.Email
             int iRecordStart = 0;
             int iRecordEnd = 0;
             int cNo = 0;
-            int rNo = 0;
+            int rowCount = 0;
             int iMapGetPageNo = 0;
             int iMapGetBTOffset = 0;
             int multVal = 0;
 
             byte[] PagDat = null;
-            byte[] tcolData = null;
+            byte[] rowData = null;
             Stream fileReader = null;
             BinaryReader fileBinReader = null;
             Stream subFileStream = null;
@@ -41,7 +41,7 @@ namespace PrinoVex.Recovery.Email
             {
 
                 // Only items of type 0x7CEC fill the header, columns and row data. Any other type
-                // leaves tcolData null, so the method returns false at the check after this
+                // leaves rowData null, so the method returns false at the check after this
                 // block.
                 if (p_contItemObj.Type == 0x7CEC)
                 {
@@ -54,7 +54,7 @@ namespace PrinoVex.Recovery.Email
                     multVal = 0;
                     // The reference is split into a page index and a record index. Both have to
                     // fall inside the cached page lists before anything is read, otherwise the
-                    // header is skipped and tcolData stays null.
+                    // header is skipped and rowData stays null.
                     if ((iHeaderPageNo >= 0 && iHeaderPageNo < p_contItemObj.ByteArrPages.Count && iHeaderPageNo < p_contItemObj.PDataPages.Count) &&
                         (iHeaderRecordNo >= 0 && iHeaderRecordNo < ((MessageItem.PageData)p_contItemObj.PDataPages[iHeaderPageNo]).IndexArray.Count))
                     {
@@ -153,12 +153,12 @@ namespace PrinoVex.Recovery.Email
                         // When the low five bits are all set, the row data lives in a list node
                         // rather than on a page. It is then looked up whole by the full reference
                         // value, and a missing entry fails the read.
-                        if ((p_contItemObj._7CHeader.Index2Offset_Or_HnidRows & 0x1F) == (short)0x1F) // Read Map Value from List node Item
+                        if ((p_contItemObj._7CHeader.Index2Offset_Or_HnidRows & 0x1F) == 0x1F) // Read Map Value from List node Item
                         {
                             MessageItem.ListDNodeItem itmValue;
                             if (p_contItemObj.ListDNodesItemsData.TryGetValue(p_contItemObj._7CHeader.Index2Offset_Or_HnidRows, out itmValue))
                             {
-                                tcolData = itmValue.RawData;
+                                rowData = itmValue.RawData;
                             }
                             else
                             {
@@ -168,7 +168,7 @@ namespace PrinoVex.Recovery.Email
                         else if ((p_contItemObj._7CHeader.Index2Offset_Or_HnidRows & 0x1F) != (short)0x1F && // Read Map Value from Index
                             (p_contItemObj.MapPageNo >= 0 && p_contItemObj.MapPageNo < p_contItemObj.ByteArrPages.Count && p_contItemObj.MapPageNo < p_contItemObj.PDataPages.Count))
                         {
-                            // A map record index that is out of range leaves tcolData null without
+                            // A map record index that is out of range leaves rowData null without
                             // returning, and that null is handled by the check after the header
                             // block.
                             if (p_contItemObj.MapRecordNo >= 0 && p_contItemObj.MapRecordNo < ((MessageItem.PageData)p_contItemObj.PDataPages[p_contItemObj.MapPageNo]).IndexArray.Count)
@@ -193,8 +193,8 @@ namespace PrinoVex.Recovery.Email
                                     return false;
                                 }
 
-                                tcolData = new byte[multVal];
-                                Array.Copy((byte[])p_contItemObj.ByteArrPages[p_contItemObj.MapPageNo], iRecordStart, tcolData, 0, multVal);
+                                rowData = new byte[multVal];
+                                Array.Copy((byte[])p_contItemObj.ByteArrPages[p_contItemObj.MapPageNo], iRecordStart, rowData, 0, multVal);
                             }
                         }
                         else
@@ -203,22 +203,22 @@ namespace PrinoVex.Recovery.Email
                         }
                     }
                 }
-                // A null or empty tcolData means there are no row bytes to read.
-                if (tcolData == null || tcolData.Length <= 0)
+                // A null or empty rowData means there are no row bytes to read.
+                if (rowData == null || rowData.Length <= 0)
                 {
                     return false;
                 }
 
-                fileReader = new MemoryStream(tcolData);
+                fileReader = new MemoryStream(rowData);
                 fileBinReader = new BinaryReader(fileReader);
-                rNo = 0;
+                rowCount = 0;
                 // Row count comes from integer division by the row width in rgib[3], so a trailing
                 // partial row is dropped; for example 100 bytes with a 24-byte row width gives 4
                 // rows. A zero row width throws, and the exception is caught and logged below.
-                rNo = tcolData.Length / p_contItemObj._7CHeader.rgib[3];
+                rowCount = rowData.Length / p_contItemObj._7CHeader.rgib[3];
                 p_contItemObj._7CRows = new ArrayList();
                 ArrayList rowsList = p_contItemObj._7CRows;
-                for (int iRowNo = 0; iRowNo < rNo; iRowNo++)
+                for (int iRowNo = 0; iRowNo < rowCount; iRowNo++)
                 {
                     ArrayList onRowList;
                     MessageItem._7CDataElement cData;
@@ -339,7 +339,7 @@ namespace PrinoVex.Recovery.Email
         }
         #endregion
 
-        #region Exchange 2003
+        #region readMappingRecord
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool readMappingRecord(ref int p_iMailItemType, ref MessageItem p_contItemObj)
         {
@@ -452,7 +452,7 @@ namespace PrinoVex.Recovery.Email
         }
         #endregion
 
-        #region Item Germent
+        #region Property values
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void getMailItemType(ref int p_iMailItemType, ref MessageItem p_contItemObj, ref MessageItem.listdata data)
@@ -607,9 +607,9 @@ namespace PrinoVex.Recovery.Email
                 //PtypBinary 0x0102 An uninterpreted sequence of bytes.; 
                 if (p_data.RefType == 0x0102)
                 {
-                    byte[] strTmpValueDt = new byte[0];
-                    getBinaryValue(ref p_contItemObj, ref p_data, ref strTmpValueDt);
-                    p_Value = strTmpValueDt;
+                    byte[] arrBuffer = new byte[0];
+                    getBinaryValue(ref p_contItemObj, ref p_data, ref arrBuffer);
+                    p_Value = arrBuffer;
                 }
 
                 //Multi-valued properties are of type PtypMultiple, which have a value of 0x1000 added to the value of the corresponding singlevalued
@@ -650,7 +650,7 @@ namespace PrinoVex.Recovery.Email
                         if (itmValue.RawData != null)
                         {
                             p_data.ItemSize = itmValue.RawData.Length;
-                            p_data.Data = (byte[])itmValue.RawData;
+                            p_data.Data = itmValue.RawData;
                         }
                     }
                 }
@@ -703,7 +703,7 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                float strValue = 0;
+                float value = 0;
                 p_strValue = string.Empty;
                 readRefValuefull(ref p_contItemObj, ref p_data);
 
@@ -712,12 +712,12 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 4) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    value = BitConverter.ToSingle((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
                 // An unreadable value produces "0" and not an empty string, so a caller cannot
                 // tell a missing value from a real zero.
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -731,17 +731,17 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                double strValue = 0;
+                double value = 0;
                 p_strValue = string.Empty;
                 readRefValuefull(ref p_contItemObj, ref p_data);
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    value = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
 
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -757,16 +757,16 @@ namespace PrinoVex.Recovery.Email
             {
                 // p_strValue is not cleared here. An exception before the final assignment leaves
                 // the caller's earlier text in place.
-                Int64 strValue = 0;
+                Int64 value = 0;
                 readRefValuefull(ref p_contItemObj, ref p_data);
 
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    value = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -780,17 +780,17 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                double strValue = 0;
+                double value = 0;
                 readRefValuefull(ref p_contItemObj, ref p_data);
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    value = BitConverter.ToDouble((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
                 // PtypFloatingTime is a floating-point count of days since 30 December 1899 (an
                 // OLE Automation date). An unreadable value of 0 becomes that day, and a value out
                 // of range throws and is logged.
-                DateTime TmpDt = DateTime.FromOADate(strValue);
+                DateTime TmpDt = DateTime.FromOADate(value);
                 p_strValue = TmpDt.ToString();
 
             }
@@ -806,14 +806,14 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                UInt64 strValue = 0;
+                UInt64 value = 0;
                 readRefValuefull(ref p_contItemObj, ref p_data);
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    value = BitConverter.ToUInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
-                p_strValue = strValue.ToString();
+                p_strValue = value.ToString();
             }
             catch (Exception Ex)
             {
@@ -828,24 +828,24 @@ namespace PrinoVex.Recovery.Email
             try
             {
                 p_strValue = "";
-                byte[] strValue = new byte[0];
+                byte[] arrByte = new byte[0];
                 readRefValuefull(ref p_contItemObj, ref p_data);
 
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    strValue = new byte[p_data.ItemSize];
-                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, strValue, 0, p_data.ItemSize);
+                    arrByte = new byte[p_data.ItemSize];
+                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, arrByte, 0, p_data.ItemSize);
                 }
                 else if (p_data.Data != null)
                 {
-                    strValue = (byte[])p_data.Data;
+                    arrByte = (byte[])p_data.Data;
                 }
 
                 // The bytes are decoded as Latin-1 whatever code page the message declares, then
                 // re-encoded as UTF-8 and decoded again. Each byte maps to a single character.
-                strValue = Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, strValue);
-                p_strValue = Encoding.UTF8.GetString(strValue);
+                arrByte = Encoding.Convert(Encoding.GetEncoding("iso-8859-1"), Encoding.UTF8, arrByte);
+                p_strValue = Encoding.UTF8.GetString(arrByte);
             }
             catch (Exception Ex)
             {
@@ -864,7 +864,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && p_data.ItemSize > 0 && (p_data.BeginOffset + p_data.ItemSize) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    p_strValue = Encoding.Unicode.GetString((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, p_data.ItemSize);
+                    p_strValue = Encoding.Unicode.GetString((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, p_data.ItemSize);
                 }
                 else if (p_data.Data != null)
                 {
@@ -890,7 +890,7 @@ namespace PrinoVex.Recovery.Email
                 if (p_data.Data == null && (p_data.PageNo >= 0 && p_data.PageNo < p_contItemObj.ByteArrPages.Count) &&
                                 (p_data.BeginOffset >= 0 && (p_data.BeginOffset + 8) < ((byte[])p_contItemObj.ByteArrPages[p_data.PageNo]).Length))
                 {
-                    tmVal = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset);
+                    tmVal = BitConverter.ToInt64((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset);
                 }
 
                 DateTime TmpDt = DateTime.FromFileTime(tmVal);
@@ -908,7 +908,7 @@ namespace PrinoVex.Recovery.Email
         {
             try
             {
-                Guid strValue;
+                Guid guid;
                 byte[] bGuid = new byte[16];
                 p_strValue = "";
 
@@ -920,9 +920,9 @@ namespace PrinoVex.Recovery.Email
                     // The Guid constructor reads the first three fields little-endian, matching
                     // the order the GUID bytes are stored in. An unreadable value leaves the
                     // output empty.
-                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], (int)p_data.BeginOffset, bGuid, 0, 0x10);
-                    strValue = new Guid(bGuid);
-                    p_strValue = strValue.ToString();
+                    Array.Copy((byte[])p_contItemObj.ByteArrPages[p_data.PageNo], p_data.BeginOffset, bGuid, 0, 0x10);
+                    guid = new Guid(bGuid);
+                    p_strValue = guid.ToString();
                 }
             }
             catch (Exception Ex)
