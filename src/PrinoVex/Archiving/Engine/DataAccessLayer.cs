@@ -283,7 +283,7 @@ namespace PrinoVex.Archiving.Engine
                         query = query + "'" + strData + "' ,";
                     }
                 }
-                qfields = qfields.Substring(0, qfields.Length - 1); ;
+                qfields = qfields.Substring(0, qfields.Length - 1);
                 qfields = qfields + ") values(";
                 query = query.Substring(0, query.Length - 1);
                 strQuery.Append("INSERT INTO " + tableName.ToUpper() + "(");
@@ -392,7 +392,7 @@ namespace PrinoVex.Archiving.Engine
         /// </summary>
         public StringBuilder PrepareUpdateQuery(string tableName, string[] fields, string[] data, string colName, string id)
         {
-            StringBuilder strQuery = new StringBuilder(100); ;
+            StringBuilder strQuery = new StringBuilder(100);
             try
             {
                 strQuery.Append("UPDATE " + tableName.ToUpper() + " SET ");
@@ -952,7 +952,7 @@ namespace PrinoVex.Archiving.Engine
         /// </summary>	
         public StringBuilder PrepareUpdateQuery(string tableName, string[] fields, string[] data, string p_ConditionExpression)
         {
-            StringBuilder strQuery = new StringBuilder(100); ;
+            StringBuilder strQuery = new StringBuilder(100);
             try
             {
                 strQuery.Append("UPDATE " + tableName.ToUpper() + " SET ");
@@ -1105,7 +1105,7 @@ namespace PrinoVex.Archiving.Engine
 
             try
             {
-                StringBuilder strQuery = new StringBuilder(100); ;
+                StringBuilder strQuery = new StringBuilder(100);
                 strQuery.Append("SELECT ");
 
                 if (fields != null)

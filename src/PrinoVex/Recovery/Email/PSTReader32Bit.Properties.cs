@@ -596,7 +596,7 @@ namespace PrinoVex.Recovery.Email
 				else if ((p_data.RefType & 0x1000) == 0x1000) 
 				{
 					getMultiValue(ref p_contItemObj, ref p_data, ref szValue);
-					p_Value = szValue; ;
+					p_Value = szValue;
 				}
 			}
 			catch (System.Exception ex) 
