@@ -12,9 +12,8 @@ using Xunit;
 namespace Outlook_Reporter.Tests
 {
     /// <summary>
-    /// Opening and indexing a PST file (issue 4). Data/sample-FORMAT-CRYPT.pst are made by
-    /// shared/mkpst.py from its --sample description ("mkpst.py --sample s.json", then
-    /// "mkpst.py --ansi|--unicode --crypt none|permute s.json sample-....pst").
+    /// Opening and indexing a PST file. Data/sample-FORMAT-CRYPT.pst hold the same sample
+    /// mailbox, ANSI or Unicode, plain or permute-encoded.
     /// The engine keeps static state, so every test that opens a PST belongs to one collection.
     /// </summary>
     [Collection("PST engine")]

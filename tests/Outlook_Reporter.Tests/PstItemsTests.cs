@@ -21,10 +21,10 @@ using Xunit;
 namespace Outlook_Reporter.Tests
 {
     /// <summary>
-    /// Folders, items and attachments (issue 5): the reader's folder tree through
+    /// Folders, items and attachments: the reader's folder tree through
     /// ReadPST.IterateFolder into the report database, and the rules of the item mapping.
-    /// Data/sample-*.pst are mkpst.py's --sample; Data/items-unicode-none.pst is
-    /// "mkpst.py --unicode --crypt none Data/items.json Data/items-unicode-none.pst".
+    /// Data/sample-*.pst hold the sample mailbox; Data/items-unicode-none.pst is the
+    /// mailbox that Data/items.json describes, as a plain Unicode file.
     /// </summary>
     [Collection("PST engine")]
     public class PstItemsTests

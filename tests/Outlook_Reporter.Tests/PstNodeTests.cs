@@ -12,13 +12,13 @@ using Xunit;
 namespace Outlook_Reporter.Tests
 {
     /// <summary>
-    /// Reading one node into a MessageItem (issue 4): readDescBlock / readListBlock and the
-    /// decoding, page maps and table rows below them. Data/node-FORMAT-CRYPT.pst are made by
-    /// shared/mkpst.py from Data/node.json ("mkpst.py --ansi|--unicode --crypt none|permute
-    /// node.json node-....pst"): Inbox holds one message (0x200024) whose five long strings
-    /// spread its heap over several pages, with a 20000-byte attachment (subnode 0x8025, its data
-    /// in a subnode of its own) and a small one (0x8045); "Many" holds 60 messages, so that its
-    /// contents table keeps the row matrix in a subnode; Contacts holds one contact (0x2007C4).
+    /// Reading one node into a MessageItem: readDescBlock / readListBlock and the
+    /// decoding, page maps and table rows below them. Data/node-FORMAT-CRYPT.pst are the
+    /// mailbox that Data/node.json describes, in each format and encoding: Inbox holds one
+    /// message (0x200024) whose five long strings spread its heap over several pages, with a
+    /// 20000-byte attachment (subnode 0x8025, its data in a subnode of its own) and a small one
+    /// (0x8045); "Many" holds 60 messages, so that its contents table keeps the row matrix in a
+    /// subnode; Contacts holds one contact (0x2007C4).
     /// Data/tables-FORMAT-CRYPT.pst are made the same way from Data/tables.json: a message
     /// (0x200024) with 150 attachments and a task (0x200044).
     /// </summary>
