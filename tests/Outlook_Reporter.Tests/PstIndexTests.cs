@@ -22,7 +22,7 @@ namespace Outlook_Reporter.Tests
         const string Ansi = "Outlook 97-2000 File format detected";
         const string Unicode = "Outlook 2003/2007/2010 File format detected";
 
-        // The node ids that mkpst gives the sample: the root folder 0x122 and 11 more folders
+        // The node ids in the sample file: the root folder 0x122 and 11 more folders
         // (type 2, index 0x401 on), 19 messages (type 4, index 0x10001 on).
         static readonly long[] Folders = new[] { 0x122L }.Concat(Enumerable.Range(0x401, 11).Select(i => ((long)i << 5) | 2)).ToArray();
         static readonly long[] Messages = Enumerable.Range(0x10001, 19).Select(i => ((long)i << 5) | 4).ToArray();
@@ -77,7 +77,7 @@ namespace Outlook_Reporter.Tests
         [Fact]
         public void Open_IndexesEveryBlockOfTheFileAndResetsTheStaticIndex()
         {
-            // mkpst writes 147 (Unicode) and 143 (ANSI) blocks, 3 of each empty (size < 4, which
+            // The files hold 147 (Unicode) and 143 (ANSI) blocks, 3 of each empty (size < 4, which
             // the index readers skip). The second file must not keep the first one's entries.
             PSTReaderManager unicode, ansi;
             Assert.True(PSTReaderManager.CheckFileFormat(DataFile("sample-unicode-none.pst"), out unicode));

@@ -135,7 +135,7 @@ namespace Outlook_Reporter.Tests
 
             Assert.Equal("big.pdf", Value(reader, attachment, 0x3707));
             byte[] data = (byte[])Value(reader, attachment, 0x3701);
-            // mkpst's content: the 15-byte PDF signature, then bytes 32..126 and a newline over and over.
+            // The attachment's content: the 15-byte PDF signature, then bytes 32..126 and a newline over and over.
             Assert.Equal(20000, data.Length);
             Assert.Equal("%PDF-1.4", Encoding.ASCII.GetString(data, 0, 8));
             Assert.True(Enumerable.Range(15, data.Length - 15).All(i => data[i] == ((i - 15) % 96 == 95 ? 10 : 32 + (i - 15) % 96)));
@@ -163,7 +163,7 @@ namespace Outlook_Reporter.Tests
         public void ReadsAttachmentTableWhoseRowsAreInSubnode(string file)
         {
             // Data/tables.json: the first message has 150 attachments, too many rows for the
-            // table's heap, so mkpst keeps the attachment table's row matrix in a subnode.
+            // table's heap, so the file keeps the attachment table's row matrix in a subnode.
             PSTReaderManager reader = Open(file);
             object[] args = { 0x200024L, null, 0 };
             Assert.True((bool)Call(reader, "readItem", args));
@@ -176,7 +176,7 @@ namespace Outlook_Reporter.Tests
         [InlineData("tables-unicode-none.pst")]
         public void ReadsApplicationTime(string file)
         {
-            // mkpst writes no PT_APPTIME property, so in a copy the task's PT_DOUBLE percent
+            // The file has no PT_APPTIME property, so in a copy the task's PT_DOUBLE percent
             // complete (named property 0x8011, 44260.5) gets that type: 44260.5 days after
             // 30 December 1899.
             byte[] data = File.ReadAllBytes(DataFile(file));
@@ -222,7 +222,7 @@ namespace Outlook_Reporter.Tests
             decode.Invoke(null, new object[] { 2, vector, 0x12345678L });
             Assert.Equal(Enumerable.Range(0, 16).Select(i => (byte)i), vector);
 
-            // mkpst writes no cyclic file: the external blocks of an unencoded one are encoded
+            // No test file is cyclic-encoded: the external blocks of an unencoded one are encoded
             // here, each with its block id as key, and the reader is pointed at the copy.
             PSTReaderManager reader = Open("node-unicode-none.pst");
             byte[] file = File.ReadAllBytes(DataFile("node-unicode-none.pst"));
